@@ -1,0 +1,59 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Barrage.Global;
+using Barrage;
+using Barrage.Input;
+using Barrage.NewGUI;
+using Barrage.NewGUI.Transitions;
+using Barrage.NewGUI.Elements;
+using Barrage.Language;
+using Barrage.Textures;
+using Barrage.Render.Renderers;
+using Barrage.Items;
+using Barrage.Sounds;
+using Barrage.Global.Audio;
+using Barrage.Sections;
+using LittleRacers.GUI;
+using Barrage.Global.Graphics.TextRendering;
+
+namespace LittleRacers.Sections
+{
+    class LorreviaSplashSection : SplashScreenSection
+    {
+        private const string ALTARIX_TEXTURE = "GUI/Lorrevia";
+
+        public override int Id
+        {
+            get
+            {
+                return 17;
+            }
+        }
+
+        public LorreviaSplashSection()
+            : base(TextureManager.Textures[ALTARIX_TEXTURE])
+        {
+        }
+
+        public override void MainLoop()
+        {
+            base.MainLoop();
+        }
+
+        protected override void GoToNextSection()
+        {
+            Engine.Game.NextGameSectionId = 24;
+        }
+
+        public override void Dispose()
+        {
+            TextureManager.UnloadTexture("Textures/GUI/Lorrevia");
+            base.Dispose();
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using Barrage.Language;
+using Barrage.NewGUI;
+using Barrage.NewGUI.Elements;
+using LittleRacers.GUI;
+using LittleRacers.Logic;
+using Microsoft.Xna.Framework;
+using Barrage.Input;
+using Microsoft.Xna.Framework.Input;
+using Barrage.Global;
+using Microsoft.Xna.Framework.GamerServices;
+
+namespace LittleRacers.Sections
+{
+    /// <summary>
+    /// Records browser; the track and class selectors drive which record table is shown.
+    /// </summary>
+    class RecordsSection : GUISection
+    {
+        GUISelector trackSelector;
+        GUISelector classSelector;
+
+        public override int Id { get { return 18; } }
+
+        public RecordsSection() :
+            base("Records")
+        {
+            RegisterButtonEvent("BACK_BUTTON", BackButtonClick);
+
+            // Both selectors must be filled before the track preview and the records table are
+            // built, because those take them in their constructors.
+            FillTracks();
+            FillCarClasses();
+
+            var LRGUISelectedTrack = new LRGUISelectedTrack(Layout, trackSelector);
+            LRGUISelectedTrack.Position = SelectedTrackPosition.Left;
+            Layout.Add(LRGUISelectedTrack);
+            Layout.Add(new LRGUIRecords(Layout, trackSelector, classSelector));
+        }
+
+        private void FillCarClasses()
+        {
+            this.classSelector = (GUISelector)Layout.Elements["CLASS_SELECTOR"];
+            // Option -1 stands for any class and is chosen by default, so it has to be added
+            // before CurrentOption is set to -1.
+            classSelector.addOption(-1, LanguageManager.Texts["CLASS_ANY"]);
+            classSelector.addOption((int)CarClass.BigRed, CarClass.BigRed.ToString());
+            classSelector.addOption((int)CarClass.AeroBull, CarClass.AeroBull.ToString());
+            classSelector.addOption((int)CarClass.LoneStar, CarClass.LoneStar.ToString());
+            classSelector.addOption((int)CarClass.Wet, CarClass.Wet.ToString());
+            classSelector.addOption((int)CarClass.Musclecar, CarClass.Musclecar.ToString());
+            classSelector.addOption((int)CarClass.BuggyTrax, CarClass.BuggyTrax.ToString());
+            classSelector.addOption((int)CarClass.Cherry, CarClass.Cherry.ToString());
+            classSelector.addOption((int)CarClass.Oldschool, CarClass.Oldschool.ToString());
+            classSelector.CurrentOption = -1;
+        }
+                
+        // Get the track list and add a selector option for each
+        private void FillTracks()
+        {
+            trackSelector = (GUISelector)Layout.Elements["TRACK_SELECTOR"];
+            // Track options are numbered 0, 1, 2 and so on in the order RaceLoader lists them, so
+            // an option id is an index into that list.
+            Int32 currentOption = 0;
+            foreach (String trackName in RaceLoader.GetAvailableTracks())
+                trackSelector.addOption(currentOption++, trackName);
+        }
+
+        public void BackButtonClick(String buttonId, PlayerIndex whoPressed)
+        {
+            Engine.Game.NextGameSectionId = 19; // Go back to the main menu
+        }
+
+        public override void Dispose()
+        {
+            UnRegisterButtonEvent("BACK_BUTTON", BackButtonClick);
+
+            base.Dispose();
+        }
+
+        public override void MainLoop()
+        {
+            foreach (var gamer in SignedInGamer.SignedInGamers)
+                gamer.Presence.PresenceMode = (GamerPresenceMode)46;
+            // Stays PlayerIndex.One when only the keyboard triggered the back action.
+            var whoPressed = PlayerIndex.One;
+            // Input is ignored while the system guide is open, so guide navigation does not also
+            // leave this screen.
+            if (!Guide.IsVisible &&(
+                Gamepad.AnyButtonPressed(Buttons.Back, out whoPressed)
+                    || Gamepad.AnyButtonReleased(Buttons.B, out whoPressed)
+                    || Keyboard.Instance.KeyReleased(Keys.Escape)))
+            {
+                BackButtonClick("", whoPressed);
+            }
+            base.MainLoop();
+        }
+    }
+}
