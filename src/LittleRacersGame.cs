@@ -7,12 +7,9 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
 using Barrage.Audios;
-using Barrage.Cameras;
-using Barrage.Commands;
 using Barrage.Elements;
 using Barrage.Input;
 using Barrage.Meshes;
-using Barrage.Physics;
 using Barrage.Shaders;
 using FarseerGames.FarseerPhysics.Controllers;
 using Barrage.Language;
@@ -182,7 +179,7 @@ namespace LittleRacers
         /// </summary>
         private void OnInviteAccepted(SignedInGamer gamer)
         {
-            RaceLoader.GameMode = GameMode.FriendsInvite;
+            RaceLoader.GameMode = GameMode.Multiplayer;
             PlayerSelectSection section = new PlayerSelectSection(gamer.PlayerIndex);
             section.PlayerType = GUI.PlayerTypes.Invited;
             Multiplayer.SessionType = NetworkSessionType.PlayerMatch;

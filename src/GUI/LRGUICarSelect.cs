@@ -5,6 +5,7 @@ using Barrage.NewGUI;
 using Barrage.Input;
 using Barrage.Global;
 using LittleRacers.Logic;
+using Microsoft.Xna.Framework;
 namespace LittleRacers.GUI
 {
     /// <summary>
@@ -45,7 +46,7 @@ namespace LittleRacers.GUI
 
             // Championship and tutorial force the class from ChampionshipManager, which also locks
             // class changes because SelectedClass is no longer UNKNOWN.
-            if (RaceLoader.GameMode == GameMode.Championship || RaceLoader.GameMode == GameMode.Tutorial)
+            if (RaceLoader.GameMode == GameMode.Championship || RaceLoader.GameMode == GameMode.Multiplayer)
             {
                 RaceLoader.SelectedClass = ChampionshipManager.CarClass;
             }
@@ -116,7 +117,7 @@ namespace LittleRacers.GUI
             get { return currentClass; }
         }
 
-        public Microsoft.Xna.Framework.Graphics.Color PrimaryColor
+        public Microsoft.Xna.Framework.Color PrimaryColor
         {
             get
             {
@@ -124,7 +125,7 @@ namespace LittleRacers.GUI
             }
         }
 
-        public Microsoft.Xna.Framework.Graphics.Color SecondaryColor
+        public Microsoft.Xna.Framework.Color SecondaryColor
         {
             get
             {

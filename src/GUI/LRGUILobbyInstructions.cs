@@ -5,7 +5,6 @@ using Barrage.Language;
 using Microsoft.Xna.Framework;
 using Barrage;
 using LittleRacers.Logic;
-using Barrage.Global.Threading;
 
 namespace LittleRacers.GUI
 {

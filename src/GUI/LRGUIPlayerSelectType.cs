@@ -3,17 +3,6 @@ using Barrage.NewGUI;
 namespace LittleRacers.GUI
 {
     /// <summary>
-    /// The profile rule for joining. Live and Invited both require online profiles.
-    /// </summary>
-    enum PlayerTypes
-    {
-        All,
-        SignedIn,
-        LiveEnabled,
-        Invited
-    }
-
-    /// <summary>
     /// Carries the current profile rule from the section to its drawer.
     /// </summary>
     class LRGUIPlayerSelectType : GUIElement

@@ -4,11 +4,8 @@ namespace LittleRacers.GUI
 
     using Barrage.Language;
     using Barrage.NewGUI;
-    using Barrage.NewGUI.Storyboarding;
-    using LittleRacers.Graphics.Renderers;
     using LittleRacers.Logic;
     using Microsoft.Xna.Framework;
-    using Barrage.Global.Graphics.TextRendering;
 
 
     internal struct CarResults

@@ -1,16 +1,10 @@
-using Barrage.Scheduling;
 using Barrage.Global;
-using Barrage.Space;
 using Barrage.Elements;
 using Barrage.Sections;
 
-using Barrage.Animations;
 
-using Barrage.Items._3D;
 
-using Barrage.Ctrls;
 
-using Barrage.Lights;
 using Barrage.Meshes;
 using LittleRacers.Logic;
 

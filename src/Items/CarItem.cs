@@ -6,7 +6,6 @@ using Barrage.Items;
 using Microsoft.Xna.Framework.Graphics;
 using Barrage.Audios;
 using Barrage.Input;
-using LittleRacers.Clouds;
 
 namespace LittleRacers.Items
 {

@@ -9,10 +9,8 @@ using Barrage.Shaders;
 using Barrage.Meshes.Text;
 using LittleRacers.Shaders;
 using Microsoft.Xna.Framework.Audio;
-using Barrage.Sound;
 using Barrage.Scenes;
 using Barrage.Global;
-using LittleRacers.Meshes;
 
 namespace LittleRacers.Items
 {

@@ -1,5 +1,4 @@
 using System;
-using Barrage.Meshes.ParticleEmitters;
 using Barrage.Textures;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;

@@ -44,7 +44,7 @@ namespace LittleRacers.Items
 		
 		protected override void DoUpdate()
 		{
-			this.Visible = this.race.RaceState == RaceState.RaceFinished;
+			this.Visible = this.race.RaceState == RaceState.LastLapFinished;
 			
 			if (this.Visible)
 			{

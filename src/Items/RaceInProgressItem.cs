@@ -19,9 +19,9 @@ namespace LittleRacers.Items
 		
 		public RaceInProgressItem() 
 			: base(BitmapFontManager.Fonts["GUI"],
-			new TextBoxDrawProperties(HorizontalAlignment.CENTER,
+			new TextBoxDrawProperties(HorizontalAlignment.Center,
 				new Vector2(SIZE_X, SIZE_Y),
-				SCALE, VerticalAlignment.CENTER, Vector2.Zero))
+				SCALE, VerticalAlignment.Center, Vector2.Zero))
         {
 			// Centred box, 800 by 100, placed 200 units below the centre.
 			motion.Translation = new Vector3(POS_X, POS_Y, 0);

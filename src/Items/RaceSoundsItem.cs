@@ -95,7 +95,7 @@ namespace LittleRacers.Items
                         sounded1 = true;
                     }
                     break;
-                case RaceState.GO:
+                case RaceState.Racing:
                     if (!sounded0)
                     {
                         start0Audio.Start();

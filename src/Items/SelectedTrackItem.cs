@@ -3,10 +3,8 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Barrage.Elements;
-using Barrage.Meshes._2D;
 using Barrage.Global.Timer;
 using Barrage.Items._2D;
-using Barrage.Items._2D.Extended;
 using Barrage.Global;
 using Barrage.Textures;
 using LittleRacers.GUI;

@@ -17,7 +17,7 @@ namespace LittleRacers.Items
         LRGUITimeLeft timeLeft;
 
         public TimeLeftItem()
-            : base(Barrage.Meshes.Text.BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Center, new Vector2(SIZE_X, SIZE_Y), SCALE, VerticalAlignment.Middle, Vector2.Zero))
+            : base(Barrage.Meshes.Text.BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Center, new Vector2(SIZE_X, SIZE_Y), SCALE, VerticalAlignment.Center, Vector2.Zero))
         {
             motion.Translation = new Vector3(POS_X, POS_Y, 0f);
         }

@@ -1,4 +1,3 @@
-using Barrage.Ctrls;
 using Barrage.Items._2D;
 
 using Barrage.Global;
@@ -40,7 +39,7 @@ namespace LittleRacers.Items
                                       new Vector2(SIZE_X,
                                                   SIZE_Y),
                                       SCALE,
-                                      VerticalAlignment.Middle,
+                                      VerticalAlignment.Center,
                                       Vector2.Zero))
         {
             this.motion.Translation = new Vector3(POS_X, POS_Y, 0.0f);

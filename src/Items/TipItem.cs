@@ -23,7 +23,7 @@ namespace LittleRacers.Items
         public LRGUILoadingTip GUIItem { set { message = value; } }
 
         public TipItem()
-            : base(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Center, new Vector2(SIZE_X, SIZE_Y), SCALE, VerticalAlignment.Middle, Vector2.Zero))
+            : base(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Center, new Vector2(SIZE_X, SIZE_Y), SCALE, VerticalAlignment.Center, Vector2.Zero))
         {
             this.motion.Translation = new Vector3(POS_X, POS_Y, 0);
         }

@@ -5,6 +5,7 @@ using Barrage.Textures;
 using Barrage.Meshes;
 using Barrage.Global;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework;
 
 namespace LittleRacers.Items
 {
@@ -45,7 +46,7 @@ namespace LittleRacers.Items
         {
             // Tinted during the countdown and while the race is slowed down. Otherwise it fades
             // back to white.
-            bool isOut = race.RaceState == RaceState.COUNTING_DOWN || (race.RaceState == RaceState.RACING && race.IsSlowedDown);
+            bool isOut = race.RaceState == RaceState.Countdown || (race.RaceState == RaceState.Racing && race.IsSlowedDown);
             Color diffuse = isOut ? Color.SandyBrown : Color.White;
             // Frame-rate independent fade with factor 0.25 instead of an instant colour switch.
             Diffuse = new Color(GameMath.Damping(Diffuse.ToVector3(), diffuse.ToVector3(), 0.25f, Timer.DefaultTimer.LastIntervalSeconds));

@@ -62,37 +62,37 @@ namespace LittleRacers.Nodes
             this.racesTexts = new BasicTextBox[LIST_SIZE];
             for (int i = 0; i < LIST_SIZE; i++)
             {
-                nameTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(NAME_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+                nameTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(NAME_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Center, Vector2.Zero));
                 // Each row sits 40 units below the one before it, starting at y = 110.
                 nameTexts[i].Motion.Translation = new Vector3(NAME_X, TEXT_Y - TEXT_SIZE_Y * i, 0);
                 addElement(nameTexts[i]);
-                playersTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(PLAYERS_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+                playersTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(PLAYERS_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Center, Vector2.Zero));
                 playersTexts[i].Motion.Translation = new Vector3(PLAYERS_X, TEXT_Y - TEXT_SIZE_Y * i, 0);
                 addElement(playersTexts[i]);
-                classesTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(CLASS_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+                classesTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(CLASS_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Center, Vector2.Zero));
                 classesTexts[i].Motion.Translation = new Vector3(CLASS_X, TEXT_Y - TEXT_SIZE_Y * i, 0);
                 addElement(classesTexts[i]);
-                racesTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(RACES_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+                racesTexts[i] = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(RACES_SIZE_X, TEXT_SIZE_Y), TEXT_SCALE, VerticalAlignment.Center, Vector2.Zero));
                 racesTexts[i].Motion.Translation = new Vector3(RACES_X, TEXT_Y - TEXT_SIZE_Y * i, 0);
                 addElement(racesTexts[i]);
             }
 
-            titleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(NAME_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+            titleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(NAME_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Center, Vector2.Zero));
             titleText.Motion.Translation = new Vector3(NAME_X, TITLE_Y, 0);
             titleText.Text = LanguageManager.Texts["NAME"];
             titleText.Diffuse = TITLE_COLOR;
             addElement(titleText);
-            playersTitleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(PLAYERS_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+            playersTitleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(PLAYERS_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Center, Vector2.Zero));
             playersTitleText.Motion.Translation = new Vector3(PLAYERS_X, TITLE_Y, 0);
             playersTitleText.Text = LanguageManager.Texts["PLAYERS"];
             playersTitleText.Diffuse = TITLE_COLOR;
             addElement(playersTitleText);
-            classesTitleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(CLASS_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+            classesTitleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(CLASS_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Center, Vector2.Zero));
             classesTitleText.Motion.Translation = new Vector3(CLASS_X, TITLE_Y, 0);
             classesTitleText.Text = LanguageManager.Texts["CAR_CLASS"];
             classesTitleText.Diffuse = TITLE_COLOR;
             addElement(classesTitleText);
-            racesTitleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(RACES_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Middle, Vector2.Zero));
+            racesTitleText = new BasicTextBox(BitmapFontManager.Fonts["GUI"], new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(RACES_SIZE_X, TEXT_SIZE_Y), TITLE_SCALE, VerticalAlignment.Center, Vector2.Zero));
             racesTitleText.Motion.Translation = new Vector3(RACES_X, TITLE_Y, 0);
             racesTitleText.Text = LanguageManager.Texts["RACES"];
             racesTitleText.Diffuse = TITLE_COLOR;

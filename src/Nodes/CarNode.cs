@@ -11,8 +11,6 @@ using Barrage.Items._2D;
 using Barrage.Shaders;
 using LittleRacers.Logic;
 using LittleRacers.Items;
-using Barrage.Render.Renderers;
-using Barrage.Items._3D;
 using Rectangle = Barrage.Items._2D.Rectangle;
 
 namespace LittleRacers.Nodes
@@ -144,7 +142,7 @@ namespace LittleRacers.Nodes
         {
             if (car.Race != null)
             {
-                Visible = !(car.Race.RaceState == RaceState.PreStart);
+                Visible = !(car.Race.RaceState == RaceState.Loaded);
             }else{
                 Visible = true;
             }

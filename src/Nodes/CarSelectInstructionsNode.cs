@@ -79,7 +79,7 @@ namespace LittleRacers.Nodes
             addElement(imageRectangle);
 
             // The shared box is 130 wide at half scale, so long translations may wrap or clip.
-            TextBoxDrawProperties props = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Centered);
+            TextBoxDrawProperties props = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Center);
 
 
 

@@ -76,7 +76,7 @@ namespace LittleRacers.Nodes
                     HorizontalAlignment.Left,
                     new Vector2(TEXT_SIZE_X, TEXT_SIZE_Y),
                     TEXT_SCALE,
-                    VerticalAlignment.Middle,
+                    VerticalAlignment.Center,
                     Vector2.Zero
                 ));
                 nameTexts[i].Motion.Translation = new Vector3(TEXT_X_CENTER, TEXT_Y - i * INC_Y, 0.0f);
@@ -87,7 +87,7 @@ namespace LittleRacers.Nodes
                     HorizontalAlignment.Center,
                     new Vector2(POINTS_SIZE_X, TEXT_SIZE_Y),
                     TEXT_SCALE,
-                    VerticalAlignment.Middle,
+                    VerticalAlignment.Center,
                     Vector2.Zero
                 ));
                 pointsTexts[i].Motion.Translation = new Vector3(POINTS_X_CENTER, TEXT_Y - i * INC_Y, 0.0f);
@@ -98,7 +98,7 @@ namespace LittleRacers.Nodes
                     HorizontalAlignment.Center,
                     new Vector2(LAP_SIZE_X, TEXT_SIZE_Y),
                     TEXT_SCALE,
-                    VerticalAlignment.Middle,
+                    VerticalAlignment.Center,
                     Vector2.Zero
                 ));
                 bestLapTexts[i].Motion.Translation = new Vector3(LAP_X_CENTER, TEXT_Y - i * INC_Y, 0.0f);
@@ -130,7 +130,7 @@ namespace LittleRacers.Nodes
                     HorizontalAlignment.Left,
                     new Vector2(TEXT_SIZE_X, TEXT_SIZE_Y),
                     TEXT_SCALE,
-                    VerticalAlignment.Middle,
+                    VerticalAlignment.Center,
                     Vector2.Zero
                 ));
                 titleText[i].Motion.Translation = new Vector3(TEXT_X_CENTER, TITLE_Y, 0.0f);
@@ -143,7 +143,7 @@ namespace LittleRacers.Nodes
                     HorizontalAlignment.Center,
                     new Vector2(POINTS_SIZE_X, TEXT_SIZE_Y),
                     TEXT_SCALE,
-                    VerticalAlignment.Middle,
+                    VerticalAlignment.Center,
                     Vector2.Zero
                 ));
                 pointsTitleText[i].Motion.Translation = new Vector3(POINTS_X_CENTER, TITLE_Y, 0.0f);
@@ -156,7 +156,7 @@ namespace LittleRacers.Nodes
                     HorizontalAlignment.Center,
                     new Vector2(LAP_SIZE_X, TEXT_SIZE_Y),
                     TEXT_SCALE,
-                    VerticalAlignment.Middle,
+                    VerticalAlignment.Center,
                     Vector2.Zero
                 ));
                 lapTitleText[i].Motion.Translation = new Vector3(LAP_X_CENTER, TITLE_Y, 0.0f);

@@ -49,7 +49,7 @@ namespace LittleRacers.Nodes
             set { this.guiItem = value; }
         }
 
-        private Microsoft.Xna.Framework.Graphics.Color TITLE_COLOR = new Microsoft.Xna.Framework.Graphics.Color(255, 225, 61, 255);
+        private Microsoft.Xna.Framework.Color TITLE_COLOR = new Microsoft.Xna.Framework.Color(255, 225, 61, 255);
 
         public CreditsNode()
             : base()

@@ -51,7 +51,7 @@ namespace LittleRacers.Nodes
                     new TextBoxDrawProperties(HorizontalAlignment.Left, 
                                               new Vector2(TEXT_SIZE_X, TEXT_SIZE_Y),
                                               TEXT_SCALE,
-                                              VerticalAlignment.Middle,
+                                              VerticalAlignment.Center,
                                               Vector2.Zero));
 
                 // Rows step down from BASE_Y by INC_Y, so Y is 140, -40 and -220.

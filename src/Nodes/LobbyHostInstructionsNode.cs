@@ -53,7 +53,7 @@ namespace LittleRacers.Nodes
             imageRectangle = new Rectangle(TextureManager.Textures[IMAGE_TEXTURE], new Vector2(IMAGE_WIDTH, IMAGE_HEIGHT));
             addElement(imageRectangle);
 
-            TextBoxDrawProperties props = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Centered);
+            TextBoxDrawProperties props = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Center);
 
             BasicTextBox textBox;
 

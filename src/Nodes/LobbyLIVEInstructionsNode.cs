@@ -44,7 +44,7 @@ namespace LittleRacers.Nodes
 
             // Both labels share one set of draw properties, so they have the same size, scale and
             // left alignment.
-            TextBoxDrawProperties textBoxProps = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Middle, Vector2.Zero);
+            TextBoxDrawProperties textBoxProps = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Center, Vector2.Zero);
             BasicTextBox text = new BasicTextBox(BitmapFontManager.Fonts["GUI"], textBoxProps);
             // Each label starts 115 units right of its INVITE_X or CARD_X point in the image.
             text.Motion.Translation = new Vector3(INVITE_X + 115, TEXT_Y, 0f);

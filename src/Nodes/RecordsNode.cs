@@ -59,13 +59,13 @@ namespace LittleRacers.Nodes
             for (int i = 0; i < ELEMENT_NUMBER; i++)
             {
                 nameTexts[i] = new BasicText(BitmapFontManager.Fonts["GUI"],
-                    new TextDrawProperties(TEXT_SCALE, Vector2.Zero, HorizontalAlignment.LEFT));
+                    new TextDrawProperties(TEXT_SCALE, Vector2.Zero, HorizontalAlignment.Left));
                 // Rows go down the screen: row 0 at y 170, row 11 at 170 - 40 * 11 = -270.
                 nameTexts[i].Motion.Translation = new Vector3(75, TEXT_Y - INC_Y*i, 0.0f);
                 this.addElement(nameTexts[i]);
 
                 bestLapTexts[i] = new BasicText(BitmapFontManager.Fonts["GUI"],
-                    new TextDrawProperties(TEXT_SCALE, Vector2.Zero, HorizontalAlignment.RIGHT));
+                    new TextDrawProperties(TEXT_SCALE, Vector2.Zero, HorizontalAlignment.Right));
                 bestLapTexts[i].Motion.Translation = new Vector3(500, TEXT_Y - INC_Y*i, 0.0f);
 				addElement(bestLapTexts[i]);
 
@@ -88,14 +88,14 @@ namespace LittleRacers.Nodes
                 this.addElement(carImageRectangles[i]);
             }
             titleText = new BasicText(BitmapFontManager.Fonts["GUI"],
-                new TextDrawProperties(TITLE_SCALE, Vector2.Zero, HorizontalAlignment.LEFT));
+                new TextDrawProperties(TITLE_SCALE, Vector2.Zero, HorizontalAlignment.Left));
 			titleText.Motion.Translation = new Vector3(75, TITLE_Y, 0.0f);
             titleText.Text = LanguageManager.Texts["NAME"];
             titleText.Diffuse = TITLE_COLOR;
             this.addElement(titleText);
 
             lapTitleText = new BasicText(BitmapFontManager.Fonts["GUI"],
-                new TextDrawProperties(TITLE_SCALE, Vector2.Zero, HorizontalAlignment.RIGHT));
+                new TextDrawProperties(TITLE_SCALE, Vector2.Zero, HorizontalAlignment.Right));
 			lapTitleText.Motion.Translation = new Vector3(500, TITLE_Y, 0.0f);
             lapTitleText.Text = LanguageManager.Texts["BEST_LAP"];
             lapTitleText.Diffuse = TITLE_COLOR;

@@ -2,10 +2,8 @@ namespace LittleRacers.Nodes
 {
     using System.Collections.Generic;
     using Barrage;
-    using Barrage.Effects;
     using Barrage.Global;
     using Barrage.Items._2D;
-    using Barrage.Items._3D;
     using Barrage.Meshes;
     using Barrage.Meshes.Text;
     using Barrage.Shaders;
@@ -92,7 +90,7 @@ using Rectangle = Barrage.Items._2D.Rectangle;
                         HorizontalAlignment.Left, 
                         new Vector2(TEXT_SIZE_X, TEXT_SIZE_Y),
                         TEXT_SCALE,
-                        VerticalAlignment.Centered,
+                        VerticalAlignment.Center,
                         Vector2.Zero));
                 nameTexts[i].Motion.Translation = new Vector3(TEXT_X_CENTER, TEXT_Y - INC_Y * i, 0);
                 addElement(nameTexts[i]);
@@ -102,7 +100,7 @@ using Rectangle = Barrage.Items._2D.Rectangle;
                         HorizontalAlignment.Right, 
                         new Vector2(LAP_SIZE_X, TEXT_SIZE_Y),
                         TEXT_SCALE,
-                        VerticalAlignment.Centered,
+                        VerticalAlignment.Center,
                         Vector2.Zero));
                 bestLapTexts[i].Motion.Translation = new Vector3(LAP_X_CENTER, TEXT_Y - INC_Y * i, 0);
                 addElement(bestLapTexts[i]);
@@ -129,7 +127,7 @@ using Rectangle = Barrage.Items._2D.Rectangle;
                         HorizontalAlignment.Left,
                         new Vector2(TEXT_SIZE_X, TEXT_SIZE_Y),
                         TITLE_SCALE,
-                        VerticalAlignment.Centered,
+                        VerticalAlignment.Center,
                         Vector2.Zero));
                 titleText[i].Motion.Translation = new Vector3(TEXT_X_CENTER, TITLE_Y, 0);
                 titleText[i].Text = LanguageManager.Texts["NAME"];
@@ -142,7 +140,7 @@ using Rectangle = Barrage.Items._2D.Rectangle;
                         HorizontalAlignment.Right,
                         new Vector2(LAP_SIZE_X, TEXT_SIZE_Y),
                         TITLE_SCALE,
-                        VerticalAlignment.Centered,
+                        VerticalAlignment.Center,
                         Vector2.Zero));
                 lapTitleText[i].Motion.Translation = new Vector3(LAP_X_CENTER, TITLE_Y, 0);
                 lapTitleText[i].Text = LanguageManager.Texts["BEST_LAP"];

@@ -35,7 +35,7 @@ namespace LittleRacers.Nodes
                 HorizontalAlignment.Left,
                 new Vector2(TEXT_WIDTH, TEXT_HEIGHT),
                 TEXT_SCALE,
-                VerticalAlignment.Middle,
+                VerticalAlignment.Center,
                 Vector2.Zero
             );
             for (int i = 0; i < 4; i++)

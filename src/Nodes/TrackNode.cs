@@ -1,15 +1,11 @@
 using Barrage;
 using Microsoft.Xna.Framework;
 using Barrage.Meshes;
-using LittleRacers.Meshes;
 using LittleRacers.Shaders;
 using LittleRacers.Logic;
 using LittleRacers.Items;
-using LittleRacers.Effects;
 using Barrage.Meshes.Text;
 using Barrage.Shaders;
-using Barrage.Effects;
-using Barrage.Items._2D.Particles;
 using Microsoft.Xna.Framework.Graphics;
 using Barrage.Global;
 using Barrage.Textures;

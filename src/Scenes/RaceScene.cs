@@ -3,10 +3,8 @@ using Barrage.Elements.Cameras;
 using LittleRacers.Logic;
 using Microsoft.Xna.Framework;
 using LittleRacers.Nodes;
-using Barrage.Graphics.PostProcessing;
 using LittleRacers.Items;
 using Barrage.Global;
-using Barrage.Rendering.Nodes;
 using Barrage.Audios;
 
 namespace LittleRacers.Scenes

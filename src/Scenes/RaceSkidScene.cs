@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using LittleRacers.Nodes;
 using LittleRacers.Items;
 using System.Collections.Generic;
-using Barrage.Utils;
 
 namespace LittleRacers.Scenes
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Barrage.Audios.Songs;
 using Barrage.Elements;
 using Barrage.Global;
 using Barrage.Items;
@@ -61,7 +60,7 @@ namespace LittleRacers.Sections
                 // session is disposed first so a stale session is not left active.
                 switch (RaceLoader.GameMode)
                 {
-                    case GameMode.Campaign:
+                    case GameMode.Championship:
                         Engine.Game.NextGameSectionId = 20;
                         break;
 
@@ -92,7 +91,7 @@ namespace LittleRacers.Sections
                     };
 
                     // Add it
-                    if (RaceLoader.GameMode == GameMode.Campaign || RaceLoader.GameMode == GameMode.Multiplayer)
+                    if (RaceLoader.GameMode == GameMode.Championship || RaceLoader.GameMode == GameMode.Multiplayer)
                         ChampionshipManager.SetPlayerSelection(carSelection);
                     else
                         RaceLoader.SelectedCars.Add(carSelection);

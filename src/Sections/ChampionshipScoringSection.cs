@@ -18,7 +18,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return (int)SectionId.ChampionshipScoring;
+                return (int)GameState.ChampionshipScores;
             }
         }
 
@@ -43,11 +43,11 @@ namespace LittleRacers.Sections
             // the next race.
             if (ChampionshipManager.IsOver)
             {
-                Barrage.Global.Engine.Game.NextGameSectionId = (int)SectionId.MainMenu;
+                Barrage.Global.Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
             }
             else
             {
-                Barrage.Global.Engine.Game.NextGameSectionId = (int)SectionId.ChampionshipSetup;
+                Barrage.Global.Engine.Game.NextGameSectionId = (int)GameState.Loading;
             }
         }
 

@@ -1,9 +1,7 @@
 using Barrage;
-using Barrage.Sound;
 using Barrage.Textures;
 using Barrage.Input;
 using Barrage.Elements;
-using Barrage.Scenes._3D_2D;
 using Barrage.Language;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;

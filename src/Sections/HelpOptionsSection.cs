@@ -12,17 +12,14 @@ using Barrage.NewGUI.Elements;
 using Barrage.Items._2D;
 using Barrage.Elements;
 using Barrage.Shaders;
-using Barrage.RenderProcesses;
 
 using LittleRacers;
 using LittleRacers.Config;
 using Barrage.Input;
 using Barrage.Language;
 using Barrage.Meshes.Text;
-using LittleRacers.Language;
 using LittleRacers.GUI;
 using LittleRacers.Items;
-using Barrage.Scenes.Transitions;
 
 namespace LittleRacers.Sections
 {
@@ -34,7 +31,7 @@ namespace LittleRacers.Sections
 	{
 		public override int Id
 		{
-			get { return (int) GameSectionIds.HELP;}
+			get { return (int) GameState.HelpOptions;}
 		}
 
 		public HelpOptionsSection() : base("HelpOptions")
@@ -53,32 +50,32 @@ namespace LittleRacers.Sections
 		// CALLBACKS //
 		public void BackButtonClick(string buttonId, PlayerIndex whoPressed)
 		{
-			Engine.Game.NextGameSectionId = (int)GameSectionIds.MENU;
+			Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
 		}
 
 		public void SettingsButtonClick(string buttonId, PlayerIndex whoPressed)
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.SETTINGS;
+			Engine.Game.NextGameSectionId = (int) GameState.Settings;
 		}
 		
 		public void RecordsButtonClick(string buttonId, PlayerIndex whoPressed)
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.RECORDS;
+			Engine.Game.NextGameSectionId = (int) GameState.Records;
 		}
 		
 		public void HowToPlayButtonClick(string buttonId, PlayerIndex whoPressed)
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.HOW_TO_PLAY_CONTROLS;
+			Engine.Game.NextGameSectionId = (int) GameState.HowToPlay_Begin;
 		}
 		
 		public void TipsButtonClick(string buttonId, PlayerIndex whoPressed)
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.TIPS;
+			Engine.Game.NextGameSectionId = (int) GameState.Tips;
 		}
 
 		public void CreditsButtonClick(string buttonId, PlayerIndex whoPressed)
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.CREDITS;
+			Engine.Game.NextGameSectionId = (int) GameState.Credits;
 		}
 		
 		protected override void initScenes()

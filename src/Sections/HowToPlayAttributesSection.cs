@@ -12,10 +12,6 @@ using Barrage.Language;
 using Barrage.Meshes.Text;
 using Barrage.Scenes;
 
-using FarseerPhysics.Dynamics;
-using FarseerPhysics.Dynamics.Contacts;
-using FarseerPhysics.Factories;
-using FarseerPhysics.Common;
 
 using LittleRacers.GUI;
 
@@ -28,7 +24,7 @@ namespace LittleRacers.Sections
 	{
 		public override int Id
 		{
-			get { return (int) GameSectionIds.HOW_TO_PLAY_ATTRIBUTES;}
+			get { return (int) GameState.HowToPlay_Attributes;}
 		}
 	
 		public HowToPlayAttributesSection()
@@ -47,12 +43,12 @@ namespace LittleRacers.Sections
 		
 		private void GoBack()
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.HOW_TO_PLAY_RULES;
+			Engine.Game.NextGameSectionId = (int) GameState.HowToPlay_Cars;
 		}
 		
 		private void GoForward()
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.HOW_TO_PLAY_ON_YOUR_MARK;
+			Engine.Game.NextGameSectionId = (int) GameState.HowToPlay_Race;
 		}
 		
 		public override void MainLoop()

@@ -15,7 +15,7 @@ namespace LittleRacers.Sections
     /// </summary>
     class HowToPlayBeginSection : GUISection
     {
-        public override int Id { get { return (int)Sections.HowToPlayBegin; } }
+        public override int Id { get { return (int)GameState.HowToPlay_Begin; } }
 
         public HowToPlayBeginSection()
             : base("HowToPlay_Begin")
@@ -34,12 +34,12 @@ namespace LittleRacers.Sections
 
         private void GoBack()
         {
-            Engine.Game.NextGameSectionId = (int)Sections.HelpOptionsMenu;
+            Engine.Game.NextGameSectionId = (int)GameState.HelpOptions;
         }
 
         private void GoForward()
         {
-            Engine.Game.NextGameSectionId = (int)Sections.HowToPlayMovement;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Cars;
         }
 
         public override void MainLoop()

@@ -23,7 +23,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return (int)SectionId.HowToPlayCars;
+                return (int)GameState.HowToPlay_Cars;
             }
         }
 
@@ -46,13 +46,13 @@ namespace LittleRacers.Sections
 
         private void GoBack()
         {
-            Engine.Game.NextGameSectionId = (int)SectionId.HowToPlayBasics;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Begin;
         }
 
 
         private void GoForward()
         {
-            Engine.Game.NextGameSectionId = (int)SectionId.HowToPlayGUI;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Attributes;
         }
 
         public override void MainLoop()

@@ -23,7 +23,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return (int)SectionId.HowToPlayRace;
+                return (int)GameState.HowToPlay_Race;
             }
         }
 
@@ -46,13 +46,13 @@ namespace LittleRacers.Sections
 
         private void GoBack()
         {
-            Engine.Game.NextGameSectionId = (int)SectionId.HowToPlayGUI;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Attributes;
         }
 
 
         private void GoForward()
         {
-            Engine.Game.NextGameSectionId = (int)SectionId.HowToPlaySetup;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Tips;
         }
 
         public override void MainLoop()

@@ -10,7 +10,6 @@ using Barrage;
 using Barrage.Sections;
 using Barrage.Input;
 using Barrage.NewGUI;
-using Barrage.NewGUI.Transitions;
 using Barrage.NewGUI.Elements;
 using Barrage.Language;
 using LittleRacers.GUI;
@@ -18,10 +17,7 @@ using Keyboard = Barrage.Input.Keyboard;
 
 namespace LittleRacers.Sections
 {
-    using Barrage.Cameras;
     using Barrage.Elements;
-    using Barrage.Items._3D;
-    using Barrage.Render.Renderers;
     using Barrage.Textures;
     using LittleRacers.Nodes;
     using LittleRacers.Logic;

@@ -15,7 +15,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return (int)GameSections.TITLE;
+                return (int)GameState.SplashScreen2;
             }
         }
 
@@ -35,7 +35,7 @@ namespace LittleRacers.Sections
         /// </summary>
         protected override void GoToNextSection()
         {
-            Engine.Game.NextGameSectionId = (int)GameSections.MAIN_MENU;
+            Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
         }
 
         public override void Dispose()

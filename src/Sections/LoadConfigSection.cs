@@ -21,7 +21,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return (int)GameState.LOAD_CONFIG; }
+            get { return (int)GameState.LoadConfig; }
         }
 
         protected override void initScenes()
@@ -31,7 +31,7 @@ namespace LittleRacers.Sections
         protected override void initRenderProcesses()
         {
             base.initRenderProcesses();
-            RenderProcesses[0].FinalRenderPass.BackgroundColor = Microsoft.Xna.Framework.Graphics.Color.Black;
+            RenderProcesses[0].FinalRenderPass.BackgroundColor = Microsoft.Xna.Framework.Color.Black;
         }
 
         public override void MainLoop()
@@ -69,7 +69,7 @@ namespace LittleRacers.Sections
         {
             GameConfig.LoadConfig();
 
-            Engine.Game.NextGameSectionId = (int)GameState.LOAD_SCREEN;
+            Engine.Game.NextGameSectionId = (int)GameState.SplashScreen1;
 
             ((LittleRacersGame)Engine.Game).StartPreloadTextures();
             ((LittleRacersGame)Engine.Game).SetupInvites();

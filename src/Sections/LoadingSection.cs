@@ -1,7 +1,6 @@
 namespace LittleRacers.Sections
 {
     using System;
-    using Barrage.GUI;
     using Barrage.Items._2D;
     using Barrage.Global;
     using Barrage.Language;
@@ -34,7 +33,7 @@ using Barrage.Input;
             Layout.Add(new LRGUILoadingTip(Layout));
         }
 
-        public override int Id { get { return (int)Sections.Loading; } }
+        public override int Id { get { return (int)GameState.Loading; } }
 
         protected override void initScenes()
         {
@@ -103,7 +102,7 @@ using Barrage.Input;
             {
                 if (section == null)
                 {
-                    Engine.Game.NextGameSectionId = (int)Sections.MainMenu;
+                    Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
                 }
                 else
                 {

@@ -5,7 +5,6 @@ using LittleRacers.Logic;
 using Microsoft.Xna.Framework.Input;
 using Barrage.Input;
 using Barrage.Global;
-using Barrage.Rendering;
 using Microsoft.Xna.Framework.Net;
 using LittleRacers.GUI;
 using Barrage.NewGUI;
@@ -52,7 +51,7 @@ namespace LittleRacers.Sections
         {
             get 
             {
-                return (int)GameSections.LOBBY;
+                return (int)GameState.Lobby;
             }
         }
 
@@ -77,7 +76,7 @@ namespace LittleRacers.Sections
 
         private void OnGameStart()
         {
-            Engine.Game.NextGameSectionId = (int)GameSections.GAMEPLAY;
+            Engine.Game.NextGameSectionId = (int)GameState.Loading;
         }
 
         /// <summary>
@@ -85,7 +84,7 @@ namespace LittleRacers.Sections
         /// </summary>
         public void Back()
         {
-            Engine.Game.NextGameSectionId = (int)GameSections.MULTIPLAYER_MENU;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerModeSelect;
             if (Multiplayer.Active)
             {
                 Multiplayer.Dispose();

@@ -9,17 +9,12 @@ using Barrage.Global;
 using Barrage;
 using Barrage.Input;
 using Barrage.NewGUI;
-using Barrage.NewGUI.Transitions;
 using Barrage.NewGUI.Elements;
 using Barrage.Language;
 using Barrage.Textures;
-using Barrage.Render.Renderers;
 using Barrage.Items;
-using Barrage.Sounds;
-using Barrage.Global.Audio;
 using Barrage.Sections;
 using LittleRacers.GUI;
-using Barrage.Global.Graphics.TextRendering;
 
 namespace LittleRacers.Sections
 {

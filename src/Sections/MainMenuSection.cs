@@ -1,20 +1,14 @@
 namespace LittleRacers.Sections
 {
     using System.Collections.Generic;
-    using Barrage.Effects;
-    using Barrage.GUI;
-    using Barrage.GUI.Elements;
     using Barrage.Global;
     using Barrage.Meshes;
     using Barrage.Meshes.Text;
-    using Barrage.Models;
     using Barrage.Shaders;
     using Barrage.Textures;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using Logic;
-    using Hit = Barrage.Scripting.Body.Hit;
-    using Barrage.GUI.Animation;
     using Barrage.Language;
     using Barrage.Items._2D;
     using Microsoft.Xna.Framework.Input;
@@ -37,7 +31,7 @@ namespace LittleRacers.Sections
 
         long startTime;
 
-        public override int Id { get { return (int)Sections.MainMenu; } }
+        public override int Id { get { return (int)GameState.MainMenu; } }
 
         public MainMenuSection()
             : base("MainMenu")
@@ -87,7 +81,7 @@ namespace LittleRacers.Sections
 
         public void HelpOptionsButtonClick(string buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = (int)Sections.HelpOptionsMenu;
+            Engine.Game.NextGameSectionId = (int)GameState.HelpOptions;
         }
 
         public void QuickRaceButtonClick(string buttonId, PlayerIndex whoPressed)
@@ -107,7 +101,7 @@ namespace LittleRacers.Sections
                 return;
             }
             RaceLoader.GameMode = Logic.GameMode.Multiplayer;
-            Engine.Game.NextGameSectionId = (int)Sections.MultiplayerMenu;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerTypeSelect;
         }
 
         public void ChampionshipButtonClick(string buttonId, PlayerIndex whoPressed)
@@ -123,7 +117,7 @@ namespace LittleRacers.Sections
 
         public void PurchaseButtonClick(string buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = (int)Sections.PurchaseOptions;
+            Engine.Game.NextGameSectionId = (int)GameState.Purchase;
         }
 
         protected override void initScenes()
@@ -159,7 +153,7 @@ namespace LittleRacers.Sections
                 // into the attract race.
                 RaceLoader.PlayerIndices = new List<PlayerIndex>();
                 RaceLoader.SetupQuickRace();
-                Engine.Game.NextGameSectionId = (int)Sections.Loading;
+                Engine.Game.NextGameSectionId = (int)GameState.Loading;
             }
 
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)

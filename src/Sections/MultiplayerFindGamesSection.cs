@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Barrage.NewGUI;
 using LittleRacers.GUI;
-using Barrage.Tasks;
 using Microsoft.Xna.Framework.GamerServices;
 using Barrage.Language;
 using Microsoft.Xna.Framework;

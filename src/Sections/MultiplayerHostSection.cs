@@ -23,7 +23,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return (int)SectionId.MultiplayerHost;
+                return (int)GameState.MultiplayerHost;
             }
         }
 
@@ -89,14 +89,14 @@ namespace LittleRacers.Sections
             // -1 stands for any class and is passed on as-is when cast to CarClass in
             // ContinueButtonClick.
             classSelector.addOption(-1, LanguageManager.Texts["CLASS_ANY"]);
-            classSelector.addOption((int)CarClass.W10, CarClass.W10.ToString());
-            classSelector.addOption((int)CarClass.W11, CarClass.W11.ToString());
-            classSelector.addOption((int)CarClass.W50, CarClass.W50.ToString());
-            classSelector.addOption((int)CarClass.W120, CarClass.W120.ToString());
-            classSelector.addOption((int)CarClass.W210, CarClass.W210.ToString());
-            classSelector.addOption((int)CarClass.W670, CarClass.W670.ToString());
-            classSelector.addOption((int)CarClass.W2000, CarClass.W2000.ToString());
-            classSelector.addOption((int)CarClass.W10000, CarClass.W10000.ToString());
+            classSelector.addOption((int)CarClass.Light, CarClass.Light.ToString());
+            classSelector.addOption((int)CarClass.Medium, CarClass.Medium.ToString());
+            classSelector.addOption((int)CarClass.Heavy, CarClass.Heavy.ToString());
+            classSelector.addOption((int)CarClass.BasicProto, CarClass.BasicProto.ToString());
+            classSelector.addOption((int)CarClass.AdvancedProto, CarClass.AdvancedProto.ToString());
+            classSelector.addOption((int)CarClass.Classic, CarClass.Classic.ToString());
+            classSelector.addOption((int)CarClass.TruckRally, CarClass.TruckRally.ToString());
+            classSelector.addOption((int)CarClass.Formula, CarClass.Formula.ToString());
             classSelector.CurrentOption = GameConfig.MultiplayerOptions.carClass;
         }
 
@@ -124,7 +124,7 @@ namespace LittleRacers.Sections
 
         public void BackButtonClick(string buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = (int)SectionId.Multiplayer;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerModeSelect;
         }
 
         public void ContinueButtonClick(string buttonId, PlayerIndex whoPressed)
@@ -148,7 +148,7 @@ namespace LittleRacers.Sections
             // reports success.
             if (Multiplayer.SetupMultiplayer(hostMode, playerSelector.CurrentOption, carClass, raceSelector.CurrentOption, lapSelector.CurrentOption, (GridPosition)gridSelector.CurrentOption, handicapSelector.CurrentOption == 1))
             {
-                Engine.Game.NextGameSectionId = (int)SectionId.Track;
+                Engine.Game.NextGameSectionId = (int)GameState.CarSelect;
             }
         }
 

@@ -2,7 +2,6 @@ namespace LittleRacers.Sections
 {
     using System;
     using System.Linq;
-    using Barrage.GUI;
     using Barrage.Items._2D;
     using Barrage.Global;
     using Barrage.Language;
@@ -39,7 +38,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return (int)Sections.JoinInvitation; }
+            get { return (int)GameState.MultiplayerJoinInvited; }
         }
 
         protected override void initScenes()
@@ -75,7 +74,7 @@ namespace LittleRacers.Sections
 
         private void Back()
         {
-            Engine.Game.NextGameSectionId = (int)Sections.MainMenu;
+            Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
         }
 
         public override void MainLoop()
@@ -105,7 +104,7 @@ namespace LittleRacers.Sections
                     loadingMessage.Text = LanguageManager.Texts["FOUND"];
                     // Only a successful join moves on to car selection; a failure leaves the error
                     // text up until the player backs out.
-                    Engine.Game.NextGameSectionId = (int)Sections.JoinInvitationSelectCar;
+                    Engine.Game.NextGameSectionId = (int)GameState.CarSelect;
                 }
             }
 

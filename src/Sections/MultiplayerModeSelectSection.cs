@@ -89,7 +89,7 @@ namespace LittleRacers.Sections
             // Going back returns to player select with the matching player type, so ranked flow
             // stays ranked.
             section.PlayerType = (Multiplayer.SessionType == NetworkSessionType.PlayerMatch) ?
-                GUI.PlayerTypes.MultiplayerRanked : GUI.PlayerTypes.Multiplayer;
+                GUI.PlayerTypes.LiveEnabled : GUI.PlayerTypes.SignedIn;
 
             Engine.Game.NextGameSection = section;
         }

@@ -24,7 +24,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return (int)Sections.PlayerSelect; }
+            get { return (int)GameState.PlayerSelect; }
         }
 
         /// <summary>
@@ -91,21 +91,21 @@ namespace LittleRacers.Sections
             {
                 case GameMode.QuickRace:
                     RaceLoader.SetupQuickRace();
-                    Engine.Game.NextGameSectionId = (int)Sections.TrackSelect;
+                    Engine.Game.NextGameSectionId = (int)GameState.TrackSelect;
                     break;
-                case GameMode.TimeTrial:
-                    Engine.Game.NextGameSectionId = (int)Sections.TimeTrialMenu;
+                case GameMode.RaceStart:
+                    Engine.Game.NextGameSectionId = (int)GameState.TrackSelect;
                     break;
-                case GameMode.ArcadeChampionship:
-                    Engine.Game.NextGameSectionId = (int)Sections.ChampionshipSelect;
+                case GameMode.Championship:
+                    Engine.Game.NextGameSectionId = (int)GameState.StartChampionship;
                     break;
                 // An invited player goes straight to the lobby. Anyone else who is in invite mode
                 // moves on to set up a session race.
-                case GameMode.GameInvite:
+                case GameMode.Multiplayer:
                     if (PlayerType == PlayerTypes.Invited)
-                        Engine.Game.NextGameSectionId = (int)Sections.MultiplayerLobby;
+                        Engine.Game.NextGameSectionId = (int)GameState.MultiplayerJoinInvited;
                     else
-                        Engine.Game.NextGameSectionId = (int)Sections.SessionQuickRaceSetup;
+                        Engine.Game.NextGameSectionId = (int)GameState.MultiplayerModeSelect;
                     break;
             }
         }
@@ -114,15 +114,15 @@ namespace LittleRacers.Sections
         {
             // Leaving invite mode shuts down any network session that is running before going back
             // to the multiplayer type screen.
-            if (RaceLoader.GameMode == GameMode.GameInvite)
+            if (RaceLoader.GameMode == GameMode.Multiplayer)
             {
                 if (Multiplayer.Active)
                     Multiplayer.Dispose();
-                Engine.Game.NextGameSectionId = (int)Sections.MultiPlayerTypeSelect;
+                Engine.Game.NextGameSectionId = (int)GameState.MultiplayerTypeSelect;
             }
             else
             {
-                Engine.Game.NextGameSectionId = (int)Sections.MainMenu;
+                Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
             }
         }
 
@@ -208,7 +208,7 @@ namespace LittleRacers.Sections
     {
         public override int Id
         {
-            get { return (int)Sections.MultiPlayerTypeSelect; }
+            get { return (int)GameState.MultiplayerTypeSelect; }
         }
 
         public MultiplayerTypeSelectSection()
@@ -221,7 +221,7 @@ namespace LittleRacers.Sections
 
         public void BackButtonClick(string buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = (int)Sections.MainMenu;
+            Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
         }
 
         public void XboxLiveButtonClick(string buttonId, PlayerIndex whoPressed)

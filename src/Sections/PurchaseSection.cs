@@ -17,7 +17,7 @@ namespace LittleRacers.Sections
 	{
 		public override int Id
 		{
-			get { return (int) GameSectionIds.PURCHASE;}
+			get { return (int) GameState.Purchase;}
 		}
 		
 		public PurchaseSection() : base("Purchase")
@@ -31,7 +31,7 @@ namespace LittleRacers.Sections
 		
 		private void GoBack()
 		{
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.MENU;
+			Engine.Game.NextGameSectionId = (int) GameState.MainMenu;
 		}
 		
 		private void Buy(PlayerIndex pressed)

@@ -1,10 +1,6 @@
 using Barrage.Elements;
 using LittleRacers.Scenes;
 using Barrage.Render;
-using Barrage.Elements.Common;
-using Barrage.Render.Passes;
-using Barrage.Render.Processors;
-using Barrage.Elements._3D;
 using Barrage.Meshes;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -165,7 +161,7 @@ namespace LittleRacers.Sections
 
                 Engine.Game.NextGameSectionId = 0;
             }
-            else if (RaceLoader.GameMode == GameMode.TimeTrials && Gamepad.AnyButtonReleased())
+            else if (RaceLoader.GameMode == GameMode.Attract && Gamepad.AnyButtonReleased())
             {
                 TextureManager.UnloadTexture("Tracks/Textures/" + race.Track.Texture);
                 race.Dispose();
@@ -176,15 +172,15 @@ namespace LittleRacers.Sections
             {
                 switch (RaceLoader.GameMode)
                 {
-                    case GameMode.ChampionshipSingleplayer:
+                    case GameMode.Championship:
                         ChampionshipManager.RaceFinished(race.FinishedCarSelections, race.BestLapCar);
                         Engine.Game.NextGameSection = new ChampionshipScoringSection(race);
                         break;
-                    case GameMode.PracticeSingleplayer:
-                    case GameMode.PracticeSplitScreen:
+                    case GameMode.QuickRace:
+                    case GameMode.RaceStart:
                         Engine.Game.NextGameSection = new ScoringSection(race);
                         break;
-                    case GameMode.TimeTrials:
+                    case GameMode.Attract:
                         Engine.Game.NextGameSectionId = 0;
                         break;
                     case GameMode.Multiplayer:

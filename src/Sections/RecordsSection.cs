@@ -44,14 +44,14 @@ namespace LittleRacers.Sections
             // Option -1 stands for any class and is chosen by default, so it has to be added
             // before CurrentOption is set to -1.
             classSelector.addOption(-1, LanguageManager.Texts["CLASS_ANY"]);
-            classSelector.addOption((int)CarClass.BigRed, CarClass.BigRed.ToString());
-            classSelector.addOption((int)CarClass.AeroBull, CarClass.AeroBull.ToString());
-            classSelector.addOption((int)CarClass.LoneStar, CarClass.LoneStar.ToString());
-            classSelector.addOption((int)CarClass.Wet, CarClass.Wet.ToString());
-            classSelector.addOption((int)CarClass.Musclecar, CarClass.Musclecar.ToString());
-            classSelector.addOption((int)CarClass.BuggyTrax, CarClass.BuggyTrax.ToString());
-            classSelector.addOption((int)CarClass.Cherry, CarClass.Cherry.ToString());
-            classSelector.addOption((int)CarClass.Oldschool, CarClass.Oldschool.ToString());
+            classSelector.addOption((int)CarClass.Light, CarClass.Light.ToString());
+            classSelector.addOption((int)CarClass.Medium, CarClass.Medium.ToString());
+            classSelector.addOption((int)CarClass.Heavy, CarClass.Heavy.ToString());
+            classSelector.addOption((int)CarClass.BasicProto, CarClass.BasicProto.ToString());
+            classSelector.addOption((int)CarClass.AdvancedProto, CarClass.AdvancedProto.ToString());
+            classSelector.addOption((int)CarClass.Classic, CarClass.Classic.ToString());
+            classSelector.addOption((int)CarClass.TruckRally, CarClass.TruckRally.ToString());
+            classSelector.addOption((int)CarClass.Formula, CarClass.Formula.ToString());
             classSelector.CurrentOption = -1;
         }
                 

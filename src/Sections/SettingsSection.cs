@@ -16,16 +16,13 @@ using Barrage.NewGUI.Elements;
 using Barrage.Items._2D;
 using Barrage.Elements;
 using Barrage.Shaders;
-using Barrage.RenderProcesses;
 
 using LittleRacers.Config;
 using LittleRacers.GUI;
 using Barrage.Input;
 using Barrage.Language;
 using Barrage.Meshes.Text;
-using LittleRacers.Language;
 using LittleRacers.Items;
-using Barrage.Scenes.Transitions;
 
 namespace LittleRacers.Sections
 {
@@ -40,7 +37,7 @@ namespace LittleRacers.Sections
 
 		public override int Id
 		{
-			get { return (int)GameSectionIds.MENU; }
+			get { return (int)GameState.MainMenu; }
 		}
 
 		public SettingsSection()
@@ -76,7 +73,7 @@ namespace LittleRacers.Sections
 			// Re-entering the settings section rebuilds the screen with the newly chosen
 			// language's texts.
 			LanguageManager.Language = LanguageManager.AvailableLanguages[selection].Key;
-			Engine.Game.NextGameSectionId = (int) GameSectionIds.SETTINGS;
+			Engine.Game.NextGameSectionId = (int) GameState.Settings;
 		}
 		
 		private void FillVolumes()
@@ -125,7 +122,7 @@ namespace LittleRacers.Sections
 		{
 			// Settings are saved when leaving the screen, not on each change.
 			GameConfig.SaveConfig();
-			Engine.Game.NextGameSectionId = (int)GameSectionIds.HELP;
+			Engine.Game.NextGameSectionId = (int)GameState.HelpOptions;
 		}
 		
 		protected override void initScenes()

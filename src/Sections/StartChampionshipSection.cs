@@ -1,6 +1,5 @@
 using Barrage.NewGUI;
 using Barrage.NewGUI.Elements;
-using Barrage.Utils;
 using Microsoft.Xna.Framework;
 using Barrage.Global;
 using Barrage;
@@ -30,7 +29,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return (int)RaceSections.STARTCHAMPIONSHIP; }
+            get { return (int)GameState.StartChampionship; }
         }
 
         public StartChampionshipSection()
@@ -87,24 +86,24 @@ namespace LittleRacers.Sections
             gridSelector = (GUISelector)Layout.Elements["GRID_SELECT"];
             // Option ids are the GridPosition values and are cast back to GridPosition on
             // Continue.
-            gridSelector.addOption((int)GridPosition.RANDOM, LanguageManager.Texts["GRID_RANDOM"]);
-            gridSelector.addOption((int)GridPosition.SCORE, LanguageManager.Texts["GRID_SCORE"]);
-            gridSelector.addOption((int)GridPosition.INVSCORE, LanguageManager.Texts["GRID_INVSCORE"]);
+            gridSelector.addOption((int)GridPosition.Random, LanguageManager.Texts["GRID_RANDOM"]);
+            gridSelector.addOption((int)GridPosition.Score, LanguageManager.Texts["GRID_SCORE"]);
+            gridSelector.addOption((int)GridPosition.InvScore, LanguageManager.Texts["GRID_INVSCORE"]);
             gridSelector.CurrentOption = GameConfig.ChampionshipOptions.grid;
         }
 
         private void FillCarClasses()
         {
             classSelector = (GUISelector)Layout.Elements["CLASS_SELECT"];
-            classSelector.addOption((int)CarClass.NOCLASS, LanguageManager.Texts["CLASS_ANY"]);
-            classSelector.addOption((int)CarClass.F5, CarClass.F5.ToString());
-            classSelector.addOption((int)CarClass.F4, CarClass.F4.ToString());
-            classSelector.addOption((int)CarClass.F3, CarClass.F3.ToString());
-            classSelector.addOption((int)CarClass.F2, CarClass.F2.ToString());
-            classSelector.addOption((int)CarClass.F1, CarClass.F1.ToString());
-            classSelector.addOption((int)CarClass.FFORMULA, CarClass.FFORMULA.ToString());
-            classSelector.addOption((int)CarClass.FSUPERIOR, CarClass.FSUPERIOR.ToString());
-            classSelector.addOption((int)CarClass.FLEGEND, CarClass.FLEGEND.ToString());
+            classSelector.addOption((int)CarClass.UNKNOWN, LanguageManager.Texts["CLASS_ANY"]);
+            classSelector.addOption((int)CarClass.Light, CarClass.Light.ToString());
+            classSelector.addOption((int)CarClass.Medium, CarClass.Medium.ToString());
+            classSelector.addOption((int)CarClass.Heavy, CarClass.Heavy.ToString());
+            classSelector.addOption((int)CarClass.BasicProto, CarClass.BasicProto.ToString());
+            classSelector.addOption((int)CarClass.AdvancedProto, CarClass.AdvancedProto.ToString());
+            classSelector.addOption((int)CarClass.Classic, CarClass.Classic.ToString());
+            classSelector.addOption((int)CarClass.TruckRally, CarClass.TruckRally.ToString());
+            classSelector.addOption((int)CarClass.Formula, CarClass.Formula.ToString());
             // RANDOM is a selector option, not a class sent to the championship; it is resolved to
             // a real class when Continue is pressed.
             classSelector.addOption((int)CarClass.RANDOM, LanguageManager.Texts["RANDOM"]);
@@ -166,7 +165,7 @@ namespace LittleRacers.Sections
 				iaSelector.CurrentOption, iaDifficulty.CurrentOption,
 				handicapSelector.CurrentOption);
 			GameConfig.SaveConfig();
-            Engine.Game.NextGameSectionId = (int)RaceSections.MAIN;
+            Engine.Game.NextGameSectionId = (int)GameState.CarSelect;
         }
 
         public override void MainLoop()

@@ -12,7 +12,6 @@ using Barrage.Global;
 using Barrage;
 using Barrage.Input;
 using Barrage.NewGUI;
-using Barrage.NewGUI.Transitions;
 using Barrage.NewGUI.Elements;
 using Barrage.Language;
 using LittleRacers.GUI;

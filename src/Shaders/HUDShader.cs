@@ -1,9 +1,6 @@
 using Microsoft.Xna.Framework.Graphics;
 
-using Barrage.Rendering;
-using Barrage.GameCore;
 using Barrage.Shaders;
-using Barrage.Posteffects;
 
 using LittleRacers.Shaders;
 

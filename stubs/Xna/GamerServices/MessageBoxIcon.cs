@@ -1,0 +1,15 @@
+// Stand-in for XNA's Microsoft.Xna.Framework.GamerServices.MessageBoxIcon.
+
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    /// <summary>
+    /// The icon of a guide message box (printed as a word here).
+    /// </summary>
+    public enum MessageBoxIcon
+    {
+        None,
+        Error,
+        Warning,
+        Alert,
+    }
+}

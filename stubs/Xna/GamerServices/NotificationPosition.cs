@@ -1,0 +1,20 @@
+// Stand-in for XNA's Microsoft.Xna.Framework.GamerServices.NotificationPosition.
+
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    /// <summary>
+    /// Where guide notifications would pop up.
+    /// </summary>
+    public enum NotificationPosition
+    {
+        TopLeft,
+        TopCenter,
+        TopRight,
+        CenterLeft,
+        Center,
+        CenterRight,
+        BottomLeft,
+        BottomCenter,
+        BottomRight,
+    }
+}
