@@ -6,6 +6,9 @@ using Barrage.Items;
 using Microsoft.Xna.Framework.Graphics;
 using Barrage.Audios;
 using Barrage.Input;
+using Barrage.Shaders;
+using Barrage.Textures;
+using Microsoft.Xna.Framework.Audio;
 
 namespace LittleRacers.Items
 {
@@ -29,6 +32,46 @@ namespace LittleRacers.Items
         // Local and network cars aren't mute
         bool isLocal;
         bool isNetwork;
+
+        public CarItem(Car car, bool dashboardMode)
+        {
+            this.car = car;
+            this.dashboardMode = dashboardMode;
+            isLocal = car is PlayerCar;
+
+            // The car's texture, colour mask and pattern, tinted with its two colours; the float
+            // parameter is the opacity that DoUpdate eases.
+            mesh = new Sized2DRectangleMesh(Car.Size, TextureManager.LoadTexture("Cars/Textures/" + car.Data.Texture));
+            mesh.FirstMaterial.Textures.Add(TextureManager.LoadTexture("Cars/Textures/" + car.Data.ColorTexture));
+            mesh.FirstMaterial.Textures.Add(TextureManager.LoadTexture("Cars/Patterns/" +
+                RaceLoader.CarPatternsList[car.Selection.Pattern]));
+            mesh.FirstMaterial.Vector4Parameters.Add(car.Selection.PrimaryColor.ToVector4());
+            mesh.FirstMaterial.Vector4Parameters.Add(car.Selection.SecondaryColor.ToVector4());
+            mesh.FirstMaterial.FloatParameters.Add(1);
+            mesh.Shader = ShaderManager.Shaders["CAR"];
+            addMesh(mesh);
+
+            if (!dashboardMode)
+            {
+                engineAudio = LoadAudio("Sounds/Engine");
+                skidAudio = LoadAudio("Sounds/Skid");
+                if (isLocal || isNetwork)
+                    hornAudio = LoadAudio("Sounds/Horn");
+                collisionAudio = new SimpleAudio(Engine.ContentManager.Load<SoundEffect>("Sounds/Crash"));
+                addAudio(collisionAudio);
+                car.OnCollision += OnCarCollision;
+            }
+        }
+
+        /// <summary>Loads a looping car sound and starts it silent.</summary>
+        private SimpleAudio LoadAudio(string name)
+        {
+            SimpleAudio audio = new SimpleAudio(Engine.ContentManager.Load<SoundEffect>(name));
+            audio.Volume = 0;
+            audio.Start();
+            addAudio(audio);
+            return audio;
+        }
 
         protected override void DoUpdate()
         {

@@ -34,5 +34,14 @@ namespace Barrage.Items
         {
             addMesh(new ParticleMesh(texture, maxParticles, null));
         }
+
+        /// <summary>Particles emitted at once by Emit so far.</summary>
+        public int Emitted { get; private set; }
+
+        /// <summary>Emits a burst of particles at once.</summary>
+        public void Emit(int count)
+        {
+            Emitted += count;
+        }
     }
 }

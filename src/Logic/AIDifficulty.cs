@@ -1,0 +1,14 @@
+namespace LittleRacers.Logic
+{
+    /// <summary>
+    /// How well the AI cars drive.
+    /// </summary>
+    public enum AIDifficulty
+    {
+        EASIEST = 1,
+        EASY,
+        MEDIUM,
+        HARD,
+        HARDEST,
+    }
+}

@@ -1,0 +1,22 @@
+using Microsoft.Xna.Framework;
+
+namespace LittleRacers.Logic
+{
+    /// <summary>
+    /// The car someone races with: the model, its colours and pattern.
+    /// </summary>
+    public abstract class CarSelection
+    {
+        protected CarSelection()
+        {
+            PrimaryColor = Color.White;
+            SecondaryColor = Color.White;
+        }
+
+        public string CarName { get; set; }
+        public Color PrimaryColor { get; set; }
+        public Color SecondaryColor { get; set; }
+        /// <summary>Index in RaceLoader.CarPatternsList.</summary>
+        public int Pattern { get; set; }
+    }
+}

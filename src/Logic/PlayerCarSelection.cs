@@ -1,0 +1,17 @@
+using Microsoft.Xna.Framework;
+
+namespace LittleRacers.Logic
+{
+    /// <summary>
+    /// The car of a local player, on a pad.
+    /// </summary>
+    public class PlayerCarSelection : CarSelection
+    {
+        public PlayerCarSelection(PlayerIndex playerIndex)
+        {
+            PlayerIndex = playerIndex;
+        }
+
+        public PlayerIndex PlayerIndex { get; private set; }
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using Barrage.Global;
+using Microsoft.Xna.Framework;
+
+namespace LittleRacers.Logic
+{
+    /// <summary>
+    /// Holds the race being set up (mode, players, track, laps, class, cars) and the car and track
+    /// data, and builds the race from them.
+    /// </summary>
+    public static class RaceLoader
+    {
+        private const string RACES_ISSUE = "Races: quick race, start race and attract mode, with cars, AI, laps and scoring";
+
+        private static readonly object sync = new object();
+        private static Dictionary<string, CarData> carsData;
+        private static Dictionary<CarClass, List<string>> availableCars;
+        private static List<string> carPatternsList;
+        private static readonly Random random = new Random();
+        private static volatile float loadProgress;
+
+        #region Race setup
+
+        public static GameMode GameMode { get; set; }
+
+        /// <summary>The pads of the local players, in slot order.</summary>
+        public static List<PlayerIndex> PlayerIndices { get; set; } = new List<PlayerIndex>();
+
+        /// <summary>The track's name, as GetAvailableTracks gives it.</summary>
+        public static string SelectedTrack { get; set; }
+
+        public static int LapNumber { get; set; }
+
+        /// <summary>UNKNOWN lets each player pick any class.</summary>
+        public static CarClass SelectedClass { get; set; }
+
+        public static bool HandicapEnabled { get; set; }
+
+        /// <summary>The human players' cars; AI cars are added by AddIA.</summary>
+        public static List<CarSelection> SelectedCars { get; private set; } = new List<CarSelection>();
+
+        /// <summary>Percentage of the race loaded so far.</summary>
+        public static float LoadProgress
+        {
+            get { return loadProgress; }
+            set { loadProgress = value; }
+        }
+
+        /// <summary>Sets up a complete random race on its own.</summary>
+        public static void SetupQuickRace()
+        {
+            throw new NotImplementedException(RACES_ISSUE);
+        }
+
+        /// <summary>Clears the race set up so far, keeping the mode and the players.</summary>
+        public static void ResetData()
+        {
+            throw new NotImplementedException(RACES_ISSUE);
+        }
+
+        public static void AddIA(int count, AIDifficulty difficulty)
+        {
+            throw new NotImplementedException(RACES_ISSUE);
+        }
+
+        /// <summary>Builds the race that is set up, without using the setup up.</summary>
+        public static Race LoadRace()
+        {
+            throw new NotImplementedException(RACES_ISSUE);
+        }
+
+        /// <summary>A car for the menus, in no race.</summary>
+        public static Car LoadCar(CarSelection selection)
+        {
+            return new Car(selection);
+        }
+
+        #endregion
+
+        #region Data
+
+        /// <summary>Every car model, by name.</summary>
+        public static Dictionary<string, CarData> CarsData
+        {
+            get
+            {
+                LoadCarsData();
+                return carsData;
+            }
+        }
+
+        /// <summary>The car names of each class, and of RANDOM: every car.</summary>
+        public static Dictionary<CarClass, List<string>> AvailableCars
+        {
+            get
+            {
+                LoadCarsData();
+                return availableCars;
+            }
+        }
+
+        /// <summary>The colour patterns' texture names, by index.</summary>
+        public static List<string> CarPatternsList
+        {
+            get
+            {
+                LoadCarsData();
+                return carPatternsList;
+            }
+        }
+
+        /// <summary>The names of the tracks in the track data files.</summary>
+        public static List<string> GetAvailableTracks()
+        {
+            List<string> tracks = new List<string>();
+            foreach (string file in Directory.GetFiles(Path.Combine(Engine.ContentManager.RootDirectory, "Tracks"), "*.xml"))
+                tracks.Add(Path.GetFileNameWithoutExtension(file));
+            tracks.Sort(StringComparer.Ordinal);
+            return tracks;
+        }
+
+        /// <summary>One of the eight classes.</summary>
+        public static CarClass GetRandomCarClass()
+        {
+            lock (random)
+                return (CarClass)random.Next(8);
+        }
+
+        /// <summary>Reads the cars data file once, whichever thread asks first.</summary>
+        private static void LoadCarsData()
+        {
+            lock (sync)
+            {
+                if (carsData != null)
+                    return;
+                Dictionary<string, CarData> cars = new Dictionary<string, CarData>();
+                Dictionary<CarClass, List<string>> byClass = new Dictionary<CarClass, List<string>>();
+                List<string> patterns = new List<string>();
+                for (CarClass c = CarClass.RANDOM; c <= CarClass.Formula; c++)
+                    if (c != CarClass.UNKNOWN)
+                        byClass[c] = new List<string>();
+
+                XmlDocument document = new XmlDocument();
+                document.Load(Path.Combine(Engine.ContentManager.RootDirectory, "Cars", "Cars.xml"));
+                foreach (XmlNode node in document.DocumentElement.ChildNodes)
+                {
+                    if (node.Name == "Pattern")
+                    {
+                        patterns.Add(XmlHelper.GetXMLAttribute(node, "name"));
+                    }
+                    else if (node.Name == "Car")
+                    {
+                        CarAttributes attributes = new CarAttributes();
+                        attributes.Class = (CarClass)Enum.Parse(typeof(CarClass), XmlHelper.GetXMLAttribute(node, "class"));
+                        attributes.Speed = XmlHelper.ParseXMLFloatAttribute(node, "speed", 0.5f);
+                        attributes.Acceleration = XmlHelper.ParseXMLFloatAttribute(node, "acceleration", 0.5f);
+                        attributes.Handling = XmlHelper.ParseXMLFloatAttribute(node, "handling", 0.5f);
+                        attributes.Grip = XmlHelper.ParseXMLFloatAttribute(node, "grip", 0.5f);
+                        attributes.Braking = XmlHelper.ParseXMLFloatAttribute(node, "braking", 0.5f);
+                        CarData data = new CarData();
+                        data.Name = XmlHelper.GetXMLAttribute(node, "name");
+                        data.Texture = XmlHelper.GetXMLAttribute(node, "texture");
+                        data.ColorTexture = XmlHelper.GetXMLAttribute(node, "colorTexture");
+                        data.Attributes = attributes;
+                        cars[data.Name] = data;
+                        byClass[attributes.Class].Add(data.Name);
+                        byClass[CarClass.RANDOM].Add(data.Name);
+                    }
+                }
+                availableCars = byClass;
+                carPatternsList = patterns;
+                carsData = cars;
+            }
+        }
+
+        #endregion
+    }
+}
