@@ -38,6 +38,7 @@ namespace LittleRacers.Logic
         /// <summary>Passes accepted invites on to OnInviteAccepted.</summary>
         public static void SetupInvites()
         {
+            NetworkSession.InviteAccepted -= InviteAccepted;
             NetworkSession.InviteAccepted += InviteAccepted;
         }
 

@@ -53,23 +53,24 @@ namespace Barrage
         }
 
         /// <summary>
-        /// Runs the section's loop, then loads a queued section. Exceptions are let out.
+        /// Loads a section queued in the last frame, then runs the section's loop and updates its
+        /// scenes. Exceptions are let out.
         /// </summary>
         public virtual void MainLoop()
         {
-            if (section != null)
-            {
-                section.MainLoop();
-                // A section that is being left is not updated again.
-                if (!sectionQueued)
-                    section.UpdateScenes();
-            }
             if (sectionQueued)
             {
                 sectionQueued = false;
                 GameSection next = nextSection;
                 nextSection = null;
                 LoadSection(next, true);
+            }
+            if (section != null)
+            {
+                section.MainLoop();
+                // A section that is being left is not updated again.
+                if (!sectionQueued)
+                    section.UpdateScenes();
             }
         }
 

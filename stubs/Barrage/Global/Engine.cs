@@ -26,6 +26,7 @@ namespace Barrage.Global
         public Engine(int width, int height)
         {
             Instance = this;
+            Screen.Reset();
             BackBufferWidth = width;
             BackBufferHeight = height;
             Physics = new PhysicsSimulator();

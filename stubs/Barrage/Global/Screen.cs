@@ -27,6 +27,15 @@ namespace Barrage.Global
         private static string printedSelected;
         private static long printedTime;
 
+        /// <summary>Starts a new screen for a new engine.</summary>
+        internal static void Reset()
+        {
+            Texts = new List<string>();
+            current = new List<string>();
+            printed = null;
+            Section = printedSection = Selected = printedSelected = null;
+        }
+
         /// <summary>Called by a text item rendered while visible.</summary>
         public static void Add(string text)
         {

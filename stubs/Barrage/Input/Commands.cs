@@ -26,6 +26,16 @@ namespace Barrage.Input
         private static Action release;
         private static long waitUntil;
 
+        /// <summary>Whether commands are still waiting to be applied.</summary>
+        public static bool Pending
+        {
+            get
+            {
+                lock (queue)
+                    return queue.Count > 0 || release != null;
+            }
+        }
+
         /// <summary>Queues a command for the coming frames.</summary>
         public static void Enqueue(string line)
         {
