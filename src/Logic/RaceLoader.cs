@@ -13,7 +13,10 @@ namespace LittleRacers.Logic
     /// </summary>
     public static class RaceLoader
     {
-        private const string RACES_ISSUE = "Races: quick race, start race and attract mode, with cars, AI, laps and scoring";
+        /// <summary>The most cars in a race.</summary>
+        public const int MAX_CARS = 12;
+        /// <summary>Laps of a race set up at random.</summary>
+        private const int QUICK_RACE_LAPS = 3;
 
         private static readonly object sync = new object();
         private static Dictionary<string, CarData> carsData;
@@ -49,27 +52,88 @@ namespace LittleRacers.Logic
             set { loadProgress = value; }
         }
 
-        /// <summary>Sets up a complete random race on its own.</summary>
+        /// <summary>
+        /// Sets up a complete random race on its own: a random track and class, the default laps,
+        /// and AI cars filling the grid.
+        /// </summary>
         public static void SetupQuickRace()
         {
-            throw new NotImplementedException(RACES_ISSUE);
+            ResetData();
+            List<string> tracks = GetAvailableTracks();
+            lock (random)
+                SelectedTrack = tracks[random.Next(tracks.Count)];
+            LapNumber = QUICK_RACE_LAPS;
+            SelectedClass = GetRandomCarClass();
+            AddIA(MAX_CARS - PlayerIndices.Count, AIDifficulty.MEDIUM);
         }
 
         /// <summary>Clears the race set up so far, keeping the mode and the players.</summary>
         public static void ResetData()
         {
-            throw new NotImplementedException(RACES_ISSUE);
+            SelectedCars.Clear();
+            SelectedTrack = null;
+            LapNumber = 0;
+            SelectedClass = CarClass.UNKNOWN;
+            HandicapEnabled = false;
         }
 
+        /// <summary>
+        /// Adds AI cars of the selected class (any class when none is set), each with a random
+        /// car, colours and pattern.
+        /// </summary>
         public static void AddIA(int count, AIDifficulty difficulty)
         {
-            throw new NotImplementedException(RACES_ISSUE);
+            List<string> cars = AvailableCars[SelectedClass == CarClass.UNKNOWN ? CarClass.RANDOM : SelectedClass];
+            lock (random)
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    AICarSelection selection = new AICarSelection();
+                    selection.CarName = cars[random.Next(cars.Count)];
+                    selection.PrimaryColor = CarColors.GetColor((float)random.NextDouble());
+                    selection.SecondaryColor = CarColors.GetColor((float)random.NextDouble());
+                    selection.Pattern = random.Next(CarPatternsList.Count);
+                    selection.Difficulty = difficulty;
+                    SelectedCars.Add(selection);
+                }
+            }
         }
 
-        /// <summary>Builds the race that is set up, without using the setup up.</summary>
+        /// <summary>
+        /// Builds the race that is set up: the track with its records, and the cars on the grid
+        /// in the order they were selected (a player's car for each local pad, AI cars for the
+        /// rest), with a ghost for each player's car. The setup is kept, so a restart loads the
+        /// same race.
+        /// </summary>
         public static Race LoadRace()
         {
-            throw new NotImplementedException(RACES_ISSUE);
+            LoadProgress = 0;
+            Track track = new Track(SelectedTrack);
+            track.Records = TrackRecords.LoadRecords(SelectedTrack);
+            LoadProgress = 10;
+            Race race = new Race(track, LapNumber, HandicapEnabled);
+            foreach (CarSelection selection in SelectedCars)
+            {
+                PlayerCarSelection player = selection as PlayerCarSelection;
+                Car car;
+                if (player != null && PlayerIndices.Contains(player.PlayerIndex))
+                {
+                    car = new PlayerCar(selection, player.PlayerIndex);
+                    if (GameMode != GameMode.Attract)
+                        race.AddGhost(new GhostCar(car));
+                }
+                else
+                {
+                    // Each AI keeps its own distance beside the racing line.
+                    car = new AICar((AICarSelection)selection, ((race.Cars.Count % 5) - 2) * track.RoadWidth / 8);
+                }
+                race.AddCar(car);
+                LoadProgress += 30f / SelectedCars.Count;
+            }
+            foreach (Tire tire in track.Tires)
+                tire.AddToPhysics();
+            LoadProgress = 45;
+            return race;
         }
 
         /// <summary>A car for the menus, in no race.</summary>

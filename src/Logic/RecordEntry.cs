@@ -1,7 +1,7 @@
 namespace LittleRacers.Logic
 {
     /// <summary>
-    /// A record lap: who set it, its time in milliseconds and the car.
+    /// A record lap: who set it, its time in milliseconds, the car and its class.
     /// </summary>
     public class RecordEntry
     {

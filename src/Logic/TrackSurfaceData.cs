@@ -7,6 +7,14 @@ namespace LittleRacers.Logic
     /// </summary>
     public class TrackSurfaceData
     {
+        public TrackSurfaceData(float grip, Color skidColor)
+        {
+            Grip = grip;
+            SkidColor = skidColor;
+        }
+
+        /// <summary>How well tyres hold and how fast a car can go, 0..1.</summary>
+        public float Grip { get; private set; }
         public Color SkidColor { get; private set; }
     }
 }

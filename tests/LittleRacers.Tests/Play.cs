@@ -4,6 +4,8 @@ using System.IO;
 using Barrage.Global;
 using Barrage.Input;
 using Barrage.Language;
+using LittleRacers.Logic;
+using LittleRacers.Sections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -57,7 +59,15 @@ namespace LittleRacers.Tests
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
-                Engine.Frame();
+                Frame();
+        }
+
+        /// <summary>One frame; the race loads on its own thread, which is given time.</summary>
+        private void Frame()
+        {
+            Engine.Frame();
+            if (Section == "LoadingSection")
+                System.Threading.Thread.Sleep(1);
         }
 
         /// <summary>Types the commands and runs frames until they are all applied.</summary>
@@ -66,7 +76,7 @@ namespace LittleRacers.Tests
             foreach (string command in commands)
                 Commands.Enqueue(command);
             for (int i = 0; i < 10000 && Commands.Pending; i++)
-                Engine.Frame();
+                Frame();
             Frames(2);
         }
 
@@ -74,7 +84,7 @@ namespace LittleRacers.Tests
         public void Until(string section, int milliseconds = 20000)
         {
             for (int i = 0; i < milliseconds * 60 / 1000 && Section != section; i++)
-                Engine.Frame();
+                Frame();
             Assert.Equal(section, Section);
         }
 
@@ -92,6 +102,47 @@ namespace LittleRacers.Tests
                 Type("down");
             Assert.Equal(elementId, Selected);
             Type("a");
+        }
+
+        /// <summary>The race running now, or null.</summary>
+        public Race Race
+        {
+            get
+            {
+                RaceSection section = Game.CurrentSection as RaceSection;
+                return section != null ? section.Race : null;
+            }
+        }
+
+        /// <summary>
+        /// Drives pad one's car with the typed commands (full throttle, the stick steering toward
+        /// the racing line ahead) until that section shows.
+        /// </summary>
+        public void DriveUntil(string section, int milliseconds = 120000)
+        {
+            string steering = null;
+            Commands.Enqueue("hold rt");
+            for (int i = 0; i < milliseconds * 60 / 1000 && Section != section; i++)
+            {
+                Race race = Race;
+                PlayerCar car = race == null ? null : (PlayerCar)race.Cars.Find(c => c is PlayerCar && ((PlayerCar)c).Owner == PlayerIndex.One);
+                if (car != null && !Commands.Pending)
+                {
+                    Track track = race.Track;
+                    Vector2 target = track.PointAt(track.Progress(car.Position) + 70) - car.Position;
+                    float angle = MathHelper.WrapAngle((float)Math.Atan2(target.Y, target.X) - car.Rotation);
+                    string wanted = angle > 0.08f ? "lstick-right" : angle < -0.08f ? "lstick-left" : null;
+                    if (wanted != steering)
+                        Commands.Enqueue(wanted != null ? "hold " + wanted : "release " + steering);
+                    steering = wanted;
+                }
+                Frame();
+            }
+            Commands.Enqueue("release rt");
+            if (steering != null)
+                Commands.Enqueue("release " + steering);
+            Type();
+            Assert.Equal(section, Section);
         }
 
         public void Dispose()

@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using Barrage.Global;
+using LittleRacers.Logic;
+using Xunit;
+
+namespace LittleRacers.Tests
+{
+    /// <summary>
+    /// The race jobs, played from the main menu.
+    /// </summary>
+    public class RaceTests
+    {
+        /// <summary>From the main menu through the player, track and car screens to the race.</summary>
+        private static void SetUpRace(Play play, string button)
+        {
+            play.Press(button);
+            play.Until("PlayerSelectSection");
+            play.Type("a");
+            play.Until("TrackSelectSection");
+            // The first track, one lap, one easiest opponent.
+            play.Type("right");
+            play.Type("down", "left", "left", "left", "left", "left");
+            play.Type("down", "down", "left", "left", "left", "left", "left", "left", "left", "left", "left", "left", "left", "left", "right");
+            play.Type("down", "left", "left", "left", "left");
+            Assert.Contains("TRACK: < Canyon >", play.Texts);
+            Assert.Contains("LAPS: 1 >", play.Texts);
+            Assert.Contains("OPPONENTS: < 1 >", play.Texts);
+            play.Press("SELECT");
+            play.Until("CarSelectSection");
+            play.Type("a");
+            play.Until("LoadingSection");
+            play.Until("RaceSection");
+        }
+
+        [Fact]
+        public void QuickRaceIsRacedScoredAndRestarted()
+        {
+            using (Play play = new Play().ToMainMenu())
+            {
+                SetUpRace(play, "QUICK_RACE_BUTTON");
+                Race race = play.Race;
+                Assert.Equal(GameMode.QuickRace, RaceLoader.GameMode);
+                Assert.Equal(2, race.Cars.Count);
+                Assert.Single(race.Cars.OfType<PlayerCar>());
+                Assert.Single(race.GhostCars);
+                play.Frames(30);
+                Assert.Contains("5", play.Texts);
+                play.DriveUntil("ScoringSection");
+                Assert.Equal(RaceState.Finished, race.RaceState);
+                PlayerCar player = race.Cars.OfType<PlayerCar>().Single();
+                Assert.True(player.RaceData.Finished);
+                Assert.NotNull(player.RaceData.BestLap);
+                Assert.Contains((player.RaceData.FinalPosition + 1) + ": PLAYER 1", play.Texts);
+                Assert.Contains(string.Format("{0:D2}:{1:D3}", player.RaceData.BestLap.Seconds, player.RaceData.BestLap.Milliseconds), play.Texts);
+
+                play.Press("RESTART_BUTTON");
+                play.Until("RaceSection");
+                Assert.NotSame(race, play.Race);
+                Assert.Equal(race.Track.Name, play.Race.Track.Name);
+                Assert.Equal(race.Cars.Select(c => c.Selection), play.Race.Cars.Select(c => c.Selection));
+                play.DriveUntil("ScoringSection");
+                play.Press("CONTINUE_BUTTON");
+                play.Until("MainMenuSection");
+            }
+        }
+
+        [Fact]
+        public void AttractModeStartsWhenIdleAndReturnsToTheMenu()
+        {
+            using (Play play = new Play().ToMainMenu())
+            {
+                play.Until("RaceSection", 60000);
+                Assert.Equal(GameMode.Attract, RaceLoader.GameMode);
+                Race race = play.Race;
+                Assert.Equal(12, race.Cars.Count);
+                Assert.DoesNotContain(race.Cars, c => c is PlayerCar);
+                play.Until("MainMenuSection", 180000);
+                Assert.Equal(race.Cars.Count, race.FinishedCars.Count());
+                Assert.True(race.FinishedCars.First().RaceData.ElapsedLaps == race.TargetLaps);
+            }
+        }
+    }
+}
