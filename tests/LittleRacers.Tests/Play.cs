@@ -104,6 +104,17 @@ namespace LittleRacers.Tests
             Type("a");
         }
 
+        /// <summary>Moves to a selector and changes it until its row shows that text.</summary>
+        public void Choose(string selectorId, string row)
+        {
+            for (int i = 0; i < 12 && Selected != selectorId; i++)
+                Type("down");
+            foreach (string direction in new[] { "left", "right" })
+                for (int i = 0; i < 110 && !Texts.Contains(row); i++)
+                    Type(direction);
+            Assert.Contains(row, Texts);
+        }
+
         /// <summary>The race running now, or null.</summary>
         public Race Race
         {

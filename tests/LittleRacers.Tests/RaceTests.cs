@@ -19,17 +19,13 @@ namespace LittleRacers.Tests
             play.Type("a");
             play.Until("TrackSelectSection");
             // The first track, one lap, one easiest opponent.
-            play.Type("right");
-            play.Type("down", "left", "left", "left", "left", "left");
-            play.Type("down", "down", "left", "left", "left", "left", "left", "left", "left", "left", "left", "left", "left", "left", "right");
-            play.Type("down", "left", "left", "left", "left");
-            Assert.Contains("TRACK: < Canyon >", play.Texts);
-            Assert.Contains("LAPS: 1 >", play.Texts);
-            Assert.Contains("OPPONENTS: < 1 >", play.Texts);
+            play.Choose("TRACK_LIST", "TRACK: < Canyon >");
+            play.Choose("LAP_NUMBER", "LAPS: 1 >");
+            play.Choose("IA_NUMBER", "OPPONENTS: < 1 >");
+            play.Choose("IA_DIFFICULTY", "DIFFICULTY: VERY EASY >");
             play.Press("SELECT");
             play.Until("CarSelectSection");
             play.Type("a");
-            play.Until("LoadingSection");
             play.Until("RaceSection");
         }
 
@@ -66,6 +62,49 @@ namespace LittleRacers.Tests
         }
 
         [Fact]
+        public void StartRaceIsSetUpOnTheTrackScreenAndRaced()
+        {
+            using (Play play = new Play().ToMainMenu())
+            {
+                SetUpRace(play, "START_BUTTON");
+                Assert.Equal(GameMode.RaceStart, RaceLoader.GameMode);
+                Assert.Equal("Canyon", play.Race.Track.Name);
+                play.DriveUntil("ScoringSection");
+                play.Press("CONTINUE_BUTTON");
+                play.Until("MainMenuSection");
+            }
+        }
+
+        [Fact]
+        public void StartPausesAndResumesAndBackOrEscapeLeaves()
+        {
+            using (Play play = new Play().ToMainMenu())
+            {
+                SetUpRace(play, "QUICK_RACE_BUTTON");
+                Race race = play.Race;
+                play.Frames(60);
+                Assert.Equal(RaceState.Countdown, race.RaceState);
+                play.Type("start");
+                Assert.Equal(RaceState.Paused, race.RaceState);
+                long left = race.CountdownTimeLeft;
+                Assert.Contains("RESUME", play.Texts);
+                play.Frames(120);
+                Assert.Equal(left, race.CountdownTimeLeft);
+                play.Type("start");
+                Assert.Equal(RaceState.Countdown, race.RaceState);
+                Assert.DoesNotContain("RESUME", play.Texts);
+                play.Type("back");
+                Assert.Equal("RaceSection", play.Section);
+                play.Type("start", "back");
+                play.Until("MainMenuSection");
+
+                SetUpRace(play, "QUICK_RACE_BUTTON");
+                play.Type("key Escape");
+                play.Until("MainMenuSection");
+            }
+        }
+
+        [Fact]
         public void AttractModeStartsWhenIdleAndReturnsToTheMenu()
         {
             using (Play play = new Play().ToMainMenu())
@@ -78,6 +117,11 @@ namespace LittleRacers.Tests
                 play.Until("MainMenuSection", 180000);
                 Assert.Equal(race.Cars.Count, race.FinishedCars.Count());
                 Assert.True(race.FinishedCars.First().RaceData.ElapsedLaps == race.TargetLaps);
+
+                play.Until("RaceSection", 60000);
+                play.Frames(60);
+                play.Type("y");
+                play.Until("MainMenuSection");
             }
         }
     }
