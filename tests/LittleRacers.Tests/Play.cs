@@ -107,12 +107,13 @@ namespace LittleRacers.Tests
         /// <summary>Moves to a selector and changes it until its row shows that text.</summary>
         public void Choose(string selectorId, string row)
         {
-            for (int i = 0; i < 12 && Selected != selectorId; i++)
-                Type("down");
+            foreach (string direction in new[] { "up", "down" })
+                for (int i = 0; i < 12 && Selected != selectorId; i++)
+                    Type(direction);
             foreach (string direction in new[] { "left", "right" })
                 for (int i = 0; i < 110 && !Texts.Contains(row); i++)
                     Type(direction);
-            Assert.Contains(row, Texts);
+            Assert.True(Texts.Contains(row), row + " not in " + string.Join("|", Texts));
         }
 
         /// <summary>The race running now, or null.</summary>

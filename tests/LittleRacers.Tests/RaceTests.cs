@@ -12,7 +12,7 @@ namespace LittleRacers.Tests
     public class RaceTests
     {
         /// <summary>From the main menu through the player, track and car screens to the race.</summary>
-        private static void SetUpRace(Play play, string button)
+        internal static void SetUpRace(Play play, string button)
         {
             play.Press(button);
             play.Until("PlayerSelectSection");
