@@ -38,6 +38,7 @@ namespace LittleRacers.Items
             this.car = car;
             this.dashboardMode = dashboardMode;
             isLocal = car is PlayerCar;
+            isNetwork = car is NetworkCar;
 
             // The car's texture, colour mask and pattern, tinted with its two colours; the float
             // parameter is the opacity that DoUpdate eases.

@@ -84,16 +84,16 @@ namespace LittleRacers.Logic
 
         public CarState State { get; protected set; }
         /// <summary>Speed as a share of the car's top speed on the road.</summary>
-        public float RelativeSpeed { get; private set; }
+        public float RelativeSpeed { get; protected set; }
         /// <summary>False for a car that is silenced and leaves no skid marks.</summary>
         public bool Enabled { get; protected set; }
-        public bool IsSkidding { get; private set; }
+        public bool IsSkidding { get; protected set; }
         public bool IsHorning { get; protected set; }
         /// <summary>False while the car lets other cars through.</summary>
         public bool AcceptCarCollisions { get; private set; }
-        public bool Reverse { get; private set; }
+        public bool Reverse { get; protected set; }
         /// <summary>How hard the car brakes, 0..1.</summary>
-        public float Braking { get; private set; }
+        public float Braking { get; protected set; }
         public bool WrongWay { get; private set; }
         /// <summary>When the car was last put back on the road (game time, ms).</summary>
         public long LastRestoreTime { get; private set; }

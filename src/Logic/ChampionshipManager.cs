@@ -15,17 +15,21 @@ namespace LittleRacers.Logic
 
         private static readonly List<ChampionshipPlayerData> drivers = new List<ChampionshipPlayerData>();
         private static readonly Random random = new Random();
-        private static int laps;
-        private static GridPosition grid;
-        private static bool handicap;
         /// <summary>A race was set up and not yet scored, so a race is never scored twice.</summary>
         private static bool racePrepared;
 
         public static CarClass CarClass { get; private set; }
         public static int ChampionshipRaces { get; private set; }
-        public static int ElapsedRaces { get; private set; }
+        public static int ElapsedRaces { get; internal set; }
         public static bool IsOver { get; private set; }
-        public static string NextTrack { get; private set; }
+        public static string NextTrack { get; internal set; }
+
+        internal static int Laps { get; private set; }
+        internal static GridPosition GridRule { get; private set; }
+        internal static bool Handicap { get; private set; }
+
+        /// <summary>A grid decided elsewhere (online, the host's), used by the next race only.</summary>
+        internal static List<CarSelection> Grid;
 
         /// <summary>
         /// Starts a championship: its settings, the AI drivers (cars of its class, or of any class
@@ -33,11 +37,7 @@ namespace LittleRacers.Logic
         /// </summary>
         public static void SetupChampionship(CarClass carClass, int races, int laps, GridPosition grid, bool handicap, int iaNumber, AIDifficulty difficulty)
         {
-            CarClass = carClass;
-            ChampionshipRaces = races;
-            ChampionshipManager.laps = laps;
-            ChampionshipManager.grid = grid;
-            ChampionshipManager.handicap = handicap;
+            Configure(carClass, races, laps, grid, handicap);
             drivers.Clear();
             RaceLoader.ResetData();
             RaceLoader.SelectedClass = carClass;
@@ -45,18 +45,52 @@ namespace LittleRacers.Logic
             foreach (CarSelection selection in RaceLoader.SelectedCars)
                 drivers.Add(new ChampionshipPlayerData { Selection = selection });
             RaceLoader.SelectedCars.Clear();
-            Restart();
+            Restart(true);
         }
 
-        /// <summary>Everyone back to no points, no race run, and a new first track.</summary>
-        internal static void Restart()
+        /// <summary>The championship's settings, its drivers kept (online, as the host sets them).</summary>
+        internal static void Configure(CarClass carClass, int races, int laps, GridPosition grid, bool handicap)
+        {
+            CarClass = carClass;
+            ChampionshipRaces = races;
+            Laps = laps;
+            GridRule = grid;
+            Handicap = handicap;
+        }
+
+        /// <summary>
+        /// Everyone back to no points and no race run; a new first track when asked (online, the
+        /// host picks it for everyone).
+        /// </summary>
+        internal static void Restart(bool pickTrack)
         {
             foreach (ChampionshipPlayerData driver in drivers)
                 driver.CurrentPoints = 0;
             ElapsedRaces = 0;
             racePrepared = false;
             IsOver = false;
-            NextTrack = PickTrack();
+            if (pickTrack)
+                NextTrack = PickTrack();
+        }
+
+        /// <summary>Adds the driver of another machine, with the points it has there.</summary>
+        internal static void AddDriver(CarSelection selection, int points)
+        {
+            drivers.Add(new ChampionshipPlayerData { Selection = selection, CurrentPoints = points });
+        }
+
+        /// <summary>Takes out a driver who left.</summary>
+        internal static void RemoveDriver(CarSelection selection)
+        {
+            drivers.RemoveAll(d => d.Selection == selection);
+        }
+
+        /// <summary>The car of the local player on that pad, or null.</summary>
+        internal static PlayerCarSelection FindPlayer(Microsoft.Xna.Framework.PlayerIndex index)
+        {
+            ChampionshipPlayerData driver = drivers.Find(d => d.Selection is PlayerCarSelection
+                && ((PlayerCarSelection)d.Selection).PlayerIndex == index);
+            return driver != null ? (PlayerCarSelection)driver.Selection : null;
         }
 
         /// <summary>Adds a driver, or gives a driver on the same pad this car, keeping the points.</summary>
@@ -78,12 +112,19 @@ namespace LittleRacers.Logic
         {
             RaceLoader.ResetData();
             RaceLoader.SelectedTrack = NextTrack;
-            RaceLoader.LapNumber = laps;
+            RaceLoader.LapNumber = Laps;
             RaceLoader.SelectedClass = CarClass;
-            RaceLoader.HandicapEnabled = handicap;
+            RaceLoader.HandicapEnabled = Handicap;
             racePrepared = true;
+            RaceLoader.SelectedCars.AddRange(Grid ?? GridOrder());
+            Grid = null;
+        }
+
+        /// <summary>Every driver's car in grid order: at random, by points, or from the fewest points.</summary>
+        internal static List<CarSelection> GridOrder()
+        {
             List<ChampionshipPlayerData> order = new List<ChampionshipPlayerData>(drivers);
-            switch (grid)
+            switch (GridRule)
             {
                 case GridPosition.Random:
                     lock (random)
@@ -104,8 +145,7 @@ namespace LittleRacers.Logic
                     order = OrderBy(order, (a, b) => a.CurrentPoints.CompareTo(b.CurrentPoints));
                     break;
             }
-            foreach (ChampionshipPlayerData driver in order)
-                RaceLoader.SelectedCars.Add(driver.Selection);
+            return order.ConvertAll(driver => driver.Selection);
         }
 
         /// <summary>A stable sort: drivers on equal points keep their order.</summary>

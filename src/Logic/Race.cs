@@ -137,6 +137,12 @@ namespace LittleRacers.Logic
                 RaceState = RaceState.Countdown;
         }
 
+        /// <summary>The race stops before its end (online, when the host has ended it).</summary>
+        internal void Cancel()
+        {
+            RaceState = RaceState.Canceled;
+        }
+
         /// <summary>Stops the race where it is; online it only shows the pause.</summary>
         public void Pause()
         {

@@ -101,8 +101,8 @@ namespace LittleRacers.Logic
 
         /// <summary>
         /// Builds the race that is set up: the track with its records, and the cars on the grid
-        /// in the order they were selected (a player's car for each local pad, AI cars for the
-        /// rest), with a ghost for each player's car. The setup is kept, so a restart loads the
+        /// in the order they were selected (a player's car for each local pad, AI cars, and the
+        /// cars of players on other machines), with a ghost for each player's car. The setup is kept, so a restart loads the
         /// same race.
         /// </summary>
         public static Race LoadRace()
@@ -122,10 +122,14 @@ namespace LittleRacers.Logic
                     if (GameMode != GameMode.Attract)
                         race.AddGhost(new GhostCar(car));
                 }
-                else
+                else if (selection is AICarSelection)
                 {
                     // Each AI keeps its own distance beside the racing line.
                     car = new AICar((AICarSelection)selection, ((race.Cars.Count % 5) - 2) * track.RoadWidth / 8);
+                }
+                else
+                {
+                    car = new NetworkCar(selection, Multiplayer.GamertagOf(selection));
                 }
                 race.AddCar(car);
                 LoadProgress += 30f / SelectedCars.Count;

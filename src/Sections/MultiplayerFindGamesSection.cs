@@ -147,6 +147,8 @@ namespace LittleRacers.Sections
                 if (Gamepad.AnyButtonPressed(Buttons.Back) || Gamepad.AnyButtonReleased(Buttons.B) || Keyboard.Instance.KeyReleased(Keys.Escape))
                     Back();
             }
+
+            base.MainLoop();
         }
 
         public override void Dispose()

@@ -62,10 +62,15 @@ namespace LittleRacers.Tests
                 Frame();
         }
 
+        /// <summary>Runs after each frame (another machine playing along).</summary>
+        public Action EachFrame;
+
         /// <summary>One frame; the race loads on its own thread, which is given time.</summary>
         private void Frame()
         {
             Engine.Frame();
+            if (EachFrame != null)
+                EachFrame();
             if (Section == "LoadingSection")
                 System.Threading.Thread.Sleep(1);
         }
@@ -78,6 +83,14 @@ namespace LittleRacers.Tests
             for (int i = 0; i < 10000 && Commands.Pending; i++)
                 Frame();
             Frames(2);
+        }
+
+        /// <summary>Runs frames until the condition holds; fails after the given game time.</summary>
+        public void Until(Func<bool> condition, int milliseconds = 20000)
+        {
+            for (int i = 0; i < milliseconds * 60 / 1000 && !condition(); i++)
+                Frame();
+            Assert.True(condition());
         }
 
         /// <summary>Runs frames until that section shows; fails after the given game time.</summary>
@@ -162,6 +175,8 @@ namespace LittleRacers.Tests
             for (PlayerIndex pad = PlayerIndex.One; pad <= PlayerIndex.Four; pad++)
                 Guide.SimulateSignOut(pad);
             Guide.SimulateTrialMode(true);
+            if (Multiplayer.Active)
+                Multiplayer.Dispose();
             Game.Dispose();
             try
             {

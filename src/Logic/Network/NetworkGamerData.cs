@@ -1,18 +1,28 @@
-using System;
 using Microsoft.Xna.Framework.Net;
 
 namespace LittleRacers.Logic.Network
 {
     /// <summary>
-    /// What the game keeps about a gamer in a session.
+    /// What the game keeps about a gamer in a session: their car selection and, in a race, their
+    /// car. It lives in the gamer's Tag.
     /// </summary>
     public class NetworkGamerData
     {
         public CarSelection Selection { get; set; }
 
+        /// <summary>The gamer's car in the race running now, or null.</summary>
+        internal Car Car { get; set; }
+
+        /// <summary>The gamer's data, made on first use.</summary>
         public static NetworkGamerData GetDataFor(NetworkGamer gamer)
         {
-            throw new NotImplementedException("Multiplayer: host, find, quick join, invites, lobby, synced races, kicks and session end");
+            NetworkGamerData data = gamer.Tag as NetworkGamerData;
+            if (data == null)
+            {
+                data = new NetworkGamerData();
+                gamer.Tag = data;
+            }
+            return data;
         }
     }
 }
