@@ -146,9 +146,8 @@ namespace LittleRacers.Tests
             {
                 play.Press("QUICKJOIN_BUTTON");
                 // Nothing found: it hosts, shows so for two seconds, then goes on.
-                play.Until(() => Multiplayer.Active, 5000);
+                play.Until(() => play.Texts.Contains(LanguageManager.Texts["NOT_FOUND_CREATE"]), 5000);
                 Assert.True(Multiplayer.IsHost);
-                Assert.Contains(LanguageManager.Texts["NOT_FOUND_CREATE"], play.Texts);
                 System.Threading.Thread.Sleep(2100);
                 play.Until("CarSelectSection", 5000);
                 play.Type("back");

@@ -65,13 +65,16 @@ namespace LittleRacers.Tests
         /// <summary>Runs after each frame (another machine playing along).</summary>
         public Action EachFrame;
 
-        /// <summary>One frame; the race loads on its own thread, which is given time.</summary>
+        /// <summary>Screens that work on a thread of their own, which is given time.</summary>
+        private static readonly string[] Waiting = { "LoadingSection", "MultiplayerQuickJoinSection",
+            "MultiplayerFindGamesSection", "MultiplayerJoinInvitedSection" };
+
         private void Frame()
         {
             Engine.Frame();
             if (EachFrame != null)
                 EachFrame();
-            if (Section == "LoadingSection")
+            if (Array.IndexOf(Waiting, Section) >= 0)
                 System.Threading.Thread.Sleep(1);
         }
 
