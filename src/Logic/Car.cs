@@ -6,9 +6,6 @@ using Microsoft.Xna.Framework;
 
 namespace LittleRacers.Logic
 {
-    /// <summary>A car touched something at that point.</summary>
-    public delegate void CarCollisionHandler(Car car, Vector2 point);
-
     /// <summary>
     /// A car: its model and colours, and, in a race, its body on the physics and how it drives.
     /// The driver (a pad, the AI or the network) sets the controls; the car turns them into

@@ -10,12 +10,6 @@ using Microsoft.Xna.Framework.Net;
 
 namespace LittleRacers.Logic
 {
-    /// <summary>An invite was accepted by that gamer.</summary>
-    public delegate void InviteAcceptedHandler(SignedInGamer gamer);
-
-    /// <summary>The session ended for that reason.</summary>
-    public delegate void SessionEndHandler(NetworkSessionEndReason reason);
-
     /// <summary>
     /// The network session: hosting, finding and joining games, the lobby, and the races run
     /// together. The host decides the championship (its settings, tracks, grids and results);

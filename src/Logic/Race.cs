@@ -5,9 +5,6 @@ using Microsoft.Xna.Framework;
 
 namespace LittleRacers.Logic
 {
-    /// <summary>A ghost car has left the race.</summary>
-    public delegate void GhostCarRemoveHandler(GhostCar ghost);
-
     /// <summary>
     /// A race: its track and cars, its phases (loaded, a countdown, racing, the leader finished,
     /// finished; paused), and the laps, lap times and positions of the cars.
