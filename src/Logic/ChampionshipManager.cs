@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace LittleRacers.Logic
 {
@@ -139,25 +140,13 @@ namespace LittleRacers.Logic
                     }
                     break;
                 case GridPosition.Score:
-                    order = OrderBy(order, (a, b) => b.CurrentPoints.CompareTo(a.CurrentPoints));
+                    order = order.OrderByDescending(driver => driver.CurrentPoints).ToList();
                     break;
                 case GridPosition.InvScore:
-                    order = OrderBy(order, (a, b) => a.CurrentPoints.CompareTo(b.CurrentPoints));
+                    order = order.OrderBy(driver => driver.CurrentPoints).ToList();
                     break;
             }
             return order.ConvertAll(driver => driver.Selection);
-        }
-
-        /// <summary>A stable sort: drivers on equal points keep their order.</summary>
-        private static List<ChampionshipPlayerData> OrderBy(List<ChampionshipPlayerData> list, Comparison<ChampionshipPlayerData> comparison)
-        {
-            List<ChampionshipPlayerData> sorted = new List<ChampionshipPlayerData>();
-            foreach (ChampionshipPlayerData driver in list)
-            {
-                int i = sorted.FindIndex(d => comparison(driver, d) < 0);
-                sorted.Insert(i < 0 ? sorted.Count : i, driver);
-            }
-            return sorted;
         }
 
         /// <summary>

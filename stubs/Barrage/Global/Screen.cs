@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Barrage.Global
 {
@@ -61,8 +62,7 @@ namespace Barrage.Global
             Section = section;
             Selected = selected;
             bool newSection = section != printedSection;
-            bool changed = printed == null || selected != printedSelected
-                || string.Join("\n", printed) != string.Join("\n", Texts);
+            bool changed = printed == null || selected != printedSelected || !printed.SequenceEqual(Texts);
             if (newSection || (changed && time - printedTime >= 1000))
             {
                 printed = Texts;

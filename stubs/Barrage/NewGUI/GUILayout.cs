@@ -59,9 +59,7 @@ namespace Barrage.NewGUI
         /// <summary>Removes an element; a removed selection passes to the next one.</summary>
         public void Remove(GUIElement element)
         {
-            if (element == selected)
-                Move(1, false);
-            if (element == selected)
+            if (element == selected && !Move(1) && !Move(-1))
                 selected = null;
             elements.Remove(element);
             if (element.Id != null)
@@ -91,7 +89,7 @@ namespace Barrage.NewGUI
         /// Moves the selection to the next (1) or previous (-1) selectable element; false at the
         /// end of the list.
         /// </summary>
-        internal bool Move(int step, bool stop)
+        internal bool Move(int step)
         {
             int index = elements.IndexOf(selected);
             for (int i = index + step; i >= 0 && i < elements.Count; i += step)
@@ -102,8 +100,6 @@ namespace Barrage.NewGUI
                     return true;
                 }
             }
-            if (!stop && step > 0)
-                return Move(-1, true);
             return false;
         }
 

@@ -44,12 +44,12 @@ namespace Barrage.NewGUI
             Barrage.Input.Keyboard keyboard = Barrage.Input.Keyboard.Instance;
             if (Gamepad.AnyStickPressed(Stick.Left, StickDirection.Up) || keyboard.KeyPressed(Keys.Up))
             {
-                if (Layout.Move(-1, true) && drawer != null)
+                if (Layout.Move(-1) && drawer != null)
                     drawer.SelectedItemChanged();
             }
             else if (Gamepad.AnyStickPressed(Stick.Left, StickDirection.Down) || keyboard.KeyPressed(Keys.Down))
             {
-                if (Layout.Move(1, true) && drawer != null)
+                if (Layout.Move(1) && drawer != null)
                     drawer.SelectedItemChanged();
             }
             GUISelector selector = Layout.Selected as GUISelector;
