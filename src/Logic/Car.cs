@@ -44,7 +44,8 @@ namespace LittleRacers.Logic
         protected float throttle, brake, steer;
 
         private Geom geom;
-        private long crashTime, lostTime, wrongWayTime;
+        private long crashTime;
+        private float lostTime, wrongWayTime;
 
         /// <summary>A car with no race, for the menus.</summary>
         public Car(CarSelection selection)
@@ -146,6 +147,13 @@ namespace LittleRacers.Logic
                 OnCollision(this, point);
         }
 
+        /// <summary>A crashed car is back in control once CRASH_TIME has passed.</summary>
+        protected void RecoverFromCrash()
+        {
+            if (State == CarState.Crashed && Timer.DefaultTimer.TotalTime - crashTime > CRASH_TIME)
+                State = CarState.Racing;
+        }
+
         /// <summary>Sets the controls for this frame; the base car lets go of everything.</summary>
         protected virtual void ReadControls()
         {
@@ -178,8 +186,7 @@ namespace LittleRacers.Logic
             }
             else if (State == CarState.Crashed)
             {
-                if (now - crashTime > CRASH_TIME)
-                    State = CarState.Racing;
+                RecoverFromCrash();
                 steer = 0;
             }
             AcceptCarCollisions = now - LastRestoreTime > GHOSTED_TIME;
@@ -197,7 +204,8 @@ namespace LittleRacers.Logic
             float sideways = Vector2.Dot(Body.LinearVelocity, right);
 
             Braking = 0;
-            if (brake > 0 && along > 10)
+            // A finished car, or one sitting out a simulated pause, brakes to a stop; only a driver reverses.
+            if (brake > 0 && (along > 10 || State == CarState.EndFinished || Race.SimulatePause))
             {
                 Braking = brake;
                 along = Math.Max(0, along - (MIN_BRAKING + BRAKING_RANGE * Attributes.Braking) * brake * dt);
@@ -239,11 +247,11 @@ namespace LittleRacers.Logic
             Body.Position = Vector2.Clamp(Body.Position, Size / 2, track.Size - Size / 2);
 
             bool wrong = along > 20 && Vector2.Dot(forward, track.DirectionAt(LineProgress)) < -0.3f;
-            wrongWayTime = wrong ? wrongWayTime + (long)(dt * 1000) : 0;
+            wrongWayTime = wrong ? wrongWayTime + dt * 1000 : 0;
             WrongWay = wrongWayTime > WRONG_WAY_TIME;
 
             bool lost = track.DistanceFromLine(Position) > track.RoadWidth * 1.5f || (throttle > 0.5f && Math.Abs(along) < 10);
-            lostTime = lost && State != CarState.EndFinished ? lostTime + (long)(dt * 1000) : 0;
+            lostTime = lost && State != CarState.EndFinished ? lostTime + dt * 1000 : 0;
             if (lostTime > LOST_TIME)
                 Restore();
         }

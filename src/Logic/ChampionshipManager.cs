@@ -16,8 +16,11 @@ namespace LittleRacers.Logic
 
         private static readonly List<ChampionshipPlayerData> drivers = new List<ChampionshipPlayerData>();
         private static readonly Random random = new Random();
-        /// <summary>A race was set up and not yet scored, so a race is never scored twice.</summary>
-        private static bool racePrepared;
+        /// <summary>
+        /// A race was set up (or, for a machine that joined a race in progress, is run by the
+        /// others) and not yet scored, so a race is never scored twice.
+        /// </summary>
+        internal static bool RacePrepared;
 
         public static CarClass CarClass { get; private set; }
         public static int ChampionshipRaces { get; private set; }
@@ -68,7 +71,7 @@ namespace LittleRacers.Logic
             foreach (ChampionshipPlayerData driver in drivers)
                 driver.CurrentPoints = 0;
             ElapsedRaces = 0;
-            racePrepared = false;
+            RacePrepared = false;
             IsOver = false;
             if (pickTrack)
                 NextTrack = PickTrack();
@@ -116,7 +119,7 @@ namespace LittleRacers.Logic
             RaceLoader.LapNumber = Laps;
             RaceLoader.SelectedClass = CarClass;
             RaceLoader.HandicapEnabled = Handicap;
-            racePrepared = true;
+            RacePrepared = true;
             RaceLoader.SelectedCars.AddRange(Grid ?? GridOrder());
             Grid = null;
         }
@@ -155,9 +158,9 @@ namespace LittleRacers.Logic
         /// </summary>
         public static void RaceFinished(List<CarSelection> finished, Car bestLapCar)
         {
-            if (!racePrepared)
+            if (!RacePrepared)
                 return;
-            racePrepared = false;
+            RacePrepared = false;
             for (int i = 0; i < finished.Count && i < POINTS.Length; i++)
             {
                 ChampionshipPlayerData driver = GetData(finished[i]);

@@ -208,6 +208,7 @@ namespace LittleRacers.Logic
                 properties[(int)GameProperty.RaceNumber].Value, properties[(int)GameProperty.LapsPerRace].Value,
                 GridPosition.Random, false, 0, AIDifficulty.MEDIUM);
             JoinedInProgress = joined.SessionState == NetworkSessionState.Playing;
+            ChampionshipManager.RacePrepared = JoinedInProgress;
             Start(joined);
             return true;
         }

@@ -42,6 +42,7 @@ namespace LittleRacers.Logic
         /// <summary>Puts the car where its machine said; between states the physics moves it on.</summary>
         internal override void Update(float dt)
         {
+            RecoverFromCrash();
             if (!received)
                 return;
             received = false;

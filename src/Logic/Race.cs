@@ -24,6 +24,8 @@ namespace LittleRacers.Logic
         private RaceState pausedState;
         /// <summary>Milliseconds raced, not counting pauses.</summary>
         private long time;
+        /// <summary>The game clock at the last update, so each frame counts what the clock counted.</summary>
+        private long lastUpdateTime;
         private bool disposed;
 
         public Race(Track track, int targetLaps, bool handicap)
@@ -35,6 +37,7 @@ namespace LittleRacers.Logic
             GhostCars = new List<GhostCar>();
             RaceState = RaceState.Loaded;
             CountdownTimeLeft = COUNTDOWN_TIME;
+            lastUpdateTime = Timer.DefaultTimer.TotalTime;
         }
 
         public Track Track { get; private set; }
@@ -180,7 +183,8 @@ namespace LittleRacers.Logic
         public void Update()
         {
             float dt = Timer.DefaultTimer.LastIntervalSeconds;
-            long ms = (long)Math.Round(dt * 1000);
+            long ms = Timer.DefaultTimer.TotalTime - lastUpdateTime;
+            lastUpdateTime = Timer.DefaultTimer.TotalTime;
             switch (RaceState)
             {
                 case RaceState.Countdown:

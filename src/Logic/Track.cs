@@ -70,12 +70,6 @@ namespace LittleRacers.Logic
         public List<Tire> Tires { get; private set; }
         public TrackRecords Records { get; set; }
 
-        /// <summary>The number of places on the start grid.</summary>
-        public int GridSize
-        {
-            get { return gridPositions.Count; }
-        }
-
         public Vector2 GridPosition(int place)
         {
             return gridPositions[place];

@@ -46,8 +46,6 @@ namespace LittleRacers.Nodes
         /// </summary>
         private void OnCarCollision(Car c, Vector2 point)
         {
-            if (dashboardMode)
-                return;
             long now = Timer.DefaultTimer.TotalTime;
             // The node turns with the car, so the world point is turned back into the car's frame.
             Vector2 local = Vector2.Transform(point - car.Position, Matrix.CreateRotationZ(-car.Rotation));

@@ -2,6 +2,7 @@ using System.Linq;
 using Barrage.Global;
 using Barrage.Language;
 using LittleRacers.Logic;
+using LittleRacers.Logic.Network;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Net;
@@ -74,6 +75,14 @@ namespace LittleRacers.Tests
                 Assert.Equal(new Vector2(300, 300), other.Position);
                 Assert.True(other.IsHorning);
                 Assert.Contains((byte)6, remote.Received);
+                // The remote car crashes into the local one, and the crash runs out.
+                play.Until(() => race.RaceState == RaceState.Racing, 6000);
+                remote.SendState(race.Cars.OfType<PlayerCar>().Single().Position, 0, 1);
+                play.Frames(2);
+                Assert.Equal(CarState.Crashed, other.State);
+                remote.SendState(new Vector2(300, 300), 1);
+                play.Frames(40);
+                Assert.Equal(CarState.Racing, other.State);
 
                 play.DriveUntil("LobbySection");
                 Assert.Contains((byte)7, remote.Received);
@@ -159,6 +168,25 @@ namespace LittleRacers.Tests
                 Assert.False(Multiplayer.IsHost);
                 remote.Update();
                 Assert.Equal(2, remote.Session.AllGamers.Count);
+                play.Type("back");
+                play.Until("MultiplayerModeSelectSection");
+
+                // Joined while the host races: the host's results count here as there.
+                remote.Dispose();
+                remote.Host(4, CarClass.Heavy, 2, 1);
+                remote.Session.AllowJoinInProgress = true;
+                remote.Session.StartGame();
+                play.Press("QUICKJOIN_BUTTON");
+                play.Until("CarSelectSection", 5000);
+                Assert.True(Multiplayer.JoinedInProgress);
+                remote.SendCar("Pixie");
+                remote.SendResults("Oval");
+                remote.Session.EndGame();
+                play.Frames(2);
+                Assert.Equal(1, ChampionshipManager.ElapsedRaces);
+                Assert.True(ChampionshipManager.IsOver);
+                CarSelection host = Multiplayer.Gamers.Select(g => NetworkGamerData.GetDataFor(g).Selection).Single(s => s != null);
+                Assert.Equal(11, ChampionshipManager.GetData(host).CurrentPoints);
             }
         }
 

@@ -42,10 +42,17 @@ namespace LittleRacers.Tests
                 Assert.Single(race.GhostCars);
                 play.Frames(30);
                 Assert.Contains("5", play.Texts);
+                // The race clock keeps step with the game clock: 60 frames are a second.
+                long left = race.CountdownTimeLeft;
+                play.Frames(60);
+                Assert.InRange(left - race.CountdownTimeLeft, 999, 1001);
                 play.DriveUntil("ScoringSection");
                 Assert.Equal(RaceState.Finished, race.RaceState);
                 PlayerCar player = race.Cars.OfType<PlayerCar>().Single();
                 Assert.True(player.RaceData.Finished);
+                // Finished before the other car, it has braked to a stop, not reversed.
+                Assert.False(player.Reverse);
+                Assert.True(player.RelativeSpeed < 0.01f);
                 Assert.NotNull(player.RaceData.BestLap);
                 Assert.Contains((player.RaceData.FinalPosition + 1) + ": PLAYER 1", play.Texts);
                 Assert.Contains(string.Format("{0:D2}:{1:D3}", player.RaceData.BestLap.Seconds, player.RaceData.BestLap.Milliseconds), play.Texts);

@@ -88,7 +88,7 @@ namespace LittleRacers.Tests
             Gamer.SendData(writer, SendDataOptions.ReliableInOrder, Session.Host);
         }
 
-        public void SendState(Vector2 position, float rotation)
+        public void SendState(Vector2 position, float rotation, float relativeSpeed = 0)
         {
             writer.Write((byte)6);
             writer.Write(Gamer.Id);
@@ -96,12 +96,23 @@ namespace LittleRacers.Tests
             writer.Write(rotation);
             writer.Write(Vector2.Zero);
             writer.Write(0f);
-            writer.Write(0f);
+            writer.Write(relativeSpeed);
             writer.Write(true);
             writer.Write(false);
             writer.Write(0f);
             writer.Write(false);
             Gamer.SendData(writer, SendDataOptions.None);
+        }
+
+        /// <summary>The host's results: this gamer first with the best lap, then the next track.</summary>
+        public void SendResults(string nextTrack)
+        {
+            writer.Write((byte)7);
+            writer.Write((byte)1);
+            writer.Write(Gamer.Id);
+            writer.Write(Gamer.Id);
+            writer.Write(nextTrack);
+            Gamer.SendData(writer, SendDataOptions.ReliableInOrder);
         }
 
         public void Dispose()
