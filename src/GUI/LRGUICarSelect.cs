@@ -44,7 +44,7 @@ namespace LittleRacers.GUI
         {
             this.playerIndex = playerIndex;
 
-            // Championship and tutorial force the class from ChampionshipManager, which also locks
+            // Championship and multiplayer force the class from ChampionshipManager, which also locks
             // class changes because SelectedClass is no longer UNKNOWN.
             if (RaceLoader.GameMode == GameMode.Championship || RaceLoader.GameMode == GameMode.Multiplayer)
             {

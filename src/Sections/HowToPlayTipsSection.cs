@@ -18,7 +18,7 @@ using LittleRacers.GUI;
 namespace LittleRacers.Sections
 {
 	/// <summary>
-	/// Tips page of how-to-play; it sits between the On Your Mark page and the Championship page.
+	/// Tips page of how-to-play; it sits between the race page and the second tips page.
 	/// </summary>
 	internal class HowToPlayTipsSection : GUISection
 	{

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Storage;
 namespace LittleRacers.Sections
 {
     /// <summary>
-    /// Checks for StorageDevice, loads the config and then loads the loading screen
+    /// Checks for StorageDevice, loads the config and then goes to the first splash screen
     /// </summary>
     internal class LoadConfigSection : GameSection
     {
@@ -62,7 +62,7 @@ namespace LittleRacers.Sections
         #region Events
 
         /// <summary>
-        /// The config is loaded before switching to the loading screen, and texture preload and
+        /// The config is loaded before switching to the first splash screen, and texture preload and
         /// invites start only after a device exists.
         /// </summary>
         public void StorageDeviceSelected(StorageDevice sd, int who)

@@ -144,7 +144,7 @@ namespace LittleRacers.Sections
 
             GameConfig.SaveConfig();
 
-            // Handicap option 1 means on; the section only moves to track selection when setup
+            // Handicap option 1 means on; the section only moves to car select when setup
             // reports success.
             if (Multiplayer.SetupMultiplayer(hostMode, playerSelector.CurrentOption, carClass, raceSelector.CurrentOption, lapSelector.CurrentOption, (GridPosition)gridSelector.CurrentOption, handicapSelector.CurrentOption == 1))
             {

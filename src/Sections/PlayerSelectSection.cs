@@ -99,7 +99,7 @@ namespace LittleRacers.Sections
                 case GameMode.Championship:
                     Engine.Game.NextGameSectionId = (int)GameState.StartChampionship;
                     break;
-                // An invited player goes straight to the lobby. Anyone else who is in invite mode
+                // An invited player goes to the join screen. Anyone else who is in invite mode
                 // moves on to set up a session race.
                 case GameMode.Multiplayer:
                     if (PlayerType == PlayerTypes.Invited)
