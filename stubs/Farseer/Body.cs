@@ -4,8 +4,7 @@ using Microsoft.Xna.Framework;
 namespace FarseerGames.FarseerPhysics.Dynamics
 {
     /// <summary>
-    /// A rigid body: position, rotation and their velocities; forces and impulses move it, drag
-    /// slows it.
+    /// A rigid body: position, rotation and their velocities; impulses move it, drag slows it.
     /// </summary>
     public class Body
     {
@@ -14,14 +13,8 @@ namespace FarseerGames.FarseerPhysics.Dynamics
         public Vector2 LinearVelocity;
         public float AngularVelocity;
         public float LinearDragCoefficient;
-        public float RotationalDragCoefficient;
-        /// <summary>A static body never moves and pushes others away.</summary>
-        public bool IsStatic;
         /// <summary>A disabled (asleep) body does not move until something wakes it.</summary>
         public bool Enabled = true;
-        public object Tag;
-
-        private Vector2 force;
 
         public Body(float mass)
         {
@@ -32,13 +25,7 @@ namespace FarseerGames.FarseerPhysics.Dynamics
 
         internal float InverseMass
         {
-            get { return IsStatic ? 0 : 1 / Mass; }
-        }
-
-        public void ApplyForce(Vector2 amount)
-        {
-            force += amount;
-            Enabled = true;
+            get { return 1 / Mass; }
         }
 
         public void ApplyImpulse(Vector2 impulse)
@@ -47,18 +34,15 @@ namespace FarseerGames.FarseerPhysics.Dynamics
             Enabled = true;
         }
 
-        /// <summary>Integrates forces, drag and velocities over dt seconds.</summary>
+        /// <summary>Integrates drag and velocities over dt seconds.</summary>
         internal void Integrate(float dt)
         {
-            if (!IsStatic && Enabled)
+            if (Enabled)
             {
-                LinearVelocity += force * (InverseMass * dt);
                 LinearVelocity *= MathHelper.Clamp(1 - LinearDragCoefficient * dt, 0, 1);
-                AngularVelocity *= MathHelper.Clamp(1 - RotationalDragCoefficient * dt, 0, 1);
                 Position += LinearVelocity * dt;
                 Rotation += AngularVelocity * dt;
             }
-            force = Vector2.Zero;
         }
     }
 }

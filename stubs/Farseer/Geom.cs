@@ -23,9 +23,6 @@ namespace FarseerGames.FarseerPhysics.Collisions
 
         public Body Body { get; private set; }
         public bool CollisionEnabled = true;
-        /// <summary>How much of the closing speed a contact gives back, 0..1.</summary>
-        public float RestitutionCoefficient = 0.3f;
-        public object Tag;
 
         public event CollisionEventHandler OnCollision;
 

@@ -13,6 +13,8 @@ namespace FarseerGames.FarseerPhysics
     /// </summary>
     public class PhysicsSimulator
     {
+        /// <summary>How much of the closing speed a contact gives back, 0..1.</summary>
+        private const float RESTITUTION = 0.3f;
         private readonly List<Controllers.Controller> controllers = new List<Controllers.Controller>();
         private readonly List<Body> bodies = new List<Body>();
         private readonly List<Geom> geoms = new List<Geom>();
@@ -109,7 +111,7 @@ namespace FarseerGames.FarseerPhysics
                     float closing = Vector2.Dot(bodyB.LinearVelocity - bodyA.LinearVelocity, normal);
                     if (closing < 0)
                     {
-                        float impulse = -(1 + (a.RestitutionCoefficient + b.RestitutionCoefficient) / 2) * closing / inverseMasses;
+                        float impulse = -(1 + RESTITUTION) * closing / inverseMasses;
                         bodyA.ApplyImpulse(-normal * impulse);
                         bodyB.ApplyImpulse(normal * impulse);
                     }
@@ -135,7 +137,7 @@ namespace FarseerGames.FarseerPhysics.Controllers
 
     /// <summary>
     /// Puts to sleep bodies that moved less than ActivationDistance for longer than MaxIdleTime
-    /// (milliseconds); a force, an impulse or a contact wakes them.
+    /// (milliseconds); an impulse or a contact wakes them.
     /// </summary>
     public class InactivityController : Controller
     {

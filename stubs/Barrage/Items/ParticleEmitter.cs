@@ -35,13 +35,9 @@ namespace Barrage.Items
             addMesh(new ParticleMesh(texture, maxParticles, null));
         }
 
-        /// <summary>Particles emitted at once by Emit so far.</summary>
-        public int Emitted { get; private set; }
-
-        /// <summary>Emits a burst of particles at once.</summary>
+        /// <summary>Emits a burst of particles at once (none are simulated here).</summary>
         public void Emit(int count)
         {
-            Emitted += count;
         }
     }
 }

@@ -11,11 +11,7 @@ namespace Barrage.Shaders
         /// <summary>A shader with the given name.</summary>
         public Shader(string name)
         {
-            Name = name;
         }
-
-        /// <summary>The shader's name.</summary>
-        public string Name { get; private set; }
 
         /// <summary>Releases the shader (nothing to release here).</summary>
         public virtual void Dispose()

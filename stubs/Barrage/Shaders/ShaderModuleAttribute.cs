@@ -12,10 +12,6 @@ namespace Barrage.Shaders
         /// <summary>Names the shader class.</summary>
         public ShaderModuleAttribute(Type shaderType)
         {
-            ShaderType = shaderType;
         }
-
-        /// <summary>The shader class.</summary>
-        public Type ShaderType { get; private set; }
     }
 }

@@ -9,7 +9,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public enum GamerPresenceMode
     {
-        None = 0,
         Multiplayer = 2,
         Stage = 8,
         Level = 9,

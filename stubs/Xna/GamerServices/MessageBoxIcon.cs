@@ -7,9 +7,7 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public enum MessageBoxIcon
     {
-        None,
         Error,
         Warning,
-        Alert,
     }
 }

@@ -7,14 +7,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public enum NotificationPosition
     {
-        TopLeft,
-        TopCenter,
-        TopRight,
-        CenterLeft,
-        Center,
-        CenterRight,
-        BottomLeft,
         BottomCenter,
-        BottomRight,
     }
 }

@@ -5,15 +5,9 @@ using System;
 namespace Microsoft.Xna.Framework.GamerServices
 {
     /// <summary>
-    /// The profile that signed in.
+    /// A profile signed in; the game reads nothing more of it.
     /// </summary>
     public class SignedInEventArgs : EventArgs
     {
-        public SignedInEventArgs(SignedInGamer gamer)
-        {
-            Gamer = gamer;
-        }
-
-        public SignedInGamer Gamer { get; private set; }
     }
 }

@@ -72,7 +72,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             SignedInGamers.Add(gamer);
             EventHandler<SignedInEventArgs> handler = SignedIn;
             if (handler != null)
-                handler(null, new SignedInEventArgs(gamer));
+                handler(null, new SignedInEventArgs());
             return gamer;
         }
 
@@ -83,7 +83,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             Microsoft.Xna.Framework.Net.NetworkSession.ProfileSignedOut(gamer);
             EventHandler<SignedOutEventArgs> handler = SignedOut;
             if (handler != null)
-                handler(null, new SignedOutEventArgs(gamer));
+                handler(null, new SignedOutEventArgs());
         }
     }
 }

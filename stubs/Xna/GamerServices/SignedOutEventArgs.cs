@@ -5,15 +5,9 @@ using System;
 namespace Microsoft.Xna.Framework.GamerServices
 {
     /// <summary>
-    /// The profile that signed out.
+    /// A profile signed out; the game reads nothing more of it.
     /// </summary>
     public class SignedOutEventArgs : EventArgs
     {
-        public SignedOutEventArgs(SignedInGamer gamer)
-        {
-            Gamer = gamer;
-        }
-
-        public SignedInGamer Gamer { get; private set; }
     }
 }

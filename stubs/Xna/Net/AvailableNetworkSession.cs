@@ -20,8 +20,6 @@ namespace Microsoft.Xna.Framework.Net
             SessionProperties = NetworkSessionProperties.Copy(hub.Properties);
             HostGamertag = hub.HostGamertag;
             CurrentGamerCount = hub.Gamers.Count;
-            OpenPublicGamerSlots = hub.OpenPublicGamerSlots;
-            OpenPrivateGamerSlots = hub.OpenPrivateGamerSlots;
         }
 
         /// <summary>The properties the host published.</summary>
@@ -30,10 +28,6 @@ namespace Microsoft.Xna.Framework.Net
         public string HostGamertag { get; private set; }
         /// <summary>Gamers in the session.</summary>
         public int CurrentGamerCount { get; private set; }
-        /// <summary>Slots anyone may join.</summary>
-        public int OpenPublicGamerSlots { get; private set; }
-        /// <summary>Slots kept for invited gamers.</summary>
-        public int OpenPrivateGamerSlots { get; private set; }
 
         internal SessionHub Hub
         {

@@ -9,15 +9,12 @@ namespace Microsoft.Xna.Framework.Net
     /// </summary>
     public class InviteAcceptedEventArgs : EventArgs
     {
-        public InviteAcceptedEventArgs(SignedInGamer gamer, bool isCurrentSession)
+        public InviteAcceptedEventArgs(SignedInGamer gamer)
         {
             Gamer = gamer;
-            IsCurrentSession = isCurrentSession;
         }
 
         /// <summary>The profile that accepted.</summary>
         public SignedInGamer Gamer { get; private set; }
-        /// <summary>True when that profile is already in the inviting session.</summary>
-        public bool IsCurrentSession { get; private set; }
     }
 }

@@ -8,10 +8,6 @@ namespace Microsoft.Xna.Framework.Net
     /// </summary>
     public class NetworkException : Exception
     {
-        public NetworkException()
-        {
-        }
-
         public NetworkException(string message)
             : base(message)
         {

@@ -45,9 +45,6 @@ namespace Microsoft.Xna.Framework.Net
             get { return session.Hub.HostGamerId == record.Id && session.Hub.HostMachine == record.Machine; }
         }
 
-        /// <summary>True once the gamer left (or this machine left the session).</summary>
-        public bool HasLeftSession { get; internal set; }
-
         /// <summary>The machine the gamer plays on.</summary>
         public NetworkMachine Machine
         {

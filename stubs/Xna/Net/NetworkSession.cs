@@ -147,26 +147,16 @@ namespace Microsoft.Xna.Framework.Net
                 throw new ArgumentNullException("gamer");
             if (invitingSession == null)
                 throw new ArgumentNullException("invitingSession");
-            bool isCurrentSession;
             lock (SessionHub.Sync)
-            {
                 invitingHub = invitingSession.hub;
-                isCurrentSession = invitingSession.hub.HasAny(new SignedInGamer[] { gamer });
-            }
             EventHandler<InviteAcceptedEventArgs> handler = InviteAccepted;
             if (handler != null)
-                handler(null, new InviteAcceptedEventArgs(gamer, isCurrentSession));
+                handler(null, new InviteAcceptedEventArgs(gamer));
         }
 
         #endregion
 
         #region State
-
-        /// <summary>The kind of session.</summary>
-        public NetworkSessionType SessionType
-        {
-            get { return hub.Type; }
-        }
 
         /// <summary>Lobby or Playing as of this machine's last Update, or Ended.</summary>
         public NetworkSessionState SessionState
@@ -224,18 +214,6 @@ namespace Microsoft.Xna.Framework.Net
         public NetworkSessionProperties SessionProperties
         {
             get { return hub.Properties; }
-        }
-
-        /// <summary>Most gamers the session holds.</summary>
-        public int MaxGamers
-        {
-            get { return hub.MaxGamers; }
-        }
-
-        /// <summary>Slots kept for the host's and invited gamers.</summary>
-        public int PrivateGamerSlots
-        {
-            get { return hub.PrivateGamerSlots; }
         }
 
         /// <summary>Whether others may find and join while a game is being played (host sets).</summary>
@@ -300,20 +278,6 @@ namespace Microsoft.Xna.Framework.Net
             }
         }
 
-        /// <summary>Host only, in the lobby: every gamer becomes not ready.</summary>
-        public void ResetReady()
-        {
-            CheckHost();
-            lock (SessionHub.Sync)
-            {
-                if (hub.State != NetworkSessionState.Lobby)
-                    throw new InvalidOperationException("Ready flags can only be reset in the lobby.");
-                foreach (GamerRecord record in hub.Gamers)
-                    record.IsReady = false;
-                hub.PostAll(new NetworkMessage { Kind = NetworkMessageKind.ReadyReset });
-            }
-        }
-
         #endregion
 
         #region Update and Dispose
@@ -354,8 +318,6 @@ namespace Microsoft.Xna.Framework.Net
                 hub.RemoveMachine(this, null);
                 inbox.Clear();
             }
-            foreach (NetworkGamer gamer in allGamers)
-                gamer.HasLeftSession = true;
         }
 
         #endregion
@@ -473,9 +435,6 @@ namespace Microsoft.Xna.Framework.Net
                             gamer.ReadyFlag = message.Ready;
                         break;
                     }
-                case NetworkMessageKind.ReadyReset:
-                    ResetReadyFlags();
-                    break;
                 case NetworkMessageKind.GameStarted:
                     state = NetworkSessionState.Playing;
                     GameStarted?.Invoke(this, new GameStartedEventArgs());
@@ -544,7 +503,6 @@ namespace Microsoft.Xna.Framework.Net
             gamer.Machine.GamersList.Remove(gamer);
             if (gamer.Machine.GamersList.Count == 0)
                 machines.Remove(gamer.Machine.Identity);
-            gamer.HasLeftSession = true;
         }
 
         private void CheckHost()

@@ -10,6 +10,5 @@ namespace Microsoft.Xna.Framework.Net
         ClientSignedOut,
         HostEndedSession,
         RemovedByHost,
-        Disconnected,
     }
 }

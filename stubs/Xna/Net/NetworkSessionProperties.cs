@@ -11,12 +11,6 @@ namespace Microsoft.Xna.Framework.Net
     {
         private readonly int?[] values = new int?[8];
 
-        /// <summary>The number of properties (8).</summary>
-        public int Count
-        {
-            get { return values.Length; }
-        }
-
         /// <summary>A property, null when unset.</summary>
         public int? this[int index]
         {

@@ -7,7 +7,6 @@ namespace Microsoft.Xna.Framework.Net
     /// </summary>
     public enum NetworkSessionState
     {
-        Creating,
         Lobby,
         Playing,
         Ended,

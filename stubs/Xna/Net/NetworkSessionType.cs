@@ -10,6 +10,5 @@ namespace Microsoft.Xna.Framework.Net
         Local,
         SystemLink,
         PlayerMatch,
-        Ranked,
     }
 }

@@ -14,33 +14,11 @@ namespace Microsoft.Xna.Framework.Net
         {
         }
 
-        /// <summary>Bytes in the packet.</summary>
-        public int Length
-        {
-            get { return (int)BaseStream.Length; }
-        }
-
-        /// <summary>Where the next read comes from.</summary>
-        public int Position
-        {
-            get { return (int)BaseStream.Position; }
-            set { BaseStream.Position = value; }
-        }
-
         public Vector2 ReadVector2()
         {
             float x = ReadSingle();
             float y = ReadSingle();
             return new Vector2(x, y);
-        }
-
-        public Vector4 ReadVector4()
-        {
-            float x = ReadSingle();
-            float y = ReadSingle();
-            float z = ReadSingle();
-            float w = ReadSingle();
-            return new Vector4(x, y, z, w);
         }
 
         /// <summary>Replaces the content with a received packet, read from its start.</summary>

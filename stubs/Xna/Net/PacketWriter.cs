@@ -14,31 +14,10 @@ namespace Microsoft.Xna.Framework.Net
         {
         }
 
-        /// <summary>Bytes written so far.</summary>
-        public int Length
-        {
-            get { return (int)BaseStream.Length; }
-        }
-
-        /// <summary>Where the next write goes.</summary>
-        public int Position
-        {
-            get { return (int)BaseStream.Position; }
-            set { BaseStream.Position = value; }
-        }
-
         public void Write(Vector2 value)
         {
             Write(value.X);
             Write(value.Y);
-        }
-
-        public void Write(Vector4 value)
-        {
-            Write(value.X);
-            Write(value.Y);
-            Write(value.Z);
-            Write(value.W);
         }
 
         /// <summary>Takes the packet out, leaving the writer empty.</summary>

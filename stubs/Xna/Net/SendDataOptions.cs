@@ -11,8 +11,6 @@ namespace Microsoft.Xna.Framework.Net
     public enum SendDataOptions
     {
         None = 0,
-        Reliable = 1,
-        InOrder = 2,
         ReliableInOrder = 3,
     }
 }

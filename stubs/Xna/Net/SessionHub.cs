@@ -38,7 +38,6 @@ namespace Microsoft.Xna.Framework.Net
         GamerJoined,
         GamerLeft,
         ReadyChanged,
-        ReadyReset,
         GameStarted,
         GameEnded,
         Data,

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 namespace Barrage.Meshes.Text
 {
     /// <summary>
-    /// Box size, scale, alignments and offset of a text box (kept, not used).
+    /// Box size, scale, alignments and offset of a text box (nothing is drawn, so none is kept).
     /// </summary>
     public class TextBoxDrawProperties
     {
@@ -19,17 +19,6 @@ namespace Barrage.Meshes.Text
         public TextBoxDrawProperties(HorizontalAlignment horizontal, Vector2 boxSize, float scale,
             VerticalAlignment vertical, Vector2 offset)
         {
-            HorizontalAlignment = horizontal;
-            BoxSize = boxSize;
-            Scale = scale;
-            VerticalAlignment = vertical;
-            Offset = offset;
         }
-
-        public HorizontalAlignment HorizontalAlignment { get; private set; }
-        public Vector2 BoxSize { get; private set; }
-        public float Scale { get; private set; }
-        public VerticalAlignment VerticalAlignment { get; private set; }
-        public Vector2 Offset { get; private set; }
     }
 }

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 namespace Barrage.Meshes.Text
 {
     /// <summary>
-    /// Scale, offset and alignment of a line of text (kept, not used).
+    /// Scale, offset and alignment of a line of text; only the offset is kept, for the text mesh.
     /// </summary>
     public class TextDrawProperties
     {
@@ -17,13 +17,9 @@ namespace Barrage.Meshes.Text
         /// <summary>Text with the given alignment.</summary>
         public TextDrawProperties(float scale, Vector2 offset, HorizontalAlignment alignment)
         {
-            Scale = scale;
             Offset = offset;
-            Alignment = alignment;
         }
 
-        public float Scale { get; private set; }
         public Vector2 Offset { get; private set; }
-        public HorizontalAlignment Alignment { get; private set; }
     }
 }
