@@ -5,6 +5,6 @@ namespace LittleRacers.Logic
     /// </summary>
     public class AICarSelection : DummyCarSelection
     {
-        public AIDifficulty Difficulty { get; set; }
+        public AIDifficulty Difficulty;
     }
 }

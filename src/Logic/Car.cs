@@ -50,25 +50,48 @@ namespace LittleRacers.Logic
         /// <summary>A car with no race, for the menus.</summary>
         public Car(CarSelection selection)
         {
-            Selection = selection;
-            Data = RaceLoader.CarsData[selection.CarName];
-            Enabled = true;
-            AcceptCarCollisions = true;
-            LastRestoreTime = long.MinValue / 2;
+            this.selection = selection;
+            data = RaceLoader.CarsData[selection.CarName];
+            enabled = true;
+            acceptCarCollisions = true;
+            lastRestoreTime = long.MinValue / 2;
         }
 
-        public CarSelection Selection { get; private set; }
-        public CarData Data { get; private set; }
+        private CarSelection selection;
+        public CarSelection Selection
+        {
+            get { return selection; }
+        }
+
+        private CarData data;
+        public CarData Data
+        {
+            get { return data; }
+        }
 
         public CarAttributes Attributes
         {
             get { return Data.Attributes; }
         }
 
+        private Race race;
         /// <summary>The race the car is in, or null.</summary>
-        public Race Race { get; private set; }
-        public RaceData RaceData { get; private set; }
-        public Body Body { get; private set; }
+        public Race Race
+        {
+            get { return race; }
+        }
+
+        private RaceData raceData;
+        public RaceData RaceData
+        {
+            get { return raceData; }
+        }
+
+        private Body body;
+        public Body Body
+        {
+            get { return body; }
+        }
 
         public Vector2 Position
         {
@@ -80,21 +103,75 @@ namespace LittleRacers.Logic
             get { return Body != null ? Body.Rotation : 0; }
         }
 
-        public CarState State { get; protected set; }
+        private CarState state;
+        public CarState State
+        {
+            get { return state; }
+        }
+
+        private float relativeSpeed;
         /// <summary>Speed as a share of the car's top speed on the road.</summary>
-        public float RelativeSpeed { get; protected set; }
+        public float RelativeSpeed
+        {
+            get { return relativeSpeed; }
+            protected set { relativeSpeed = value; }
+        }
+
+        private bool enabled;
         /// <summary>False for a car that is silenced and leaves no skid marks.</summary>
-        public bool Enabled { get; protected set; }
-        public bool IsSkidding { get; protected set; }
-        public bool IsHorning { get; protected set; }
+        public bool Enabled
+        {
+            get { return enabled; }
+        }
+
+        private bool isSkidding;
+        public bool IsSkidding
+        {
+            get { return isSkidding; }
+            protected set { isSkidding = value; }
+        }
+
+        private bool isHorning;
+        public bool IsHorning
+        {
+            get { return isHorning; }
+            protected set { isHorning = value; }
+        }
+
+        private bool acceptCarCollisions;
         /// <summary>False while the car lets other cars through.</summary>
-        public bool AcceptCarCollisions { get; private set; }
-        public bool Reverse { get; protected set; }
+        public bool AcceptCarCollisions
+        {
+            get { return acceptCarCollisions; }
+        }
+
+        private bool reverse;
+        public bool Reverse
+        {
+            get { return reverse; }
+            protected set { reverse = value; }
+        }
+
+        private float braking;
         /// <summary>How hard the car brakes, 0..1.</summary>
-        public float Braking { get; protected set; }
-        public bool WrongWay { get; private set; }
+        public float Braking
+        {
+            get { return braking; }
+            protected set { braking = value; }
+        }
+
+        private bool wrongWay;
+        public bool WrongWay
+        {
+            get { return wrongWay; }
+        }
+
+        private long lastRestoreTime;
         /// <summary>When the car was last put back on the road (game time, ms).</summary>
-        public long LastRestoreTime { get; private set; }
+        public long LastRestoreTime
+        {
+            get { return lastRestoreTime; }
+        }
 
         /// <summary>Laps crossed, less laps crossed backwards; -1 before the start line.</summary>
         internal int Laps;
@@ -118,12 +195,12 @@ namespace LittleRacers.Logic
         /// <summary>Puts the car on the track's grid place, on the physics.</summary>
         internal void Place(Race race, int place)
         {
-            Race = race;
-            RaceData = new RaceData();
+            this.race = race;
+            raceData = new RaceData();
             RaceData.ElapsedLaps = -1;
             Laps = -1;
-            State = CarState.Stunned;
-            Body = new Body(MASS);
+            state = CarState.Stunned;
+            body = new Body(MASS);
             Body.Position = race.Track.GridPosition(place);
             Body.Rotation = race.Track.GridAngle(place);
             Body.LinearDragCoefficient = 0.2f;
@@ -140,7 +217,7 @@ namespace LittleRacers.Logic
         {
             if (RelativeSpeed > 0.4f && State == CarState.Racing)
             {
-                State = CarState.Crashed;
+                state = CarState.Crashed;
                 crashTime = Timer.DefaultTimer.TotalTime;
             }
             if (OnCollision != null)
@@ -151,7 +228,7 @@ namespace LittleRacers.Logic
         protected void RecoverFromCrash()
         {
             if (State == CarState.Crashed && Timer.DefaultTimer.TotalTime - crashTime > CRASH_TIME)
-                State = CarState.Racing;
+                state = CarState.Racing;
         }
 
         /// <summary>Sets the controls for this frame; the base car lets go of everything.</summary>
@@ -175,7 +252,7 @@ namespace LittleRacers.Logic
                 // Held on the grid until the race starts; only the horn works.
                 Body.LinearVelocity = Vector2.Zero;
                 Body.AngularVelocity = 0;
-                RelativeSpeed = 0;
+                relativeSpeed = 0;
                 return;
             }
             if (State == CarState.EndFinished)
@@ -189,7 +266,7 @@ namespace LittleRacers.Logic
                 RecoverFromCrash();
                 steer = 0;
             }
-            AcceptCarCollisions = now - LastRestoreTime > GHOSTED_TIME;
+            acceptCarCollisions = now - LastRestoreTime > GHOSTED_TIME;
             geom.CollisionEnabled = AcceptCarCollisions;
 
             Track track = Race.Track;
@@ -203,11 +280,11 @@ namespace LittleRacers.Logic
             float along = Vector2.Dot(Body.LinearVelocity, forward);
             float sideways = Vector2.Dot(Body.LinearVelocity, right);
 
-            Braking = 0;
+            braking = 0;
             // A finished car, or one sitting out a simulated pause, brakes to a stop; only a driver reverses.
             if (brake > 0 && (along > 10 || State == CarState.EndFinished || Race.SimulatePause))
             {
-                Braking = brake;
+                braking = brake;
                 along = Math.Max(0, along - (MIN_BRAKING + BRAKING_RANGE * Attributes.Braking) * brake * dt);
             }
             else if (brake > 0)
@@ -222,16 +299,16 @@ namespace LittleRacers.Logic
                 along *= 1 - 0.8f * dt;
             if (along > topSpeed)
                 along -= (along - topSpeed) * 2 * dt;
-            Reverse = along < -5;
+            reverse = along < -5;
 
             float turn = steer * (MIN_TURN + TURN_RANGE * Attributes.Handling) * MathHelper.Clamp(Math.Abs(along) / 80, 0, 1);
             sideways *= MathHelper.Clamp(1 - (MIN_GRIP + GRIP_RANGE * Attributes.Grip) * surface.Grip * dt, 0, 1);
-            IsSkidding = Math.Abs(sideways) > SKID_SPEED || (Braking > 0.5f && along > roadTopSpeed * 0.5f);
+            isSkidding = Math.Abs(sideways) > SKID_SPEED || (Braking > 0.5f && along > roadTopSpeed * 0.5f);
 
             Vector2 velocity = forward * along + right * sideways;
             Body.ApplyImpulse((velocity - Body.LinearVelocity) * Body.Mass);
             Body.AngularVelocity = along < 0 ? -turn : turn;
-            RelativeSpeed = MathHelper.Clamp(velocity.Length() / roadTopSpeed, 0, 1);
+            relativeSpeed = MathHelper.Clamp(velocity.Length() / roadTopSpeed, 0, 1);
 
             KeepOnTrack(dt, along, forward);
         }
@@ -248,7 +325,7 @@ namespace LittleRacers.Logic
 
             bool wrong = along > 20 && Vector2.Dot(forward, track.DirectionAt(LineProgress)) < -0.3f;
             wrongWayTime = wrong ? wrongWayTime + dt * 1000 : 0;
-            WrongWay = wrongWayTime > WRONG_WAY_TIME;
+            wrongWay = wrongWayTime > WRONG_WAY_TIME;
 
             bool lost = track.DistanceFromLine(Position) > track.RoadWidth * 1.5f || (throttle > 0.5f && Math.Abs(along) < 10);
             lostTime = lost && State != CarState.EndFinished ? lostTime + dt * 1000 : 0;
@@ -265,20 +342,20 @@ namespace LittleRacers.Logic
             Body.Rotation = (float)Math.Atan2(direction.Y, direction.X);
             Body.LinearVelocity = Vector2.Zero;
             Body.AngularVelocity = 0;
-            LastRestoreTime = Timer.DefaultTimer.TotalTime;
+            lastRestoreTime = Timer.DefaultTimer.TotalTime;
             lostTime = 0;
         }
 
         /// <summary>The race has started: the car may go.</summary>
         internal void Start()
         {
-            State = CarState.Racing;
+            state = CarState.Racing;
         }
 
         /// <summary>The car has done its laps.</summary>
         internal void Finish()
         {
-            State = CarState.EndFinished;
+            state = CarState.EndFinished;
         }
 
         /// <summary>Takes the car off the physics.</summary>

@@ -5,11 +5,11 @@ namespace LittleRacers.Logic
     /// </summary>
     public class CarAttributes
     {
-        public float Speed { get; set; }
-        public float Acceleration { get; set; }
-        public float Handling { get; set; }
-        public float Grip { get; set; }
-        public float Braking { get; set; }
-        public CarClass Class { get; set; }
+        public float Speed;
+        public float Acceleration;
+        public float Handling;
+        public float Grip;
+        public float Braking;
+        public CarClass Class;
     }
 }

@@ -5,11 +5,11 @@ namespace LittleRacers.Logic
     /// </summary>
     public class CarData
     {
-        public string Name { get; set; }
+        public string Name;
         /// <summary>Texture under Cars/Textures/.</summary>
-        public string Texture { get; set; }
+        public string Texture;
         /// <summary>Colour mask under Cars/Textures/.</summary>
-        public string ColorTexture { get; set; }
-        public CarAttributes Attributes { get; set; }
+        public string ColorTexture;
+        public CarAttributes Attributes;
     }
 }

@@ -13,10 +13,10 @@ namespace LittleRacers.Logic
             SecondaryColor = Color.White;
         }
 
-        public string CarName { get; set; }
-        public Color PrimaryColor { get; set; }
-        public Color SecondaryColor { get; set; }
+        public string CarName;
+        public Color PrimaryColor;
+        public Color SecondaryColor;
         /// <summary>Index in RaceLoader.CarPatternsList.</summary>
-        public int Pattern { get; set; }
+        public int Pattern;
     }
 }

@@ -22,15 +22,55 @@ namespace LittleRacers.Logic
         /// </summary>
         internal static bool RacePrepared;
 
-        public static CarClass CarClass { get; private set; }
-        public static int ChampionshipRaces { get; private set; }
-        public static int ElapsedRaces { get; internal set; }
-        public static bool IsOver { get; private set; }
-        public static string NextTrack { get; internal set; }
+        private static CarClass carClass;
+        public static CarClass CarClass
+        {
+            get { return carClass; }
+        }
 
-        internal static int Laps { get; private set; }
-        internal static GridPosition GridRule { get; private set; }
-        internal static bool Handicap { get; private set; }
+        private static int championshipRaces;
+        public static int ChampionshipRaces
+        {
+            get { return championshipRaces; }
+        }
+
+        private static int elapsedRaces;
+        public static int ElapsedRaces
+        {
+            get { return elapsedRaces; }
+            internal set { elapsedRaces = value; }
+        }
+
+        private static bool isOver;
+        public static bool IsOver
+        {
+            get { return isOver; }
+        }
+
+        private static string nextTrack;
+        public static string NextTrack
+        {
+            get { return nextTrack; }
+            internal set { nextTrack = value; }
+        }
+
+        private static int laps;
+        internal static int Laps
+        {
+            get { return laps; }
+        }
+
+        private static GridPosition gridRule;
+        internal static GridPosition GridRule
+        {
+            get { return gridRule; }
+        }
+
+        private static bool handicap;
+        internal static bool Handicap
+        {
+            get { return handicap; }
+        }
 
         /// <summary>A grid decided elsewhere (online, the host's), used by the next race only.</summary>
         internal static List<CarSelection> Grid;
@@ -55,11 +95,11 @@ namespace LittleRacers.Logic
         /// <summary>The championship's settings, its drivers kept (online, as the host sets them).</summary>
         internal static void Configure(CarClass carClass, int races, int laps, GridPosition grid, bool handicap)
         {
-            CarClass = carClass;
-            ChampionshipRaces = races;
-            Laps = laps;
-            GridRule = grid;
-            Handicap = handicap;
+            ChampionshipManager.carClass = carClass;
+            championshipRaces = races;
+            ChampionshipManager.laps = laps;
+            gridRule = grid;
+            ChampionshipManager.handicap = handicap;
         }
 
         /// <summary>
@@ -70,11 +110,11 @@ namespace LittleRacers.Logic
         {
             foreach (ChampionshipPlayerData driver in drivers)
                 driver.CurrentPoints = 0;
-            ElapsedRaces = 0;
+            elapsedRaces = 0;
             RacePrepared = false;
-            IsOver = false;
+            isOver = false;
             if (pickTrack)
-                NextTrack = PickTrack();
+                nextTrack = PickTrack();
         }
 
         /// <summary>Adds the driver of another machine, with the points it has there.</summary>
@@ -169,11 +209,11 @@ namespace LittleRacers.Logic
             }
             if (bestLapCar != null && GetData(bestLapCar.Selection) != null)
                 GetData(bestLapCar.Selection).CurrentPoints += BEST_LAP_POINTS;
-            ElapsedRaces++;
+            elapsedRaces++;
             if (ElapsedRaces >= ChampionshipRaces)
-                IsOver = true;
+                isOver = true;
             else
-                NextTrack = PickTrack();
+                nextTrack = PickTrack();
         }
 
         /// <summary>The championship data of the driver of that car.</summary>

@@ -5,7 +5,7 @@ namespace LittleRacers.Logic
     /// </summary>
     public class ChampionshipPlayerData
     {
-        public CarSelection Selection { get; set; }
-        public int CurrentPoints { get; set; }
+        public CarSelection Selection;
+        public int CurrentPoints;
     }
 }

@@ -17,16 +17,40 @@ namespace LittleRacers.Logic
 
         public GhostCar(Car associatedCar)
         {
-            AssociatedCar = associatedCar;
-            Selection = associatedCar.Selection;
+            this.associatedCar = associatedCar;
+            selection = associatedCar.Selection;
         }
 
-        public Vector2 Position { get; private set; }
-        public float Angle { get; private set; }
+        private Vector2 position;
+        public Vector2 Position
+        {
+            get { return position; }
+        }
+
+        private float angle;
+        public float Angle
+        {
+            get { return angle; }
+        }
+
+        private bool enabled;
         /// <summary>True while there is a lap to replay.</summary>
-        public bool Enabled { get; private set; }
-        public Car AssociatedCar { get; private set; }
-        public CarSelection Selection { get; private set; }
+        public bool Enabled
+        {
+            get { return enabled; }
+        }
+
+        private Car associatedCar;
+        public Car AssociatedCar
+        {
+            get { return associatedCar; }
+        }
+
+        private CarSelection selection;
+        public CarSelection Selection
+        {
+            get { return selection; }
+        }
 
         public Vector2 Size
         {
@@ -44,13 +68,13 @@ namespace LittleRacers.Logic
             if (lapTime >= recording.Count * SAMPLE_TIME)
                 recording.Add(new Vector3(AssociatedCar.Position, AssociatedCar.Rotation));
             int sample = lapTime / SAMPLE_TIME;
-            Enabled = replay != null && sample + 1 < replay.Count;
+            enabled = replay != null && sample + 1 < replay.Count;
             if (Enabled)
             {
                 float t = (lapTime % SAMPLE_TIME) / (float)SAMPLE_TIME;
                 Vector3 a = replay[sample], b = replay[sample + 1];
-                Position = Vector2.Lerp(new Vector2(a.X, a.Y), new Vector2(b.X, b.Y), t);
-                Angle = a.Z + MathHelper.WrapAngle(b.Z - a.Z) * t;
+                position = Vector2.Lerp(new Vector2(a.X, a.Y), new Vector2(b.X, b.Y), t);
+                angle = a.Z + MathHelper.WrapAngle(b.Z - a.Z) * t;
             }
         }
 

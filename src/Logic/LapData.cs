@@ -10,7 +10,7 @@ namespace LittleRacers.Logic
             Time = time;
         }
 
-        public int Time { get; set; }
+        public int Time;
 
         /// <summary>Whole seconds of the lap.</summary>
         public int Seconds

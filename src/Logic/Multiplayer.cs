@@ -48,7 +48,12 @@ namespace LittleRacers.Logic
         private static readonly List<NetworkGamer> racing = new List<NetworkGamer>();
         private static readonly List<NetworkGamer> loaded = new List<NetworkGamer>();
 
-        public static NetworkSessionType SessionType { get; set; }
+        private static NetworkSessionType sessionType;
+        public static NetworkSessionType SessionType
+        {
+            get { return sessionType; }
+            set { sessionType = value; }
+        }
 
         /// <summary>A session exists.</summary>
         public static bool Active
@@ -62,11 +67,25 @@ namespace LittleRacers.Logic
         public static event NetworkEventHandler OnBeginRace;
         public static event NetworkEventHandler OnCancelRace;
 
-        public static AvailableNetworkSessionCollection AvailableSessions { get; private set; }
+        private static AvailableNetworkSessionCollection availableSessions;
+        public static AvailableNetworkSessionCollection AvailableSessions
+        {
+            get { return availableSessions; }
+        }
+
+        private static string joinErrorCause;
         /// <summary>Why the last join failed, to show.</summary>
-        public static string JoinErrorCause { get; private set; }
+        public static string JoinErrorCause
+        {
+            get { return joinErrorCause; }
+        }
+
+        private static bool joinedInProgress;
         /// <summary>Joined while the others were racing; cleared when they are back in the lobby.</summary>
-        public static bool JoinedInProgress { get; private set; }
+        public static bool JoinedInProgress
+        {
+            get { return joinedInProgress; }
+        }
 
         public static IEnumerable<NetworkGamer> Gamers
         {
@@ -147,7 +166,7 @@ namespace LittleRacers.Logic
         /// <summary>Searches for sessions of the chosen type that the local players can join.</summary>
         public static void Find()
         {
-            AvailableSessions = NetworkSession.Find(SessionType, LocalProfiles(), null);
+            availableSessions = NetworkSession.Find(SessionType, LocalProfiles(), null);
         }
 
         public static bool TryJoin(AvailableNetworkSession available)
@@ -187,27 +206,27 @@ namespace LittleRacers.Logic
                 switch (e.JoinError)
                 {
                     case NetworkSessionJoinError.SessionFull:
-                        JoinErrorCause = LanguageManager.Texts["JOIN_ERROR_FULL"];
+                        joinErrorCause = LanguageManager.Texts["JOIN_ERROR_FULL"];
                         break;
                     case NetworkSessionJoinError.SessionNotFound:
-                        JoinErrorCause = LanguageManager.Texts["JOIN_ERROR_NOT_FOUND"];
+                        joinErrorCause = LanguageManager.Texts["JOIN_ERROR_NOT_FOUND"];
                         break;
                     default:
-                        JoinErrorCause = LanguageManager.Texts["JOIN_ERROR_NOT_JOINABLE"];
+                        joinErrorCause = LanguageManager.Texts["JOIN_ERROR_NOT_JOINABLE"];
                         break;
                 }
                 return false;
             }
             catch (Exception)
             {
-                JoinErrorCause = LanguageManager.Texts["JOIN_ERROR_NOT_FOUND"];
+                joinErrorCause = LanguageManager.Texts["JOIN_ERROR_NOT_FOUND"];
                 return false;
             }
             properties = properties ?? joined.SessionProperties;
             ChampionshipManager.SetupChampionship((CarClass)properties[(int)GameProperty.Car_Class].Value,
                 properties[(int)GameProperty.RaceNumber].Value, properties[(int)GameProperty.LapsPerRace].Value,
                 GridPosition.Random, false, 0, AIDifficulty.MEDIUM);
-            JoinedInProgress = joined.SessionState == NetworkSessionState.Playing;
+            joinedInProgress = joined.SessionState == NetworkSessionState.Playing;
             ChampionshipManager.RacePrepared = JoinedInProgress;
             Start(joined);
             return true;
@@ -401,8 +420,8 @@ namespace LittleRacers.Logic
                 session = null;
                 if (AvailableSessions != null)
                     AvailableSessions.Dispose();
-                AvailableSessions = null;
-                JoinedInProgress = false;
+                availableSessions = null;
+                joinedInProgress = false;
                 race = null;
                 racing.Clear();
                 loaded.Clear();
@@ -448,7 +467,7 @@ namespace LittleRacers.Logic
         /// </summary>
         private static void GameEnded(object sender, GameEndedEventArgs e)
         {
-            JoinedInProgress = false;
+            joinedInProgress = false;
             if (race != null && race.RaceState != RaceState.Finished)
             {
                 race.Cancel();

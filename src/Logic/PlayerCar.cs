@@ -16,11 +16,15 @@ namespace LittleRacers.Logic
         public PlayerCar(CarSelection selection, PlayerIndex owner)
             : base(selection)
         {
-            Owner = owner;
+            this.owner = owner;
         }
 
+        private PlayerIndex owner;
         /// <summary>The pad that drives the car.</summary>
-        public PlayerIndex Owner { get; private set; }
+        public PlayerIndex Owner
+        {
+            get { return owner; }
+        }
 
         public override string PlayerName
         {

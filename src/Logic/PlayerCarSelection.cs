@@ -9,9 +9,13 @@ namespace LittleRacers.Logic
     {
         public PlayerCarSelection(PlayerIndex playerIndex)
         {
-            PlayerIndex = playerIndex;
+            this.playerIndex = playerIndex;
         }
 
-        public PlayerIndex PlayerIndex { get; private set; }
+        private PlayerIndex playerIndex;
+        public PlayerIndex PlayerIndex
+        {
+            get { return playerIndex; }
+        }
     }
 }

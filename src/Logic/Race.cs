@@ -30,27 +30,67 @@ namespace LittleRacers.Logic
 
         public Race(Track track, int targetLaps, bool handicap)
         {
-            Track = track;
-            TargetLaps = targetLaps;
+            this.track = track;
+            this.targetLaps = targetLaps;
             this.handicap = handicap;
-            Cars = new List<Car>();
-            GhostCars = new List<GhostCar>();
-            RaceState = RaceState.Loaded;
-            CountdownTimeLeft = COUNTDOWN_TIME;
+            cars = new List<Car>();
+            ghostCars = new List<GhostCar>();
+            raceState = RaceState.Loaded;
+            countdownTimeLeft = COUNTDOWN_TIME;
             lastUpdateTime = Timer.DefaultTimer.TotalTime;
         }
 
-        public Track Track { get; private set; }
-        public List<Car> Cars { get; private set; }
-        public List<GhostCar> GhostCars { get; private set; }
-        public RaceState RaceState { get; private set; }
-        public int TargetLaps { get; private set; }
+        private Track track;
+        public Track Track
+        {
+            get { return track; }
+        }
+
+        private List<Car> cars;
+        public List<Car> Cars
+        {
+            get { return cars; }
+        }
+
+        private List<GhostCar> ghostCars;
+        public List<GhostCar> GhostCars
+        {
+            get { return ghostCars; }
+        }
+
+        private RaceState raceState;
+        public RaceState RaceState
+        {
+            get { return raceState; }
+        }
+
+        private int targetLaps;
+        public int TargetLaps
+        {
+            get { return targetLaps; }
+        }
+
+        private long countdownTimeLeft;
         /// <summary>Milliseconds left of the countdown.</summary>
-        public long CountdownTimeLeft { get; private set; }
+        public long CountdownTimeLeft
+        {
+            get { return countdownTimeLeft; }
+        }
+
+        private long finishTimeLeft;
         /// <summary>Milliseconds left for the others once the leader has finished.</summary>
-        public long FinishTimeLeft { get; private set; }
+        public long FinishTimeLeft
+        {
+            get { return finishTimeLeft; }
+        }
+
+        private bool simulatePause;
         /// <summary>A pause that shows while the race goes on (online, where it cannot stop).</summary>
-        public bool SimulatePause { get; set; }
+        public bool SimulatePause
+        {
+            get { return simulatePause; }
+            set { simulatePause = value; }
+        }
 
         /// <summary>The local driver sits out a simulated pause, so the race goes on without them.</summary>
         public bool IsSlowedDown
@@ -134,13 +174,13 @@ namespace LittleRacers.Logic
         public void StartCountdown()
         {
             if (RaceState == RaceState.Loaded)
-                RaceState = RaceState.Countdown;
+                raceState = RaceState.Countdown;
         }
 
         /// <summary>The race stops before its end (online, when the host has ended it).</summary>
         internal void Cancel()
         {
-            RaceState = RaceState.Canceled;
+            raceState = RaceState.Canceled;
         }
 
         /// <summary>Stops the race where it is; online it only shows the pause.</summary>
@@ -154,7 +194,7 @@ namespace LittleRacers.Logic
             if (RaceState == RaceState.Paused || RaceState == RaceState.Finished)
                 return;
             pausedState = RaceState;
-            RaceState = RaceState.Paused;
+            raceState = RaceState.Paused;
             Engine.Physics.Enabled = false;
         }
 
@@ -162,7 +202,7 @@ namespace LittleRacers.Logic
         {
             if (RaceState != RaceState.Paused)
                 return;
-            RaceState = pausedState;
+            raceState = pausedState;
             Engine.Physics.Enabled = true;
         }
 
@@ -188,10 +228,10 @@ namespace LittleRacers.Logic
             switch (RaceState)
             {
                 case RaceState.Countdown:
-                    CountdownTimeLeft = Math.Max(0, CountdownTimeLeft - ms);
+                    countdownTimeLeft = Math.Max(0, CountdownTimeLeft - ms);
                     if (CountdownTimeLeft == 0)
                     {
-                        RaceState = RaceState.Racing;
+                        raceState = RaceState.Racing;
                         foreach (Car car in Cars)
                             car.Start();
                     }
@@ -209,7 +249,7 @@ namespace LittleRacers.Logic
                     UpdatePositions();
                     if (RaceState == RaceState.LastLapFinished)
                     {
-                        FinishTimeLeft = Math.Max(0, FinishTimeLeft - ms);
+                        finishTimeLeft = Math.Max(0, FinishTimeLeft - ms);
                         if (FinishTimeLeft == 0 || finishedCars.Count == Cars.Count)
                             End();
                     }
@@ -289,8 +329,8 @@ namespace LittleRacers.Logic
             car.Finish();
             if (RaceState == RaceState.Racing)
             {
-                RaceState = RaceState.LastLapFinished;
-                FinishTimeLeft = FINISH_TIME;
+                raceState = RaceState.LastLapFinished;
+                finishTimeLeft = FINISH_TIME;
             }
         }
 
@@ -300,7 +340,7 @@ namespace LittleRacers.Logic
             foreach (Car car in sortedCars)
                 if (!car.RaceData.Finished)
                     Finish(car);
-            RaceState = RaceState.Finished;
+            raceState = RaceState.Finished;
         }
 
         /// <summary>Finished cars in finish order, then the others by distance raced.</summary>

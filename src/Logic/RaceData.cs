@@ -5,15 +5,15 @@ namespace LittleRacers.Logic
     /// </summary>
     public class RaceData
     {
-        public int RacePosition { get; set; }
-        public int FinalPosition { get; set; }
-        public bool Finished { get; set; }
+        public int RacePosition;
+        public int FinalPosition;
+        public bool Finished;
         /// <summary>Laps completed; -1 before the car first crosses the start line.</summary>
-        public int ElapsedLaps { get; set; }
-        public LapData CurrentLap { get; set; }
-        public LapData LastLap { get; set; }
-        public LapData BestLap { get; set; }
+        public int ElapsedLaps;
+        public LapData CurrentLap;
+        public LapData LastLap;
+        public LapData BestLap;
         /// <summary>When the current lap began (game time, ms).</summary>
-        public long LapStartTime { get; set; }
+        public long LapStartTime;
     }
 }

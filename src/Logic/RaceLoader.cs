@@ -27,23 +27,57 @@ namespace LittleRacers.Logic
 
         #region Race setup
 
-        public static GameMode GameMode { get; set; }
+        private static GameMode gameMode;
+        public static GameMode GameMode
+        {
+            get { return gameMode; }
+            set { gameMode = value; }
+        }
 
+        private static List<PlayerIndex> playerIndices = new List<PlayerIndex>();
         /// <summary>The pads of the local players, in slot order.</summary>
-        public static List<PlayerIndex> PlayerIndices { get; set; } = new List<PlayerIndex>();
+        public static List<PlayerIndex> PlayerIndices
+        {
+            get { return playerIndices; }
+            set { playerIndices = value; }
+        }
 
+        private static string selectedTrack;
         /// <summary>The track's name, as GetAvailableTracks gives it.</summary>
-        public static string SelectedTrack { get; set; }
+        public static string SelectedTrack
+        {
+            get { return selectedTrack; }
+            set { selectedTrack = value; }
+        }
 
-        public static int LapNumber { get; set; }
+        private static int lapNumber;
+        public static int LapNumber
+        {
+            get { return lapNumber; }
+            set { lapNumber = value; }
+        }
 
+        private static CarClass selectedClass;
         /// <summary>UNKNOWN lets each player pick any class.</summary>
-        public static CarClass SelectedClass { get; set; }
+        public static CarClass SelectedClass
+        {
+            get { return selectedClass; }
+            set { selectedClass = value; }
+        }
 
-        public static bool HandicapEnabled { get; set; }
+        private static bool handicapEnabled;
+        public static bool HandicapEnabled
+        {
+            get { return handicapEnabled; }
+            set { handicapEnabled = value; }
+        }
 
+        private static List<CarSelection> selectedCars = new List<CarSelection>();
         /// <summary>The human players' cars; AI cars are added by AddIA.</summary>
-        public static List<CarSelection> SelectedCars { get; private set; } = new List<CarSelection>();
+        public static List<CarSelection> SelectedCars
+        {
+            get { return selectedCars; }
+        }
 
         /// <summary>Percentage of the race loaded so far.</summary>
         public static float LoadProgress

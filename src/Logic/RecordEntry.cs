@@ -5,9 +5,9 @@ namespace LittleRacers.Logic
     /// </summary>
     public class RecordEntry
     {
-        public string ProfileName { get; set; }
-        public int LapTime { get; set; }
-        public CarSelection Car { get; set; }
-        public CarClass Class { get; set; }
+        public string ProfileName;
+        public int LapTime;
+        public CarSelection Car;
+        public CarClass Class;
     }
 }

@@ -29,11 +29,11 @@ namespace LittleRacers.Logic
             XmlDocument document = new XmlDocument();
             document.Load(Path.Combine(Engine.ContentManager.RootDirectory, "Tracks", name + ".xml"));
             XmlNode root = document.DocumentElement;
-            Name = name;
-            Texture = XmlHelper.GetXMLAttribute(root, "texture");
-            Size = new Vector2(XmlHelper.ParseXMLFloatAttribute(root, "width", 1280), XmlHelper.ParseXMLFloatAttribute(root, "height", 720));
-            RoadWidth = XmlHelper.ParseXMLFloatAttribute(root, "roadWidth", 90);
-            Tires = new List<Tire>();
+            this.name = name;
+            texture = XmlHelper.GetXMLAttribute(root, "texture");
+            size = new Vector2(XmlHelper.ParseXMLFloatAttribute(root, "width", 1280), XmlHelper.ParseXMLFloatAttribute(root, "height", 720));
+            roadWidth = XmlHelper.ParseXMLFloatAttribute(root, "roadWidth", 90);
+            tires = new List<Tire>();
             foreach (XmlNode node in root.ChildNodes)
             {
                 Vector2 point = new Vector2(XmlHelper.ParseXMLFloatAttribute(node, "x", 0), XmlHelper.ParseXMLFloatAttribute(node, "y", 0));
@@ -57,18 +57,53 @@ namespace LittleRacers.Logic
                 distances.Add(length);
                 length += Vector2.Distance(line[i], line[(i + 1) % line.Count]);
             }
-            Length = length;
+            this.length = length;
         }
 
-        public string Name { get; private set; }
-        public Vector2 Size { get; private set; }
+        private string name;
+        public string Name
+        {
+            get { return name; }
+        }
+
+        private Vector2 size;
+        public Vector2 Size
+        {
+            get { return size; }
+        }
+
+        private string texture;
         /// <summary>Texture under Tracks/Textures/.</summary>
-        public string Texture { get; private set; }
-        public float RoadWidth { get; private set; }
+        public string Texture
+        {
+            get { return texture; }
+        }
+
+        private float roadWidth;
+        public float RoadWidth
+        {
+            get { return roadWidth; }
+        }
+
+        private float length;
         /// <summary>Length of the racing line, once round.</summary>
-        public float Length { get; private set; }
-        public List<Tire> Tires { get; private set; }
-        public TrackRecords Records { get; set; }
+        public float Length
+        {
+            get { return length; }
+        }
+
+        private List<Tire> tires;
+        public List<Tire> Tires
+        {
+            get { return tires; }
+        }
+
+        private TrackRecords records;
+        public TrackRecords Records
+        {
+            get { return records; }
+            set { records = value; }
+        }
 
         public Vector2 GridPosition(int place)
         {

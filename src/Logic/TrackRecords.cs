@@ -22,10 +22,14 @@ namespace LittleRacers.Logic
 
         private TrackRecords(string trackName)
         {
-            TrackName = trackName;
+            this.trackName = trackName;
         }
 
-        public string TrackName { get; private set; }
+        private string trackName;
+        public string TrackName
+        {
+            get { return trackName; }
+        }
 
         /// <summary>
         /// Reads the track's records; an empty table when there is no storage, no file, or the file

@@ -9,12 +9,21 @@ namespace LittleRacers.Logic
     {
         public TrackSurfaceData(float grip, Color skidColor)
         {
-            Grip = grip;
-            SkidColor = skidColor;
+            this.grip = grip;
+            this.skidColor = skidColor;
         }
 
+        private float grip;
         /// <summary>How well tyres hold and how fast a car can go, 0..1.</summary>
-        public float Grip { get; private set; }
-        public Color SkidColor { get; private set; }
+        public float Grip
+        {
+            get { return grip; }
+        }
+
+        private Color skidColor;
+        public Color SkidColor
+        {
+            get { return skidColor; }
+        }
     }
 }

@@ -8,10 +8,10 @@ namespace LittleRacers.Logic.Network
     /// </summary>
     public class NetworkGamerData
     {
-        public CarSelection Selection { get; set; }
+        public CarSelection Selection;
 
         /// <summary>The gamer's car in the race running now, or null.</summary>
-        internal Car Car { get; set; }
+        internal Car Car;
 
         /// <summary>The gamer's data, made on first use.</summary>
         public static NetworkGamerData GetDataFor(NetworkGamer gamer)
