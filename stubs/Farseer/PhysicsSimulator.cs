@@ -1,5 +1,5 @@
 // Stand-in for the Farseer 2 physics library: a small simulator with only the members the game
-// calls. Bodies integrate forces, drag and velocities; circle-approximated shapes collide, push
+// calls. Bodies integrate drag and velocities; circle-approximated shapes collide, push
 // each other apart and report it.
 using System.Collections.Generic;
 using FarseerGames.FarseerPhysics.Collisions;
