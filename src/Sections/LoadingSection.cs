@@ -129,9 +129,12 @@ using Barrage.Input;
 
         public override void Dispose()
         {
-            if (loadingThread != null)
+            Thread thread = loadingThread;
+            if (thread != null)
             {
-                loadingThread.Abort();
+                thread.Join();
+                if (section != null)
+                    section.Dispose();
             }
             loadingThread = null;
             base.Dispose();

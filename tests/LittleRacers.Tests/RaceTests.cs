@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Barrage.Global;
+using Barrage.Input;
 using LittleRacers.Logic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 namespace LittleRacers.Tests
@@ -11,8 +15,11 @@ namespace LittleRacers.Tests
     /// </summary>
     public class RaceTests
     {
-        /// <summary>From the main menu through the player, track and car screens to the race.</summary>
-        internal static void SetUpRace(Play play, string button)
+        /// <summary>
+        /// From the main menu through the player, track and car screens to the race (or to the
+        /// first frame of the screen given).
+        /// </summary>
+        internal static void SetUpRace(Play play, string button, string until = "RaceSection")
         {
             play.Press(button);
             play.Until("PlayerSelectSection");
@@ -25,8 +32,8 @@ namespace LittleRacers.Tests
             play.Choose("IA_DIFFICULTY", "DIFFICULTY: VERY EASY >");
             play.Press("SELECT");
             play.Until("CarSelectSection");
-            play.Type("a");
-            play.Until("RaceSection");
+            Commands.Enqueue("a");
+            play.Until(until);
         }
 
         [Fact]
@@ -79,6 +86,32 @@ namespace LittleRacers.Tests
                 play.DriveUntil("ScoringSection");
                 play.Press("CONTINUE_BUTTON");
                 play.Until("MainMenuSection");
+            }
+        }
+
+        [Fact]
+        public void SignOutInARaceOrWhileLoadingReturnsToTheMainMenu()
+        {
+            using (Play play = new Play().ToMainMenu())
+            {
+                Guide.ShowSignIn(1, false);
+                SetUpRace(play, "QUICK_RACE_BUTTON");
+                Assert.True(Guide.SimulateSignOut(PlayerIndex.One));
+                play.Until("MainMenuSection");
+
+                // The loader waits for the cars data held here, so it is still at work when the
+                // sign-out comes.
+                object carsData = typeof(RaceLoader).GetField("sync", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Guide.ShowSignIn(1, false);
+                lock (carsData)
+                {
+                    SetUpRace(play, "QUICK_RACE_BUTTON", "LoadingSection");
+                    Assert.True(Guide.SimulateSignOut(PlayerIndex.One));
+                }
+                play.Until("MainMenuSection");
+                SetUpRace(play, "QUICK_RACE_BUTTON");
+                play.Frames(60);
+                Assert.Equal(RaceState.Countdown, play.Race.RaceState);
             }
         }
 
