@@ -169,24 +169,27 @@ namespace LittleRacers.Config
             if (Engine.GlobalStorageDevice == null || !Engine.GlobalStorageDevice.IsConnected)
                 return;
 
+            Microsoft.Xna.Framework.Storage.StorageContainer container = null;
             try
             {
                 GatherConfig();
 
-                Microsoft.Xna.Framework.Storage.StorageContainer container = Engine.GlobalStorageDevice.OpenContainer("LittleRacers");
+                container = Engine.GlobalStorageDevice.OpenContainer("LittleRacers");
 
                 string filename = Path.Combine(container.Path, "config.xml");
 
                 XmlDocument xd = new XmlDocument();
                 SaveConfig(xd);
                 xd.Save(filename);
-
-                // Disposal only happens when saving succeeds; an exception skips it.
-                container.Dispose();
             }
             catch(Exception)
             {
                 
+            }
+            finally
+            {
+                if (container != null)
+                    container.Dispose();
             }
         }
 

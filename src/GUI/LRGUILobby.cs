@@ -128,7 +128,7 @@ namespace LittleRacers.GUI
             currentIndex = System.Math.Min(count - 1, currentIndex);
             currentIndex = System.Math.Max(0, currentIndex);
 
-            if (count >= 0)
+            if (count > 0)
             {
                 // This indexes playerDatas, which is in sorted order, so the highlight refers to
                 // the gamer shown in that row.

@@ -73,7 +73,7 @@ namespace LittleRacers.Items
 
         protected void UpdateTexts()
         {
-            // Race position zero means the car has no standing yet, so the readout is hidden.
+            // Race positions count from zero; the leader has no gap to show, so it is hidden.
             if (car.RaceData.RacePosition == 0)
             {
                 Visible = false;
@@ -83,14 +83,14 @@ namespace LittleRacers.Items
             Visible = true;
 
             Car backwardCar;
-            // The leader has no car ahead of it, so it shows one centred line and leaves the
-            // second line empty.
+            // For the second car the car ahead is the leader, so it shows one centred line and
+            // leaves the second line empty.
             if (car.RaceData.RacePosition > 1)
             {
                 forwardText.Offset = new Vector2(TEXT_X, FORWARD_Y);
                 
-                // SortedCars is indexed from zero, so position 3 reads index 2, which is the car
-                // in second place.
+                // SortedCars is indexed from zero too, so position 3 reads index 2, the car one
+                // place ahead.
                 backwardCar = car.Race.SortedCars[car.RaceData.RacePosition - 1];
                 SetTextFor(backwardCar, backwardText, ref lastBackwardDiff);
             }

@@ -235,10 +235,9 @@ namespace LittleRacers.Nodes
 
                 foreach (CarChampionshipResults current in resultsOrdered)
                 {
-                    // Stopping here also skips the hiding loop, which is fine because every row is
-                    // already filled.
+                    // Every row is filled by now, so the hiding loop below does nothing.
                     if (count >= SCORING_SIZE)
-                        return;
+                        break;
                     nameTexts[count].Visible = true;
                     nameTexts[count].Text = (count + 1).ToString() + ": " + current.Car.PlayerName;
                     bestLapTexts[count].Visible = true;

@@ -210,9 +210,9 @@ using Rectangle = Barrage.Items._2D.Rectangle;
 
                 foreach (CarResults r in results)
                 {
-                    // This return also skips the hiding loop and base.DoUpdate, but with 12 or
-                    // more results every row is used anyway.
-                    if (i >= SCORING_SIZE) return;
+                    // With 12 or more results every row is used, so the hiding loop below does
+                    // nothing.
+                    if (i >= SCORING_SIZE) break;
                     nameTexts[i].Visible = true;
                     nameTexts[i].Text = (i + 1).ToString() + ": " + r.Car.PlayerName;
                     bestLapTexts[i].Visible = true;

@@ -165,6 +165,7 @@ namespace LittleRacers.Scenes
             {
                 ghostCarItem.Dispose();
                 ghostCarItems.Remove(ghostCarItem);
+                Remove(ghostCarItem);
             }
 
 
