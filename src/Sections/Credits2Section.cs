@@ -28,7 +28,6 @@ namespace LittleRacers.Sections
             CreditsStruct testers = new CreditsStruct(LanguageManager.Texts["CREDITS_BETATESTING"]);
             testers.People.Add("K. Lindqvist");
             testers.People.Add("P. Okafor");
-            testers.People.Add("P. Okafor");
             testers.People.Add("T. Moreau");
             testers.People.Add("L. Novak");
             testers.People.Add("S. Haddad");
@@ -56,12 +55,12 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return 11; }
+            get { return 14; }
         }
 
         private void GoBack()
         {
-            // This is the same id that Id returns for this section.
+            // Back to the first credits page.
             Engine.Game.NextGameSectionId = 11;
         }
 

@@ -25,7 +25,7 @@ namespace LittleRacers.Sections
 	{
 		public override int Id
 		{
-			get { return (int) GameState.HowToPlay_Race;}
+			get { return (int) GameState.HowToPlay_Championship;}
 		}
 	
 		public HowToPlayChampionshipSection()

@@ -26,7 +26,7 @@ namespace LittleRacers.Sections
     {
         public override int Id
         {
-            get { return 9; }
+            get { return 22; }
         }
 
         public HowToPlayTips2Section()

@@ -24,7 +24,7 @@ namespace LittleRacers.Sections
 	{
 		public override int Id
 		{
-			get { return (int) GameState.HowToPlay_Race;}
+			get { return (int) GameState.HowToPlay_Tips;}
 		}
 	
 		public HowToPlayTipsSection()
@@ -59,20 +59,19 @@ namespace LittleRacers.Sections
 				gamer.Presence.PresenceMode = GamerPresenceMode.HowToPlay; 
 			}
 			
-			// Unlike the other pages, input here is not gated on Guide.IsVisible, so presses still
-			// navigate while the Guide is open.
-			if (Gamepad.AnyButtonPressed(Buttons.Back)
+			// Like the other pages, input is ignored while the Guide is open.
+			if (!Guide.IsVisible && (Gamepad.AnyButtonPressed(Buttons.Back)
 			||	Gamepad.AnyButtonReleased(Buttons.B)
 			||	Gamepad.AnyStickPressed(Stick.Left, StickDirection.Left)
-			||	Keyboard.Instance.KeyReleased(Keys.Escape))
+			||	Keyboard.Instance.KeyReleased(Keys.Escape)))
 			{
 				GoBack();
 			}
 			
-			if (Gamepad.AnyButtonReleased(Buttons.A)
+			if (!Guide.IsVisible && (Gamepad.AnyButtonReleased(Buttons.A)
 			||	Gamepad.AnyButtonReleased(Buttons.Start)
 			||	Gamepad.AnyStickPressed(Stick.Left, StickDirection.Right)
-			||	Keyboard.Instance.KeyReleased(Keys.Enter))
+			||	Keyboard.Instance.KeyReleased(Keys.Enter)))
 			{
 				GoForward();
 			}

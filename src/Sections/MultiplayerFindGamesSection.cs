@@ -153,11 +153,12 @@ namespace LittleRacers.Sections
 
         public override void Dispose()
         {
-            if (findGamesThread != null)
+            Thread thread = findGamesThread;
+            if (thread != null)
             {
                 // Waits for a running search before Multiplayer is disposed, so the thread never
                 // uses it after disposal.
-                findGamesThread.Join();
+                thread.Join();
 
                 Multiplayer.Dispose();
             }

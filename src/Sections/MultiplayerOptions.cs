@@ -43,7 +43,7 @@ namespace LittleRacers.Sections
             XmlHelper.ParseXMLIntAttribute(xn, "races", 5),
             XmlHelper.ParseXMLIntAttribute(xn, "grid", 0),
             XmlHelper.ParseXMLIntAttribute(xn, "laps", 5),
-            XmlHelper.ParseXMLIntAttribute(xn, "class", -2),
+            XmlHelper.ParseXMLIntAttribute(xn, "class", -1),
             XmlHelper.ParseXMLIntAttribute(xn, "players", 12),
             XmlHelper.ParseXMLIntAttribute(xn, "handicap", 0));
         }

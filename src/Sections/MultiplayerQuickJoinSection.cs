@@ -112,11 +112,12 @@ namespace LittleRacers.Sections
 
         public override void Dispose()
         {
-            if (quickJoinThread != null)
+            Thread thread = quickJoinThread;
+            if (thread != null)
             {
                 // Waits for a search still running, then disposes the session, since the search
                 // may have created or joined one.
-                quickJoinThread.Join();
+                thread.Join();
                 Multiplayer.Dispose();
             }
             quickJoinThread = null;

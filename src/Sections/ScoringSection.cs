@@ -49,6 +49,7 @@ namespace LittleRacers.Sections
         public override void Dispose()
         {
             UnRegisterButtonEvent("CONTINUE_BUTTON", ContinueButtonClick);
+            UnRegisterButtonEvent("RESTART_BUTTON", RestartButtonClick);
             // The race is disposed here, so nothing else may use it once this section has been
             // left.
             race.Dispose();

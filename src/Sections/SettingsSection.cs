@@ -37,7 +37,7 @@ namespace LittleRacers.Sections
 
 		public override int Id
 		{
-			get { return (int)GameState.MainMenu; }
+			get { return (int)GameState.Settings; }
 		}
 
 		public SettingsSection()
@@ -80,10 +80,6 @@ namespace LittleRacers.Sections
 		{
 			audioSelector = (GUISelector) this.Layout.Elements["AUDIO_VOLUME"];
 			musicSelector = (GUISelector) this.Layout.Elements["MUSIC_VOLUME"];
-
-			// This handler was already added in FillLanguages, so SelectLanguage now runs twice
-			// per language interaction.
-			languageSelector.OnInteraction += this.SelectLanguage;
 
 			// Eleven steps from 0 to 10, labelled 0 to 100; step i means volume i * 0.1.
 			for (int i = 0; i <= 10; ++i)

@@ -94,6 +94,8 @@ namespace LittleRacers.Tests
         {
             string[] pages = { "HowToPlayBeginSection", "HowToPlayCarsSection", "HowToPlayAttributesSection", "HowToPlayRaceSection",
                 "HowToPlayTipsSection", "HowToPlayTips2Section", "HowToPlayChampionshipSection" };
+            GameState[] states = { GameState.HowToPlay_Begin, GameState.HowToPlay_Cars, GameState.HowToPlay_Attributes,
+                GameState.HowToPlay_Race, GameState.HowToPlay_Tips, GameState.HowToPlay_Tips2, GameState.HowToPlay_Championship };
             using (Play play = new Play().ToMainMenu())
             {
                 play.Press("HELP_OPTIONS_BUTTON");
@@ -102,6 +104,8 @@ namespace LittleRacers.Tests
                 {
                     play.Until(page);
                     Assert.NotEmpty(play.Texts);
+                    // Each page reports its own id.
+                    Assert.Equal(states[Array.IndexOf(pages, page)], play.Game.State);
                     play.Type("a");
                 }
                 play.Until("HelpOptionsSection");
@@ -135,6 +139,7 @@ namespace LittleRacers.Tests
                 play.Until("CreditsSection");
                 play.Type("a");
                 play.Until("Credits2Section");
+                Assert.Equal(GameState.Credits2, play.Game.State);
                 play.Type("b");
                 play.Until("CreditsSection");
                 play.Type("a");
