@@ -22,7 +22,7 @@ namespace LittleRacers
         Credits2,
         Purchase,
         /// <summary>
-        /// Explicitly 17 so the values from here on are fixed, skipping 15 and 16; reordering
+        /// Explicitly 17 so the values from here on are fixed, skipping 16; reordering
         /// entries before it does not shift them, but reordering after it does.
         /// </summary>
         SplashScreen1 = 17,

@@ -106,11 +106,11 @@ namespace LittleRacers
             FarseerGames.FarseerPhysics.Collisions.DistanceGrid.GridCellSizeAABBFactor = 0.04f;
             // Bodies that move less than ActivationDistance for longer than MaxIdleTime are
             // deactivated by Farseer's InactivityController.
-            InactivityController cont = new InactivityController(Barrage.Global.Engine.Physics);
-            cont.Enabled = true;
-            cont.ActivationDistance = 50;
-            cont.MaxIdleTime = 500;
-            Barrage.Global.Engine.Physics.Add(cont);
+            InactivityController inactivityController = new InactivityController(Barrage.Global.Engine.Physics);
+            inactivityController.Enabled = true;
+            inactivityController.ActivationDistance = 50;
+            inactivityController.MaxIdleTime = 500;
+            Barrage.Global.Engine.Physics.Add(inactivityController);
         }
 
         public void SetupInvites()
@@ -119,8 +119,8 @@ namespace LittleRacers
         }
 
         /// <summary>
-        /// Shows a message box naming why the session ended, then always returns to section 25,
-        /// even when the guide is already open and no message is shown.
+        /// Shows a message box naming why the session ended, then always returns to the multiplayer
+        /// mode select section, even when the guide is already open and no message is shown.
         /// </summary>
         private void OnSessionEnd(NetworkSessionEndReason endReason)
         {
@@ -163,7 +163,7 @@ namespace LittleRacers
             }
             // This runs outside the try, so the section change happens even if the message box
             // fails.
-            NextGameSectionId = 25;
+            NextGameSectionId = (int)GameState.MultiplayerModeSelect;
         }
 
         /// <summary>
@@ -231,9 +231,7 @@ namespace LittleRacers
         public override void LoadSection(GameSection section, bool initSection)
         {
             base.LoadSection(section, initSection);
-            // The cast to object compares references only, bypassing any == overload on
-            // GameSection.
-            if ((object)section != null)
+            if (section != null)
             {
                 state = (GameState)section.Id;
             }

@@ -25,7 +25,7 @@ namespace LittleRacers.Sections
         List<LRGUICarSelect> carSelect;
         LRGUITimeLeft timeLeft;
 
-        public override int Id { get { return 5; } }
+        public override int Id { get { return (int)GameState.CarSelect; } }
 
         public CarSelectSection() :
             base("CarSelect")
@@ -51,9 +51,9 @@ namespace LittleRacers.Sections
         public override void MainLoop()
         {
             foreach (var gamer in SignedInGamer.SignedInGamers)
-                gamer.Presence.PresenceMode = (GamerPresenceMode)44;
+                gamer.Presence.PresenceMode = GamerPresenceMode.SettingUpMatch;
             
-            // Back to the sign-in section
+            // Back to the race setup
             if (!Guide.IsVisible && Gamepad.AnyButtonPressed(Buttons.Back))
             {
                 // Back returns to a different section for each game mode; in multiplayer the
@@ -61,16 +61,16 @@ namespace LittleRacers.Sections
                 switch (RaceLoader.GameMode)
                 {
                     case GameMode.Championship:
-                        Engine.Game.NextGameSectionId = 20;
+                        Engine.Game.NextGameSectionId = (int)GameState.StartChampionship;
                         break;
 
                     case GameMode.Multiplayer:
                         if (Multiplayer.Active)
                             Multiplayer.Dispose();
-                        Engine.Game.NextGameSectionId = 25;
+                        Engine.Game.NextGameSectionId = (int)GameState.MultiplayerModeSelect;
                         break;
                     default:
-                        Engine.Game.NextGameSectionId = 4;
+                        Engine.Game.NextGameSectionId = (int)GameState.TrackSelect;
                         break;
                 }
             }
@@ -105,14 +105,14 @@ namespace LittleRacers.Sections
 
                 // Move on to the race.
                 if (RaceLoader.GameMode != GameMode.Multiplayer)
-                    Engine.Game.NextGameSectionId = 1;
+                    Engine.Game.NextGameSectionId = (int)GameState.Loading;
                 else
                 {
                     // Local picks are stored before they are sent, and the lobby is entered only
                     // after sending.
                     Multiplayer.SetSelectedCars();
                     Multiplayer.SendSelectedCars();
-                    Engine.Game.NextGameSectionId = 30; // Go to multiplayer lobby.
+                    Engine.Game.NextGameSectionId = (int)GameState.Lobby; // Go to multiplayer lobby.
                 }
             }
 

@@ -67,7 +67,7 @@ namespace LittleRacers.Sections
         {
             foreach (SignedInGamer player in Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers)
             {
-                player.Presence.PresenceMode = (GamerPresenceMode)46;
+                player.Presence.PresenceMode = GamerPresenceMode.AtMenu;
             }
 
             base.MainLoop();

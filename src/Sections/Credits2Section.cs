@@ -55,18 +55,18 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return 14; }
+            get { return (int)GameState.Credits2; }
         }
 
         private void GoBack()
         {
             // Back to the first credits page.
-            Engine.Game.NextGameSectionId = 11;
+            Engine.Game.NextGameSectionId = (int)GameState.Credits;
         }
 
         private void GoForward()
         {
-            Engine.Game.NextGameSectionId = 19;
+            Engine.Game.NextGameSectionId = (int)GameState.HelpOptions;
         }
 
         public override void MainLoop()

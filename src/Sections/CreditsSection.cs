@@ -59,17 +59,17 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return 11; }
+            get { return (int)GameState.Credits; }
         }
 
         void GoBack()
         {
-            Engine.Game.NextGameSectionId = 19;
+            Engine.Game.NextGameSectionId = (int)GameState.HelpOptions;
         }
 
         void GoForward()
         {
-            Engine.Game.NextGameSectionId = 14;
+            Engine.Game.NextGameSectionId = (int)GameState.Credits2;
         }
 
         public override void MainLoop()

@@ -36,7 +36,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return 32; }
+            get { return (int)GameState.CriticalError; }
         }
 
         protected override void initScenes()

@@ -105,7 +105,7 @@ namespace LittleRacers.Sections
 		{
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{
-				gamer.Presence.PresenceMode = GamerPresenceMode.Options; 
+				gamer.Presence.PresenceMode = GamerPresenceMode.ConfiguringSettings; 
 			}
 			
 			PlayerIndex whoPressed;

@@ -18,7 +18,7 @@ using LittleRacers.GUI;
 namespace LittleRacers.Sections
 {
 	/// <summary>
-	/// Attributes page of how-to-play; it leads back to Rules and forward to On Your Mark.
+	/// Attributes page of how-to-play; it leads back to Cars and forward to Race.
 	/// </summary>
 	internal class HowToPlayAttributesSection : GUISection
 	{
@@ -56,7 +56,7 @@ namespace LittleRacers.Sections
 			// Presence is refreshed every frame for all signed-in gamers.
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{
-				gamer.Presence.PresenceMode = GamerPresenceMode.HowToPlay; 
+				gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode; 
 			}
 			
 			if (!Guide.IsVisible)

@@ -11,7 +11,7 @@ namespace LittleRacers.Sections
 
     /// <summary>
     /// First how-to-play page. Back, B, left stick left or Escape returns to the help menu. A,
-    /// Start, left stick right or Enter goes on to the movement page.
+    /// Start, left stick right or Enter goes on to the cars page.
     /// </summary>
     class HowToPlayBeginSection : GUISection
     {
@@ -21,15 +21,15 @@ namespace LittleRacers.Sections
             : base("HowToPlay_Begin")
         {
             // The three text slots are paired by index with the three picture slots.
-            LRGUIHowToPlay relayout = new LRGUIHowToPlay(Layout);
-            relayout.Texts[0] = LanguageManager.Texts["HOW_TO_PLAY_BEGIN_0"];
-            relayout.Texts[1] = LanguageManager.Texts["HOW_TO_PLAY_BEGIN_1"];
-            relayout.Texts[2] = LanguageManager.Texts["HOW_TO_PLAY_BEGIN_2"];
+            LRGUIHowToPlay howToPlay = new LRGUIHowToPlay(Layout);
+            howToPlay.Texts[0] = LanguageManager.Texts["HOW_TO_PLAY_BEGIN_0"];
+            howToPlay.Texts[1] = LanguageManager.Texts["HOW_TO_PLAY_BEGIN_1"];
+            howToPlay.Texts[2] = LanguageManager.Texts["HOW_TO_PLAY_BEGIN_2"];
 
-            relayout.Textures[0] = "GUI/HowToPlay/Begin_0";
-            relayout.Textures[1] = "GUI/HowToPlay/Begin_1";
-            relayout.Textures[2] = "GUI/HowToPlay/Begin_2";
-            Layout.Add(relayout);
+            howToPlay.Textures[0] = "GUI/HowToPlay/Begin_0";
+            howToPlay.Textures[1] = "GUI/HowToPlay/Begin_1";
+            howToPlay.Textures[2] = "GUI/HowToPlay/Begin_2";
+            Layout.Add(howToPlay);
         }
 
         private void GoBack()
@@ -45,7 +45,7 @@ namespace LittleRacers.Sections
         public override void MainLoop()
         {
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)
-                gamer.Presence.PresenceMode = GamerPresenceMode.Help_BasicActions;
+                gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode;
 
             // regresar
             if (!Guide.IsVisible)

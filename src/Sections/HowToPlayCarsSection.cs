@@ -14,8 +14,8 @@ using Microsoft.Xna.Framework.Input;
 namespace LittleRacers.Sections
 {
     /// <summary>
-    /// Tutorial page about cars; sits between the basics page and the GUI page in the how-to-play
-    /// sequence.
+    /// Tutorial page about cars; sits between the begin page and the attributes page in the
+    /// how-to-play sequence.
     /// </summary>
     class HowToPlayCarsSection : GUISection
     {
@@ -59,7 +59,7 @@ namespace LittleRacers.Sections
         {
             foreach (SignedInGamer player in Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers)
             {
-                player.Presence.PresenceMode = (GamerPresenceMode)21;
+                player.Presence.PresenceMode = GamerPresenceMode.TutorialMode;
             }
 
             // Both checks run in the same frame, so a back input and a forward input together set

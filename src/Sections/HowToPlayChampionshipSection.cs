@@ -58,7 +58,7 @@ namespace LittleRacers.Sections
 			// while this section runs.
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{
-				gamer.Presence.PresenceMode = GamerPresenceMode.HowToPlay; 
+				gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode; 
 			}
 			
 			if (!Guide.IsVisible)

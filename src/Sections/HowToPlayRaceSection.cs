@@ -14,8 +14,8 @@ using Microsoft.Xna.Framework.Input;
 namespace LittleRacers.Sections
 {
     /// <summary>
-    /// Tutorial page about racing; sits between the GUI page and the setup page in the how-to-play
-    /// sequence.
+    /// Tutorial page about racing; sits between the attributes page and the tips page in the
+    /// how-to-play sequence.
     /// </summary>
     class HowToPlayRaceSection : GUISection
     {
@@ -59,7 +59,7 @@ namespace LittleRacers.Sections
         {
             foreach (SignedInGamer player in Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers)
             {
-                player.Presence.PresenceMode = (GamerPresenceMode)21;
+                player.Presence.PresenceMode = GamerPresenceMode.TutorialMode;
             }
 
             // Both checks run in the same frame, so a back input and a forward input together set

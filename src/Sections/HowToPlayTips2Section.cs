@@ -26,7 +26,7 @@ namespace LittleRacers.Sections
     {
         public override int Id
         {
-            get { return 22; }
+            get { return (int)GameState.HowToPlay_Tips2; }
         }
 
         public HowToPlayTips2Section()
@@ -47,12 +47,12 @@ namespace LittleRacers.Sections
 
         void GoBack()
         {
-            Engine.Game.NextGameSectionId = 10;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Tips;
         }
 
         void GoForward()
         {
-            Engine.Game.NextGameSectionId = 23;
+            Engine.Game.NextGameSectionId = (int)GameState.HowToPlay_Championship;
         }
 
         public override void MainLoop()

@@ -56,7 +56,7 @@ namespace LittleRacers.Sections
 			// Marks every signed-in gamer's presence as how-to-play on each frame.
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{
-				gamer.Presence.PresenceMode = GamerPresenceMode.HowToPlay; 
+				gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode; 
 			}
 			
 			// Like the other pages, input is ignored while the Guide is open.

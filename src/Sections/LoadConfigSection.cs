@@ -42,8 +42,7 @@ namespace LittleRacers.Sections
                 !Microsoft.Xna.Framework.GamerServices.Guide.IsVisible)
             {
                 selecting = true;
-                bool asking = Engine.Instance.AskForStorageDevice();
-                if (!asking)
+                if (!Engine.Instance.AskForStorageDevice())
                 {
                     selecting = false;
                 }

@@ -88,13 +88,13 @@ using Barrage.Input;
         public override void MainLoop()
         {
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)
-                gamer.Presence.PresenceMode = GamerPresenceMode.Loading;
+                gamer.Presence.PresenceMode = GamerPresenceMode.StartingGame;
 
             // Same 1 to 8 dot animation as the other waiting screens, one step per second.
-            long dp = (Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
+            long dotCount = (Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
             string text = string.Format(LanguageManager.Texts["LOADING: {0:#0.00}%"], RaceLoader.LoadProgress);
             text += "\n";
-            for (int i = 0; i < dp; i++)
+            for (int i = 0; i < dotCount; i++)
                 text += ".";
             loadingMessage.Text = text;
 

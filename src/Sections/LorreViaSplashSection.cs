@@ -26,7 +26,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return 17;
+                return (int)GameState.SplashScreen1;
             }
         }
 
@@ -42,7 +42,7 @@ namespace LittleRacers.Sections
 
         protected override void GoToNextSection()
         {
-            Engine.Game.NextGameSectionId = 24;
+            Engine.Game.NextGameSectionId = (int)GameState.SplashScreen2;
         }
 
         public override void Dispose()

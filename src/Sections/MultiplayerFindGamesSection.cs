@@ -42,7 +42,7 @@ namespace LittleRacers.Sections
         {
             get
             {
-                return 27;
+                return (int)GameState.MultiplayerFind;
             }
         }
 
@@ -58,12 +58,12 @@ namespace LittleRacers.Sections
             if (findGamesThread != null)
                 return;
 
-            findGamesThread = new Thread(quickJoin);
+            findGamesThread = new Thread(findSessions);
             findGamesThread.IsBackground = true;
             findGamesThread.Start();
         }
 
-        private void quickJoin()
+        private void findSessions()
         {
             try
             {
@@ -83,10 +83,10 @@ namespace LittleRacers.Sections
 
         private void OnSessionSelect(SessionData data, PlayerIndex whoPressed)
         {
-            // On a successful join the game moves to section 5; otherwise the join error is shown
+            // On a successful join the game moves to car select; otherwise the join error is shown
             // unless the Guide is already open.
             if (Multiplayer.TryJoin(data.networkSession))
-                Engine.Game.NextGameSectionId = 5;
+                Engine.Game.NextGameSectionId = (int)GameState.CarSelect;
             else
             {
                 if (!Guide.IsVisible)
@@ -101,7 +101,7 @@ namespace LittleRacers.Sections
 
         private void Back()
         {
-            Engine.Game.NextGameSectionId = 25;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerModeSelect;
         }
 
         public override void MainLoop()
@@ -112,14 +112,14 @@ namespace LittleRacers.Sections
             loadingMessage.Visible = findGamesThread != null;
 
             // Cycles 1 to 8 once per second, so the dots after the text grow and then start again.
-            long time = Timer.DefaultTimer.CurrentTotalTime / 1000 % 8 + 1;
+            long dotCount = Timer.DefaultTimer.CurrentTotalTime / 1000 % 8 + 1;
 
             if (findGamesThread != null)
             {
                 string text = LanguageManager.Texts["FINDING_GAME"];
                 text += "\n";
 
-                for (int i = 0; i < time; i++)
+                for (int i = 0; i < dotCount; i++)
                     text += '.';
 
                 loadingMessage.Text = text;

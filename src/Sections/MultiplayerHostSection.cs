@@ -86,9 +86,9 @@ namespace LittleRacers.Sections
         private void FillCarClasses()
         {
             classSelector = ((GUISelector)Layout.Elements["CLASS_SELECT"]);
-            // -1 stands for any class and is passed on as-is when cast to CarClass in
+            // UNKNOWN stands for any class and is passed on as-is when cast to CarClass in
             // ContinueButtonClick.
-            classSelector.addOption(-1, LanguageManager.Texts["CLASS_ANY"]);
+            classSelector.addOption((int)CarClass.UNKNOWN, LanguageManager.Texts["CLASS_ANY"]);
             classSelector.addOption((int)CarClass.Light, CarClass.Light.ToString());
             classSelector.addOption((int)CarClass.Medium, CarClass.Medium.ToString());
             classSelector.addOption((int)CarClass.Heavy, CarClass.Heavy.ToString());
@@ -165,8 +165,8 @@ namespace LittleRacers.Sections
         {
             foreach (SignedInGamer player in Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers)
             {
-                // Presence mode is set every frame for each signed-in gamer by numeric value.
-                player.Presence.PresenceMode = (GamerPresenceMode)44;
+                // Presence mode is set every frame for each signed-in gamer.
+                player.Presence.PresenceMode = GamerPresenceMode.SettingUpMatch;
             }
 
             PlayerIndex pi = PlayerIndex.One;

@@ -80,14 +80,14 @@ namespace LittleRacers.Sections
         public override void MainLoop()
         {
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)
-                gamer.Presence.PresenceMode = GamerPresenceMode.Multiplayer_JoiningMatch;
+                gamer.Presence.PresenceMode = GamerPresenceMode.Multiplayer;
 
             // Dot count cycles 1 to 8, one more each second; for example 9500 ms gives 9 % 8 + 1 =
             // 2 dots.
-            long dp = (Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
+            long dotCount = (Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
             string text = LanguageManager.Texts["JOINING_GAME"];
             text += "\n";
-            for (int i = 0; i < dp; i++)
+            for (int i = 0; i < dotCount; i++)
                 text += ".";
             loadingMessage.Text = text;
 

@@ -22,7 +22,7 @@ namespace LittleRacers.Sections
     {
         public override int Id
         {
-            get { return 25; }
+            get { return (int)GameState.MultiplayerModeSelect; }
         }
 
         public MultiplayerModeSelectSection() : base("MultiplayerModeSelect")
@@ -39,7 +39,7 @@ namespace LittleRacers.Sections
 
         private void CheckSessionType()
         {
-            // Ranked player matches drop the plain host button and focus the public host button.
+            // Xbox LIVE player matches drop the plain host button and focus the public host button.
             if (Multiplayer.SessionType == NetworkSessionType.PlayerMatch)
             {
                 GUIElement element;
@@ -86,8 +86,8 @@ namespace LittleRacers.Sections
         public void BackButtonClick(string buttonId, PlayerIndex whoPressed)
         {
             PlayerSelectSection section = new PlayerSelectSection(whoPressed);
-            // Going back returns to player select with the matching player type, so ranked flow
-            // stays ranked.
+            // Going back returns to player select with the matching player type, so a LIVE flow
+            // stays LIVE.
             section.PlayerType = (Multiplayer.SessionType == NetworkSessionType.PlayerMatch) ?
                 GUI.PlayerTypes.LiveEnabled : GUI.PlayerTypes.SignedIn;
 
@@ -112,12 +112,12 @@ namespace LittleRacers.Sections
 
         public void FindButtonClick(string buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 27;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerFind;
         }
 
         public void QuickJoinButtonClick(string buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 28;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerQuickjoin;
         }
 
         public override void Dispose()
@@ -142,7 +142,7 @@ namespace LittleRacers.Sections
             }
 
             // Filled in by the gamepad checks; with Escape it stays PlayerIndex.One.
-            PlayerIndex index = 0;
+            PlayerIndex index = PlayerIndex.One;
 
             // Back reacts on press but B and Escape on release.
             if (!Guide.IsVisible && (Gamepad.AnyButtonPressed(Buttons.Back, ref index) ||

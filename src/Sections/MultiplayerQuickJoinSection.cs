@@ -13,8 +13,8 @@ using Microsoft.Xna.Framework.GamerServices;
 namespace LittleRacers.Sections
 {
     /// <summary>
-    /// Searches for an online game on a background thread and moves on to section 5 when the thread
-    /// ends, whether or not a game was found.
+    /// Searches for an online game on a background thread and moves on to car select when the
+    /// thread ends, whether or not a game was found.
     /// </summary>
     class MultiplayerQuickJoinSection : GUISection
     {
@@ -31,7 +31,7 @@ namespace LittleRacers.Sections
             Layout.Add(loadingMessage);
         }
 
-        public override int Id { get { return 28; } }
+        public override int Id { get { return (int)GameState.MultiplayerQuickjoin; } }
 
         protected override void initScenes()
         {
@@ -51,7 +51,7 @@ namespace LittleRacers.Sections
             try
             {
                 // Pins the search thread to hardware thread 5.
-                Thread.CurrentThread.SetProcessorAffinity(new Int32[] { 5 });
+                Thread.CurrentThread.SetProcessorAffinity(5);
                 success = Multiplayer.QuickJoin();
                 finished = true;
                 // The failure message stays on screen for 2 s before the thread ends and the
@@ -72,18 +72,18 @@ namespace LittleRacers.Sections
 
         private void Back()
         {
-            Engine.Game.NextGameSectionId = 25;
+            Engine.Game.NextGameSectionId = (int)GameState.MultiplayerModeSelect;
         }
 
         public override void MainLoop()
         {
             foreach (var gamer in SignedInGamer.SignedInGamers)
-                gamer.Presence.PresenceMode = (GamerPresenceMode)41;
+                gamer.Presence.PresenceMode = GamerPresenceMode.LookingForGames;
             // Shows one to eight dots that cycle each second.
-            Int64 totalTime = (Barrage.Global.Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
+            Int64 dotCount = (Barrage.Global.Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
             String message = LanguageManager.Texts["FINDING_GAME"];
             message += "\n";
-            for (Int32 i = 0; i < totalTime; i++)
+            for (Int32 i = 0; i < dotCount; i++)
                 message += ".";
             loadingMessage.Text = message;
             if (finished)
@@ -98,8 +98,8 @@ namespace LittleRacers.Sections
             // Done searching
             if (quickJoinThread == null)
             {
-                // Go to lobby
-                Engine.Game.NextGameSectionId = 5;
+                // Go to car select
+                Engine.Game.NextGameSectionId = (int)GameState.CarSelect;
             }
 
             // Handle input

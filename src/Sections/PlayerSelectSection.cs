@@ -46,7 +46,7 @@ namespace LittleRacers.Sections
             }
         }
 
-        public PlayerSelectSection(PlayerIndex defaultValue)
+        public PlayerSelectSection(PlayerIndex readyPlayer)
             : base("PlayerSelect")
         {
             // Makes one slot for each of the four pad indices. The pad that opened the screen
@@ -56,7 +56,7 @@ namespace LittleRacers.Sections
                 LRGUIPlayerSelect p = new LRGUIPlayerSelect(Layout, (PlayerIndex)i);
                 playerSelectList.Add(p);
                 Layout.Add(p);
-                if (i == (int)defaultValue)
+                if (i == (int)readyPlayer)
                     p.Ready = true;
                 else if (RaceLoader.PlayerIndices != null &&
                         RaceLoader.PlayerIndices.Contains((PlayerIndex)i))
@@ -99,7 +99,7 @@ namespace LittleRacers.Sections
                 case GameMode.Championship:
                     Engine.Game.NextGameSectionId = (int)GameState.StartChampionship;
                     break;
-                // An invited player goes to the join screen. Anyone else who is in invite mode
+                // An invited player goes to the join screen. Anyone else who is in multiplayer mode
                 // moves on to set up a session race.
                 case GameMode.Multiplayer:
                     if (PlayerType == PlayerTypes.Invited)
@@ -112,8 +112,8 @@ namespace LittleRacers.Sections
 
         public void Back(PlayerIndex whoPressed)
         {
-            // Leaving invite mode shuts down any network session that is running before going back
-            // to the multiplayer type screen.
+            // Leaving multiplayer mode shuts down any network session that is running before going
+            // back to the multiplayer type screen.
             if (RaceLoader.GameMode == GameMode.Multiplayer)
             {
                 if (Multiplayer.Active)
@@ -131,7 +131,7 @@ namespace LittleRacers.Sections
             foreach (SignedInGamer signedInGamer in Gamer.SignedInGamers)
             {
                 // Sets a fixed rich presence mode for every signed-in gamer on each frame.
-                signedInGamer.Presence.PresenceMode = (GamerPresenceMode)44;
+                signedInGamer.Presence.PresenceMode = GamerPresenceMode.SettingUpMatch;
             }
 
             PlayerIndex whoPressed = PlayerIndex.One;
@@ -253,7 +253,7 @@ namespace LittleRacers.Sections
         {
             foreach (SignedInGamer signedInGamer in Gamer.SignedInGamers)
             {
-                signedInGamer.Presence.PresenceMode = (GamerPresenceMode)46;
+                signedInGamer.Presence.PresenceMode = GamerPresenceMode.AtMenu;
             }
 
             PlayerIndex whoPressed = PlayerIndex.One;

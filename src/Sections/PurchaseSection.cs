@@ -75,7 +75,7 @@ namespace LittleRacers.Sections
 			}
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{
-				gamer.Presence.PresenceMode = GamerPresenceMode.HowToPlay; 
+				gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode; 
 			}
 
 			if (!Guide.IsVisible)

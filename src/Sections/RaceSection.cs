@@ -48,7 +48,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return 2; }
+            get { return (int)GameState.Playing; }
         }
 
         public void InitScenes()
@@ -159,14 +159,14 @@ namespace LittleRacers.Sections
                 if (Multiplayer.Active)
                     Multiplayer.Dispose();
 
-                Engine.Game.NextGameSectionId = 0;
+                Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
             }
             else if (RaceLoader.GameMode == GameMode.Attract && Gamepad.AnyButtonReleased())
             {
                 TextureManager.UnloadTexture("Tracks/Textures/" + race.Track.Texture);
                 race.Dispose();
 
-                Engine.Game.NextGameSectionId = 0;
+                Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
             }
             else if (race.RaceState == RaceState.Finished)
             {
@@ -181,11 +181,11 @@ namespace LittleRacers.Sections
                         Engine.Game.NextGameSection = new ScoringSection(race);
                         break;
                     case GameMode.Attract:
-                        Engine.Game.NextGameSectionId = 0;
+                        Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
                         break;
                     case GameMode.Multiplayer:
                         Multiplayer.RaceFinished();
-                        Engine.Game.NextGameSectionId = 30;
+                        Engine.Game.NextGameSectionId = (int)GameState.Lobby;
                         break;
                 }
             }
@@ -212,7 +212,7 @@ namespace LittleRacers.Sections
 
         private void OnCancelRace()
         {
-            Engine.Game.NextGameSectionId = 30;
+            Engine.Game.NextGameSectionId = (int)GameState.Lobby;
         }
 
         public override void Dispose()

@@ -20,7 +20,7 @@ namespace LittleRacers.Sections
         GUISelector trackSelector;
         GUISelector classSelector;
 
-        public override int Id { get { return 18; } }
+        public override int Id { get { return (int)GameState.Records; } }
 
         public RecordsSection() :
             base("Records")
@@ -32,18 +32,18 @@ namespace LittleRacers.Sections
             FillTracks();
             FillCarClasses();
 
-            var LRGUISelectedTrack = new LRGUISelectedTrack(Layout, trackSelector);
-            LRGUISelectedTrack.Position = SelectedTrackPosition.Left;
-            Layout.Add(LRGUISelectedTrack);
+            var selectedTrack = new LRGUISelectedTrack(Layout, trackSelector);
+            selectedTrack.Position = SelectedTrackPosition.Left;
+            Layout.Add(selectedTrack);
             Layout.Add(new LRGUIRecords(Layout, trackSelector, classSelector));
         }
 
         private void FillCarClasses()
         {
             this.classSelector = (GUISelector)Layout.Elements["CLASS_SELECTOR"];
-            // Option -1 stands for any class and is chosen by default, so it has to be added
-            // before CurrentOption is set to -1.
-            classSelector.addOption(-1, LanguageManager.Texts["CLASS_ANY"]);
+            // Option UNKNOWN stands for any class and is chosen by default, so it has to be added
+            // before CurrentOption is set to UNKNOWN.
+            classSelector.addOption((int)CarClass.UNKNOWN, LanguageManager.Texts["CLASS_ANY"]);
             classSelector.addOption((int)CarClass.Light, CarClass.Light.ToString());
             classSelector.addOption((int)CarClass.Medium, CarClass.Medium.ToString());
             classSelector.addOption((int)CarClass.Heavy, CarClass.Heavy.ToString());
@@ -52,7 +52,7 @@ namespace LittleRacers.Sections
             classSelector.addOption((int)CarClass.Classic, CarClass.Classic.ToString());
             classSelector.addOption((int)CarClass.TruckRally, CarClass.TruckRally.ToString());
             classSelector.addOption((int)CarClass.Formula, CarClass.Formula.ToString());
-            classSelector.CurrentOption = -1;
+            classSelector.CurrentOption = (int)CarClass.UNKNOWN;
         }
                 
         // Get the track list and add a selector option for each
@@ -68,7 +68,7 @@ namespace LittleRacers.Sections
 
         public void BackButtonClick(String buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 19; // Go back to the main menu
+            Engine.Game.NextGameSectionId = (int)GameState.HelpOptions; // Go back to the help menu
         }
 
         public override void Dispose()
@@ -81,7 +81,7 @@ namespace LittleRacers.Sections
         public override void MainLoop()
         {
             foreach (var gamer in SignedInGamer.SignedInGamers)
-                gamer.Presence.PresenceMode = (GamerPresenceMode)46;
+                gamer.Presence.PresenceMode = GamerPresenceMode.AtMenu;
             // Stays PlayerIndex.One when only the keyboard triggered the back action.
             var whoPressed = PlayerIndex.One;
             // Input is ignored while the system guide is open, so guide navigation does not also

@@ -19,7 +19,7 @@ namespace LittleRacers.Sections
     {
         Race race;
 
-        public override int Id { get { return 12; } }
+        public override int Id { get { return (int)GameState.Scores; } }
 
         public ScoringSection(Race race)
             : base("Scoring")
@@ -37,13 +37,13 @@ namespace LittleRacers.Sections
         // Called when the user clicks the Continue button
         public void ContinueButtonClick(String buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 0;
+            Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
         }
 
         // Called when the user clicks the Restart button
         public void RestartButtonClick(String buttonId, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 1;
+            Engine.Game.NextGameSectionId = (int)GameState.Loading;
         }
 
         public override void Dispose()
@@ -62,7 +62,7 @@ namespace LittleRacers.Sections
         {
             // Sets the same presence mode for every signed-in gamer on each frame.
             foreach (var gamer in SignedInGamer.SignedInGamers)
-                gamer.Presence.PresenceMode = (GamerPresenceMode)49;
+                gamer.Presence.PresenceMode = GamerPresenceMode.GameOver;
             base.MainLoop();
         }
     }

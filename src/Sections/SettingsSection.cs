@@ -53,18 +53,19 @@ namespace LittleRacers.Sections
 		{
 			languageSelector = (GUISelector) this.Layout.Elements["LANGUAGE"];
 			int i = 0;
-			int j = 0;
+			int currentIndex = 0;
 			// Option indices follow the order of AvailableLanguages, so SelectLanguage can index
-			// the list by selection. j marks the current language and stays 0 if it is not found.
+			// the list by selection. currentIndex marks the current language and stays 0 if it is
+			// not found.
 			foreach (KeyValuePair<string, string> keyValue in LanguageManager.AvailableLanguages)
 			{
 				if (keyValue.Key == LanguageManager.Language)
 				{
-					j = i;
+					currentIndex = i;
 				}
 				languageSelector.addOption(i++, keyValue.Value);
 			}
-			languageSelector.CurrentOption = j;
+			languageSelector.CurrentOption = currentIndex;
 			languageSelector.OnInteraction += this.SelectLanguage;
 		}
 
@@ -99,12 +100,12 @@ namespace LittleRacers.Sections
 
 		private void SetAudioVolume(string buttonId, int selection, string value)
 		{
-			Audio.SoundVolume = ((float)selection) * 0.1f;
+			Audio.SoundVolume = selection * 0.1f;
 		}
 		
 		private void SetMusicVolume(string buttonId, int selection, string value)
 		{
-			Audio.MusicVolume = ((float)selection) * 0.1f;
+			Audio.MusicVolume = selection * 0.1f;
 			// MediaPlayer volume changes only when the game owns playback, so it leaves user music
 			// alone.
 			if (MediaPlayer.GameHasControl)
@@ -142,7 +143,7 @@ namespace LittleRacers.Sections
 		{
 			foreach (SignedInGamer gamer in Gamer.SignedInGamers)
 			{
-				gamer.Presence.PresenceMode = GamerPresenceMode.Options; 
+				gamer.Presence.PresenceMode = GamerPresenceMode.ConfiguringSettings; 
 			}
 
 			PlayerIndex whoPressed;

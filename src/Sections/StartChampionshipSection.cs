@@ -52,7 +52,7 @@ namespace LittleRacers.Sections
 			// Caps the grid at 12 cars: with 2 local players the options run 0 to 10 opponents, so
 			// players plus opponents never exceed 12. Option 0 is always present, even when 12
 			// players are listed.
-			for (int i = 0; i <= 12 - RaceLoader.PlayerIndices.Count; i++)
+			for (int i = 0; i <= RaceLoader.MAX_CARS - RaceLoader.PlayerIndices.Count; i++)
 			{
 				iaSelector.addOption(i, i.ToString());
 			}
@@ -173,7 +173,7 @@ namespace LittleRacers.Sections
             // Every signed-in profile is shown as being in a menu while this screen runs.
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)
             {
-                gamer.Presence.PresenceMode = GamerPresenceMode.InGameMenu;
+                gamer.Presence.PresenceMode = GamerPresenceMode.AtMenu;
             }
 
             PlayerIndex whoPressed = PlayerIndex.One;

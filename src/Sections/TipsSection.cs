@@ -9,7 +9,7 @@ using Microsoft.Xna.Framework.GamerServices;
 namespace LittleRacers.Sections
 {
     /// <summary>
-    /// Tips browser; the same controls as other menus go back to the main menu.
+    /// Tips browser; the same controls as other menus go back to the help menu.
     /// </summary>
     class TipsSection : GUISection
     {
@@ -22,17 +22,17 @@ namespace LittleRacers.Sections
             Layout.Add(browser);
         }
 
-        public override int Id { get { return 34; } }
+        public override int Id { get { return (int)GameState.Tips; } }
 
         void GoBack()
         {
-            Engine.Game.NextGameSectionId = 19;
+            Engine.Game.NextGameSectionId = (int)GameState.HelpOptions;
         }
 
         public override void MainLoop()
         {
             foreach (var gamer in SignedInGamer.SignedInGamers)
-                gamer.Presence.PresenceMode = (GamerPresenceMode)21;
+                gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode;
             // Back and advance are checked in the same frame, so one frame can both go back and
             // show the next tip.
             if (!Guide.IsVisible && (Gamepad.AnyButtonPressed(Buttons.Back) || Gamepad.AnyButtonReleased(Buttons.B) || Keyboard.Instance.KeyReleased(Keys.Escape)))

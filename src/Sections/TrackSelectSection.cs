@@ -29,7 +29,7 @@ namespace LittleRacers.Sections
 
         public override int Id
         {
-            get { return 4; }
+            get { return (int)GameState.TrackSelect; }
         }
 
         public TrackSelectSection()
@@ -50,34 +50,34 @@ namespace LittleRacers.Sections
         private void FillCarClasses()
         {
             this.classSelector = (GUISelector)Layout.Elements["CLASS_SELECT"];
-            this.classSelector.addOption(-1, LanguageManager.Texts["CLASS_ANY"]);
-            classSelector.addOption(0, CarClass.Light.ToString());
-            classSelector.addOption(1, CarClass.Medium.ToString());
-            classSelector.addOption(2, CarClass.Heavy.ToString());
-            classSelector.addOption(3, CarClass.BasicProto.ToString());
-            classSelector.addOption(4, CarClass.AdvancedProto.ToString());
-            classSelector.addOption(5, CarClass.Classic.ToString());
-            classSelector.addOption(6, CarClass.TruckRally.ToString());
-            classSelector.addOption(7, CarClass.Formula.ToString());
-            classSelector.addOption(-2, LanguageManager.Texts["RANDOM"]);
+            this.classSelector.addOption((int)CarClass.UNKNOWN, LanguageManager.Texts["CLASS_ANY"]);
+            classSelector.addOption((int)CarClass.Light, CarClass.Light.ToString());
+            classSelector.addOption((int)CarClass.Medium, CarClass.Medium.ToString());
+            classSelector.addOption((int)CarClass.Heavy, CarClass.Heavy.ToString());
+            classSelector.addOption((int)CarClass.BasicProto, CarClass.BasicProto.ToString());
+            classSelector.addOption((int)CarClass.AdvancedProto, CarClass.AdvancedProto.ToString());
+            classSelector.addOption((int)CarClass.Classic, CarClass.Classic.ToString());
+            classSelector.addOption((int)CarClass.TruckRally, CarClass.TruckRally.ToString());
+            classSelector.addOption((int)CarClass.Formula, CarClass.Formula.ToString());
+            classSelector.addOption((int)CarClass.RANDOM, LanguageManager.Texts["RANDOM"]);
             classSelector.CurrentOption = GameConfig.CustomRaceOptions.carClass;
         }
 
         private void FillIA()
         {
             this.iaSelector = (GUISelector)Layout.Elements["IA_NUMBER"];
-            for (int i = 0; i <= 12 - RaceLoader.PlayerIndices.Count; i++)
+            for (int i = 0; i <= RaceLoader.MAX_CARS - RaceLoader.PlayerIndices.Count; i++)
             {
                 iaSelector.addOption(i, i.ToString());
             }
             iaSelector.CurrentOption = GameConfig.CustomRaceOptions.iaNumber;
 
             this.iaDifficulty = (GUISelector)Layout.Elements["IA_DIFFICULTY"];
-            iaDifficulty.addOption(1, LanguageManager.Texts["DIFFICULTY_EASIEST"]);
-            iaDifficulty.addOption(2, LanguageManager.Texts["DIFFICULTY_EASY"]);
-            iaDifficulty.addOption(3, LanguageManager.Texts["DIFFICULTY_MEDIUM"]);
-            iaDifficulty.addOption(4, LanguageManager.Texts["DIFFICULTY_HARD"]);
-            iaDifficulty.addOption(5, LanguageManager.Texts["DIFFICULTY_HARDEST"]);
+            iaDifficulty.addOption((int)AIDifficulty.EASIEST, LanguageManager.Texts["DIFFICULTY_EASIEST"]);
+            iaDifficulty.addOption((int)AIDifficulty.EASY, LanguageManager.Texts["DIFFICULTY_EASY"]);
+            iaDifficulty.addOption((int)AIDifficulty.MEDIUM, LanguageManager.Texts["DIFFICULTY_MEDIUM"]);
+            iaDifficulty.addOption((int)AIDifficulty.HARD, LanguageManager.Texts["DIFFICULTY_HARD"]);
+            iaDifficulty.addOption((int)AIDifficulty.HARDEST, LanguageManager.Texts["DIFFICULTY_HARDEST"]);
             iaDifficulty.CurrentOption = GameConfig.CustomRaceOptions.iaDifficulty;
         }
 
@@ -130,7 +130,7 @@ namespace LittleRacers.Sections
             }
             RaceLoader.LapNumber = lapSelector.CurrentOption;
             CarClass carClass;
-            if (classSelector.CurrentOption == -2)
+            if (classSelector.CurrentOption == (int)CarClass.RANDOM)
             {
                 carClass = RaceLoader.GetRandomCarClass();
             }
@@ -145,7 +145,7 @@ namespace LittleRacers.Sections
             GameConfig.CustomRaceOptions = new TrackSelectOptions(trackSelector.CurrentOption, lapSelector.CurrentOption, classSelector.CurrentOption, iaSelector.CurrentOption, iaDifficulty.CurrentOption, handicapSelector.CurrentOption);
             GameConfig.SaveConfig();
 
-            Engine.Game.NextGameSectionId = 5;
+            Engine.Game.NextGameSectionId = (int)GameState.CarSelect;
         }
 
         public override void MainLoop()

@@ -12,7 +12,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
         }
 
-        /// <summary>The presence mode (None at sign-in).</summary>
+        /// <summary>The presence mode.</summary>
         public GamerPresenceMode PresenceMode { get; set; }
     }
 }
