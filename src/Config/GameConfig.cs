@@ -274,14 +274,14 @@ namespace LittleRacers.Config
 
         private static void LoadColor(XmlNode xn)
         {
-            string key;
+            string gamertag;
             ColorConfiguration colorConfig;
 
-            key = XmlHelper.GetXMLAttribute(xn, GAMERTAG);
+            gamertag = XmlHelper.GetXMLAttribute(xn, GAMERTAG);
             colorConfig = ColorConfiguration.FromXml(xn);
 
             // Colours are keyed by gamertag; a repeated gamertag replaces the earlier colour.
-            CarColors.SetColor(key, colorConfig);
+            CarColors.SetColor(gamertag, colorConfig);
         }
 
         private static void SaveCustomRaceSettings(XmlDocument xd, XmlNode xn)

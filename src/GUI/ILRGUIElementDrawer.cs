@@ -10,11 +10,11 @@ namespace LittleRacers.GUI
         /// Adding a new element type means adding an overload here and implementing it in every
         /// drawer.
         /// </summary>
-        void Draw(LRGUICarSelect car);
+        void Draw(LRGUICarSelect carSelect);
         void Draw(LRGUICarSelectInstructions instructions);
         void Draw(LRGUISignedPlayers signedPlayers);
         void Draw(LRGUISelectedTrack selectedTrack);
-        void Draw(LRGUITimeLeft selectedTrack);
+        void Draw(LRGUITimeLeft timeLeft);
         void Draw(LRGUIHowToPlay howToPlay);
         void Draw(LRGUICredits credits);
         void Draw(LRGUIScore score);

@@ -236,7 +236,7 @@ namespace LittleRacers.GUI
 
             // A fully pressed trigger turns the car pi radians (half a turn) per second. Left and
             // right cancel when both are held.
-            carAngle += leftRight * Timer.DefaultTimer.LastIntervalSeconds * 3.14159265f;
+            carAngle += leftRight * Timer.DefaultTimer.LastIntervalSeconds * MathHelper.Pi;
         }
 
         private void ReloadClass()
@@ -321,7 +321,7 @@ namespace LittleRacers.GUI
         {
             if (Gamepad.Instance(PlayerIndex).ButtonPressed(Microsoft.Xna.Framework.Input.Buttons.Y))
             {
-                // Y restores the configuration built from 0, including its pattern.
+                // Y restores the default colours and pattern of slot 0.
                 ColorConfiguration color = new ColorConfiguration(0);
                 currentPrimaryColor = color.primaryColor;
                 currentSecondaryColor = color.secondaryColor;

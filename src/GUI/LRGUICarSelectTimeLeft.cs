@@ -27,17 +27,17 @@ namespace LittleRacers.GUI
         {
             // The countdown only runs while every car selector is ready. An empty list counts as
             // all ready.
-            bool b = true;
+            bool allReady = true;
 
             foreach (LRGUICarSelect select in carSelect)
             {
                 if (!select.Ready)
                 {
-                    b = false;
+                    allReady = false;
                 }
             }
 
-            setActive(b);
+            setActive(allReady);
 
             base.Update();
         }        

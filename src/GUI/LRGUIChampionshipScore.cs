@@ -41,18 +41,18 @@ namespace LittleRacers.GUI
         {
             get
             {
-                List<CarChampionshipResults> resultsQueue = new List<CarChampionshipResults>();
+                List<CarChampionshipResults> results = new List<CarChampionshipResults>();
 
                 foreach (Car finishedCar in race.FinishedCars)
                 {
-                    resultsQueue.Add(new CarChampionshipResults(finishedCar, finishedCar.RaceData.BestLap, ChampionshipManager.GetData(finishedCar.Selection).CurrentPoints));
+                    results.Add(new CarChampionshipResults(finishedCar, finishedCar.RaceData.BestLap, ChampionshipManager.GetData(finishedCar.Selection).CurrentPoints));
                 }
 
                 // Sorts by score from highest to lowest. List.Sort is not stable, so cars on equal
                 // points may come out in any order.
-                resultsQueue.Sort(delegate(CarChampionshipResults c1, CarChampionshipResults c2) { return c2.Score.CompareTo(c1.Score); });
+                results.Sort(delegate(CarChampionshipResults c1, CarChampionshipResults c2) { return c2.Score.CompareTo(c1.Score); });
 
-                return resultsQueue;
+                return results;
             }
         }
 

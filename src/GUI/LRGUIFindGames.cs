@@ -53,12 +53,9 @@ namespace LittleRacers.GUI
                 List<SessionData> result = new List<SessionData>();
                 if (Multiplayer.AvailableSessions != null)
                 {
-                    SessionData data;
                     for (int i = 0; i < Multiplayer.AvailableSessions.Count; i++)
                     {
-                        AvailableNetworkSession ans = Multiplayer.AvailableSessions[i];
-                        data = createSessionData(ans);
-                        result.Add(data);
+                        result.Add(createSessionData(Multiplayer.AvailableSessions[i]));
                     }
                 }
                 return result;
@@ -113,16 +110,16 @@ namespace LittleRacers.GUI
                     currentIndex = Math.Min(count - 1, currentIndex);
                     currentIndex = Math.Max(0, currentIndex);
 
-                    PlayerIndex selection = PlayerIndex.One;
-                    // selection starts at PlayerIndex.One. The call reports which pad pressed A,
+                    PlayerIndex whoPressed = PlayerIndex.One;
+                    // whoPressed starts at PlayerIndex.One. The call reports which pad pressed A,
                     // so the right player joins.
-                    if (Gamepad.AnyButtonPressed(Buttons.A, ref selection))
+                    if (Gamepad.AnyButtonPressed(Buttons.A, ref whoPressed))
                     {
                         if(OnSessionSelect != null)
                         {
                             SessionData session = createSessionData(Multiplayer.AvailableSessions[currentIndex]);
 
-                            OnSessionSelect(session, selection);
+                            OnSessionSelect(session, whoPressed);
                         }
                     }
                 }

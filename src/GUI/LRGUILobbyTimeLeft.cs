@@ -2,19 +2,20 @@ using Barrage.NewGUI;
 using Barrage.Language;
 using LittleRacers.Logic;
 using Barrage;
+using LittleRacers.Sections;
 
 namespace LittleRacers.GUI
 {
     class LRGUILobbyTimeLeft : LRGUITimeLeft
     {
         public LRGUILobbyTimeLeft(GUILayout layout):
-            base(layout, 5000)
+            base(layout, LobbySection.READY_WAIT_TIME)
         {
         }
 
         public override void Update()
         {
-            // The 5000 ms countdown runs only while everyone in the session is ready.
+            // The READY_WAIT_TIME countdown runs only while everyone in the session is ready.
             setActive(Multiplayer.EveryoneReady);
             base.Update();
         }

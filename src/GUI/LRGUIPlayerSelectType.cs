@@ -7,18 +7,18 @@ namespace LittleRacers.GUI
     /// </summary>
     class LRGUIPlayerSelectType : GUIElement
     {
-        PlayerTypes playerTypes;
+        PlayerTypes playerType;
 
         public LRGUIPlayerSelectType(GUILayout layout, PlayerTypes playerType)
             : base(layout)
         {
-            playerTypes = playerType;
+            this.playerType = playerType;
         }
 
         public PlayerTypes PlayerType
         {
-            get { return playerTypes; }
-            set { playerTypes = value; }
+            get { return playerType; }
+            set { playerType = value; }
         }
 
         /// <summary>

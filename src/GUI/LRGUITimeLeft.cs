@@ -3,6 +3,7 @@ using Barrage.NewGUI;
 using Barrage.Global;
 using Barrage.Language;
 using LittleRacers.Logic;
+using LittleRacers.Sections;
 
 namespace LittleRacers.GUI
 {
@@ -68,10 +69,10 @@ namespace LittleRacers.GUI
     class LRGUILobbyChampionshipTimeLeft : LRGUITimeLeft
     {
         /// <summary>
-        /// Counts 20000 timer units once the championship is over.
+        /// Counts CHAMPIONSHIP_WAIT_TIME once the championship is over.
         /// </summary>
         public LRGUILobbyChampionshipTimeLeft(GUILayout layout)
-            : base(layout, 20000)
+            : base(layout, LobbySection.CHAMPIONSHIP_WAIT_TIME)
         {         
         }
 

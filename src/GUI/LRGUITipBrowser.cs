@@ -11,8 +11,8 @@ namespace LittleRacers.GUI
             : base(layout)
         {
             FastRandom r = new FastRandom();
-            // Tip keys run TIPS_0 to TIPS_51. The count 52 must match in both places.
-            currentTip = r.Next(52);
+            // Tip keys run TIPS_0 to TIPS_(TIPS_COUNT - 1), shared with LRGUILoadingTip.TIPS_COUNT.
+            currentTip = r.Next(LRGUILoadingTip.TIPS_COUNT);
         }
 
         public string Text 
@@ -22,8 +22,8 @@ namespace LittleRacers.GUI
 
         public void NextTip()
         {
-            // Wraps from 51 back to 0.
-            currentTip = (currentTip + 1) % 52;
+            // Wraps from the last tip back to 0.
+            currentTip = (currentTip + 1) % LRGUILoadingTip.TIPS_COUNT;
         }
 
         public override void Draw(Barrage.NewGUI.IGUIElementDrawer drawer)

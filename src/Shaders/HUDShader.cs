@@ -37,9 +37,5 @@ namespace LittleRacers.Shaders
 
             base.Dispose();
         }
-
-        static HUDShader()
-        {
-        }
     }
 }

@@ -98,10 +98,10 @@ namespace LittleRacers.Template {
                 carSelectNode.Dispose();
             }
             carSelectNode = null;
-            if (selectedTrack != null) {
-                selectedTrack.Dispose();
+            if (selectedTrackItem != null) {
+                selectedTrackItem.Dispose();
             }
-            selectedTrack = null;
+            selectedTrackItem = null;
             if (signedPlayersNode != null) {
                 signedPlayersNode.Dispose();
             }
@@ -110,10 +110,10 @@ namespace LittleRacers.Template {
                 timeLeftItem.Dispose();
             }
             timeLeftItem = null;
-            if (howToPlay != null) {
-                howToPlay.Dispose();
+            if (howToPlayNode != null) {
+                howToPlayNode.Dispose();
             }
-            howToPlay = null;
+            howToPlayNode = null;
             if (creditsNode != null) {
                 creditsNode.Dispose();
             }
@@ -201,9 +201,9 @@ namespace LittleRacers.Template {
         private CarSelectNode carSelectNode;
         private CarSelectInstructionsNode carSelectInstructionsNode;
         private SignedPlayersNode signedPlayersNode;
-        private SelectedTrackItem selectedTrack;
+        private SelectedTrackItem selectedTrackItem;
         private TimeLeftItem timeLeftItem;
-        private HowToPlayNode howToPlay;
+        private HowToPlayNode howToPlayNode;
         private CreditsNode creditsNode;
         private ScoringNode scoringNode;
         private MessageItem messageItem;
@@ -239,7 +239,7 @@ namespace LittleRacers.Template {
             // DrawText decrements after each one, so the first element in the list is drawn
             // highest and the last at index 1, one row above the base. Elements other than buttons
             // and selectors never change the count.
-            elementIndex = layout.ElementList.Count(e => e is GUIButton || e as GUISelector != null);
+            elementIndex = layout.ElementList.Count(e => e is GUIButton || e is GUISelector);
 
             foreach (GUIElement element in layout.ElementList) {
                 element.Draw(this);
@@ -401,19 +401,19 @@ namespace LittleRacers.Template {
             SignedPlayersNode.Render();
         }
 
-        protected SelectedTrackItem SelectedTrack {
+        protected SelectedTrackItem SelectedTrackItem {
             get {
-                if (selectedTrack == null) {
-                    selectedTrack = new SelectedTrackItem();
+                if (selectedTrackItem == null) {
+                    selectedTrackItem = new SelectedTrackItem();
                 }
-                return selectedTrack;
+                return selectedTrackItem;
             }
         }
 
         public void Draw(LRGUISelectedTrack selectedTrack) {
-            SelectedTrack.GUIItem = selectedTrack;
-            SelectedTrack.Update();
-            SelectedTrack.Render();
+            SelectedTrackItem.GUIItem = selectedTrack;
+            SelectedTrackItem.Update();
+            SelectedTrackItem.Render();
         }
 
         protected TimeLeftItem TimeLeftItem {
@@ -433,15 +433,15 @@ namespace LittleRacers.Template {
 
         protected HowToPlayNode HowToPlayNode {
             get {
-                if (howToPlay == null) {
-                    howToPlay = new HowToPlayNode();
+                if (howToPlayNode == null) {
+                    howToPlayNode = new HowToPlayNode();
                 }
-                return howToPlay;
+                return howToPlayNode;
             }
         }
 
-        public void Draw(LRGUIHowToPlay timeLeft) {
-            HowToPlayNode.GUIItem = timeLeft;
+        public void Draw(LRGUIHowToPlay howToPlay) {
+            HowToPlayNode.GUIItem = howToPlay;
             HowToPlayNode.Update();
             HowToPlayNode.Render();
         }
@@ -721,7 +721,7 @@ namespace LittleRacers.Template {
             }
         }
 
-        public void Draw(LRGUIFindInstructions findGames) {
+        public void Draw(LRGUIFindInstructions findInstructions) {
             FindInstructionsNode.Update();
             FindInstructionsNode.Render();
         }
@@ -735,8 +735,8 @@ namespace LittleRacers.Template {
             }
         }
 
-        public void Draw(LRGUIPlayerSelectType playerType) {
-            PlayerSelectTypeItem.GUIItem = playerType;
+        public void Draw(LRGUIPlayerSelectType playerSelectType) {
+            PlayerSelectTypeItem.GUIItem = playerSelectType;
             PlayerSelectTypeItem.Update();
             PlayerSelectTypeItem.Render();
         }
