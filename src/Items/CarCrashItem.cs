@@ -41,8 +41,8 @@ namespace LittleRacers.Items
 
         private void OnCarCollision(Car car, Vector2 point)
         {
-            // Collisions within 200 of the last accepted one are ignored, which limits flashes to
-            // five per 200-unit-per-flash rate however many contacts occur.
+            // Collisions within 200 ms of the last accepted one are ignored, so there are at most
+            // five flashes a second however many contacts occur.
             if (Timer.DefaultTimer.TotalTime > lastCrash + CRASH_INTERVAL)
             {
                 lastCrash = Timer.DefaultTimer.TotalTime;

@@ -1,4 +1,3 @@
-using System;
 using Barrage.Global;
 using LittleRacers.Logic;
 using Barrage.Meshes;
@@ -78,7 +77,7 @@ namespace LittleRacers.Items
         {
             if (!dashboardMode)
             {
-                Single speed = car.RelativeSpeed;
+                float speed = car.RelativeSpeed;
 
                 // A stunned local car takes its engine pitch from the right trigger, so revving
                 // still sounds while it cannot move. The cast assumes every local car is a
@@ -88,7 +87,7 @@ namespace LittleRacers.Items
                 else
                 {
                     PlayerCar p = car as PlayerCar;
-                    Single triggerPosition = Gamepad.Instance(p.Owner).TriggerPosition(Trigger.Right);
+                    float triggerPosition = Gamepad.Instance(p.Owner).TriggerPosition(Trigger.Right);
                     engineAudio.Speed = GameMath.Damping(engineAudio.Speed, 0.8f + 1.2f * triggerPosition, 0.95f);
                 }
 

@@ -82,7 +82,7 @@ namespace LittleRacers.Items
 
             Visible = true;
 
-            Car backwardCar;
+            Car carAhead;
             // For the second car the car ahead is the leader, so it shows one centred line and
             // leaves the second line empty.
             if (car.RaceData.RacePosition > 1)
@@ -91,8 +91,8 @@ namespace LittleRacers.Items
                 
                 // SortedCars is indexed from zero too, so position 3 reads index 2, the car one
                 // place ahead.
-                backwardCar = car.Race.SortedCars[car.RaceData.RacePosition - 1];
-                SetTextFor(backwardCar, backwardText, ref lastBackwardDiff);
+                carAhead = car.Race.SortedCars[car.RaceData.RacePosition - 1];
+                SetTextFor(carAhead, backwardText, ref lastBackwardDiff);
             }
             else
             {
@@ -102,8 +102,8 @@ namespace LittleRacers.Items
 
             lastPosition = car.RaceData.RacePosition;
 
-            Car forwardCar = car.Race.SortedCars[0];
-            SetTextFor(forwardCar, forwardText, ref lastForwardDiff);
+            Car leader = car.Race.SortedCars[0];
+            SetTextFor(leader, forwardText, ref lastForwardDiff);
         }
 
         protected void SetTextFor(Car otherCar, TextMesh mesh, ref int lastDiff)
@@ -112,16 +112,16 @@ namespace LittleRacers.Items
 
             if (otherCar.RaceData != null)
             {
-                int balap = otherCar.RaceData.ElapsedLaps - car.RaceData.ElapsedLaps;
+                int lapsBehind = otherCar.RaceData.ElapsedLaps - car.RaceData.ElapsedLaps;
 
-                if (balap > 0)
+                if (lapsBehind > 0)
                 {
-                    diff += balap * LAP_TIME_DIFF;
+                    diff += lapsBehind * LAP_TIME_DIFF;
                     // Lap start times are compared to get the gap, so it only changes when a lap
                     // begins.
                     diff += (int)(car.RaceData.LapStartTime - otherCar.RaceData.LapStartTime);
                     mesh.Text =	string.Format(LanguageManager.Texts["{0}: +{1} LAPS"],
-	                    otherCar.RaceData.RacePosition + 1, balap);
+	                    otherCar.RaceData.RacePosition + 1, lapsBehind);
                 }
                 else
                 {

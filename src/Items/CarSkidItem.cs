@@ -22,12 +22,12 @@ namespace LittleRacers.Items
 
         private Vector2 baseOffset;
 
-        private bool isIa;
+        private bool isAI;
 
         public CarSkidItem(Car car, int skidIndex)
         {
             this.car = car;
-            isIa = !(car is PlayerCar);
+            isAI = !(car is PlayerCar);
             // Even index puts the mark on +X and odd on -X; index 0 or 1 puts it on +Y and 2 or 3
             // on -Y, at 40% of the car size, like the skid particles.
             baseOffset = new Vector2(Car.Size.X * 0.40f * (skidIndex % 2 == 0 ? 1 : -1), Car.Size.Y * 0.40f * (skidIndex / 2 == 0 ? 1 : -1));

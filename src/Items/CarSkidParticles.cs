@@ -1,6 +1,4 @@
-using System;
 using Barrage.Textures;
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Barrage.Items;
 using LittleRacers.Logic;
@@ -16,8 +14,8 @@ namespace LittleRacers.Items
     {
         Car car;
 
-        public CarSkidParticles(Car car, Int32 skidIndex) :
-            base((Texture2D)TextureManager.LoadTexture("Cars/Effects/Skid"), 150)
+        public CarSkidParticles(Car car, int skidIndex) :
+            base(TextureManager.LoadTexture("Cars/Effects/Skid"), 150)
         {
             // Shader
             this.Mesh.Shader = ShaderManager.Shaders["Crash"];

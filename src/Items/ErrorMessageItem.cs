@@ -21,7 +21,7 @@ namespace LittleRacers.Items
             new TextBoxDrawProperties(HorizontalAlignment.Center, new Vector2(SIZE_X, SIZE_Y), SCALE,
             VerticalAlignment.Bottom, Vector2.Zero))
         {
-            this.motion.Translation = new Vector3(0f, POS_Y, 0f);
+            this.motion.Translation = new Vector3(POS_X, POS_Y, 0f);
         }
 
         public GUI.LRGUIErrorMessage GUIItem

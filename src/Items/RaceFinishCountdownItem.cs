@@ -48,8 +48,8 @@ namespace LittleRacers.Items
 			
 			if (this.Visible)
 			{
-				// FinishTimeLeft is divided by 1000 as milliseconds; for example 4500 shows 4 when
-				// it is an integer.
+				// FinishTimeLeft is in milliseconds; integer division shows whole seconds, e.g. 4500
+				// shows 4.
 				this.Text = string.Format(LanguageManager.Texts["RACE_TIME_REMAINING: {0}"], this.race.FinishTimeLeft / 1000);
 			}
 			

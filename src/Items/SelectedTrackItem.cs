@@ -35,7 +35,7 @@ namespace LittleRacers.Items
         /// Starts on the right. DoUpdate moves the item to whichever side the GUI element asks for.
         /// </summary>
         public SelectedTrackItem()
-            : base((Texture2D)null, new Vector2(512f, 288f))
+            : base(null, new Vector2(512f, 288f))
         {
             motion.Translation = RightPosition;
             RectangleMesh.Shader = ShaderManager.Shaders["Wave"];
@@ -77,10 +77,10 @@ namespace LittleRacers.Items
 
                 // The fade factor rises over 500 ms of timer time. For example, 250 ms after a
                 // change gives a factor of 0.5.
-                float blendTime = GameMath.Interpolate(0, 1,
+                float blendFactor = GameMath.Interpolate(0, 1,
                         (Timer.DefaultTimer.TotalTime - lastIconChange) / IconBlendTime);
 
-                RectangleMesh.FirstMaterial.FloatParameters[0] = blendTime;
+                RectangleMesh.FirstMaterial.FloatParameters[0] = blendFactor;
             }
 
             base.DoUpdate();

@@ -16,8 +16,8 @@ namespace LittleRacers.Items
         private const float SCALE = 1f;
         private const float SIZE_X = 800f;
         private const float SIZE_Y = 500f;
-        private const float POS_X = 000f;
-        private const float POS_Y = 000f - 100;
+        private const float POS_X = 0f;
+        private const float POS_Y = -100f;
 
         private LRGUILoadingTip message;
         public LRGUILoadingTip GUIItem { set { message = value; } }

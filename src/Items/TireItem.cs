@@ -30,7 +30,7 @@ namespace LittleRacers.Items
             this.track = track;
 
             //Creates the tire mesh
-            mesh = new ParticleMesh((Microsoft.Xna.Framework.Graphics.Texture)TextureManager.Textures["Tire"], track.Tires.Count, ShaderManager.Shaders["Tire"]);
+            mesh = new ParticleMesh(TextureManager.Textures["Tire"], track.Tires.Count, ShaderManager.Shaders["Tire"]);
             // The mesh gets one particle per tyre, so the tyre list must not grow after
             // construction or the index in UpdateData runs past the particle buffer.
             mesh.ParticleNumber = track.Tires.Count;

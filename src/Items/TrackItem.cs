@@ -46,8 +46,8 @@ namespace LittleRacers.Items
         {
             // Tinted during the countdown and while the race is slowed down. Otherwise it fades
             // back to white.
-            bool isOut = race.RaceState == RaceState.Countdown || (race.RaceState == RaceState.Racing && race.IsSlowedDown);
-            Color diffuse = isOut ? Color.SandyBrown : Color.White;
+            bool tinted = race.RaceState == RaceState.Countdown || (race.RaceState == RaceState.Racing && race.IsSlowedDown);
+            Color diffuse = tinted ? Color.SandyBrown : Color.White;
             // Frame-rate independent fade with factor 0.25 instead of an instant colour switch.
             Diffuse = new Color(GameMath.Damping(Diffuse.ToVector3(), diffuse.ToVector3(), 0.25f, Timer.DefaultTimer.LastIntervalSeconds));
             base.DoUpdate();

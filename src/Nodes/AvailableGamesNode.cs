@@ -111,11 +111,11 @@ namespace LittleRacers.Nodes
                 // The window keeps the selection centred where it can: up to four rows above it.
                 // With 20 sessions and index 10, rows 6 to 14 are shown; with index 1, rows 0 to
                 // 8.
-                int appenIndex1 = Math.Min(LIST_SIZE / 2, guiItem.CurrentIndex);
+                int rowsAbove = Math.Min(LIST_SIZE / 2, guiItem.CurrentIndex);
                 // Rows below the selection fill whatever remains of the nine, limited by how many
                 // sessions follow it.
-                int appenIndex2 = Math.Min(LIST_SIZE - appenIndex1 - 1, sessions.Count - 1 - guiItem.CurrentIndex);
-                for (int i = guiItem.CurrentIndex - appenIndex1; i < guiItem.CurrentIndex + appenIndex2 + 1; i++)
+                int rowsBelow = Math.Min(LIST_SIZE - rowsAbove - 1, sessions.Count - 1 - guiItem.CurrentIndex);
+                for (int i = guiItem.CurrentIndex - rowsAbove; i < guiItem.CurrentIndex + rowsBelow + 1; i++)
                 {
                     // Stops once the session list runs out.
                     if (i >= sessions.Count)
@@ -128,8 +128,8 @@ namespace LittleRacers.Nodes
                     playersTexts[uiIndex].Visible = true;
                     playersTexts[uiIndex].Text = session.Players + "/" + session.MaxPlayers;
                     classesTexts[uiIndex].Visible = true;
-                    // A class value of -1 means any class is allowed.
-                    if ((int)session.carClass == -1)
+                    // A class of UNKNOWN means any class is allowed.
+                    if (session.carClass == Logic.CarClass.UNKNOWN)
                     {
                         classesTexts[uiIndex].Text = LanguageManager.Texts["CLASS_ANY"];
                     }

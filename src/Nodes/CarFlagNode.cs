@@ -47,7 +47,7 @@ namespace LittleRacers.Nodes
 
         public CarFlagNode(Car car)
         {
-            rectangle = new Rectangle(null as Texture2D, new Vector2(ICON_SIZE));
+            rectangle = new Rectangle(null, new Vector2(ICON_SIZE));
             addElement(rectangle);
 
             Motion.Translation = new Vector3(BASE_X, BASE_Y, 0f);

@@ -25,8 +25,8 @@ namespace LittleRacers.Nodes
         /// <summary>
         /// Rows stack downward from the laps line: 31, 14, -4, -21.
         /// </summary>
-        private const float CURRENT_LAP_Y = 00f + 14;
-        private const float LAST_LAP_Y = 00f - 4;
+        private const float CURRENT_LAP_Y = 14f;
+        private const float LAST_LAP_Y = -4f;
         private const float BEST_LAP_Y = -21;
         private const float ICON_X = -87;
         /// <summary>

@@ -32,10 +32,6 @@ namespace LittleRacers.Nodes
         private const float TEXT_WIDTH = 130;
         private const float TEXT_HEIGHT = 64;
 
-        /// <summary>
-        /// The *_X constants are not used. The positions are the literals below, each about 65
-        /// units right of the matching constant.
-        /// </summary>
         private const float CLASS_X = -448;
         private const float CAR_X = -288;
         private const float MAIN_COLOR_X = -125;
@@ -86,49 +82,49 @@ namespace LittleRacers.Nodes
             BasicTextBox textBox;
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(-383, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(CLASS_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[CLASS_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(-223, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(CAR_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[CAR_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(-60, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(MAIN_COLOR_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[MAIN_COLOR_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(85, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(SECONDARY_COLOR_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[SECONDARY_COLOR_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(275, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(ROTATE_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[ROTATE_TEXT];
             addElement(textBox);
 
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(400, UPPER_Y, 0);
+            textBox.Motion.Translation = new Vector3(SELECT_X + TEXT_WIDTH / 2f, UPPER_Y, 0);
             textBox.Text = LanguageManager.Texts[SELECT_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(525, UPPER_Y, 0);
+            textBox.Motion.Translation = new Vector3(CANCEL_X + TEXT_WIDTH / 2f, UPPER_Y, 0);
             textBox.Text = LanguageManager.Texts[CANCEL_TEXT];
             addElement(textBox);
 
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(400, LOWER_Y, 0);
+            textBox.Motion.Translation = new Vector3(SELECT_X + TEXT_WIDTH / 2f, LOWER_Y, 0);
             textBox.Text = LanguageManager.Texts[PATTERN_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(525, LOWER_Y, 0);
+            textBox.Motion.Translation = new Vector3(CANCEL_X + TEXT_WIDTH / 2f, LOWER_Y, 0);
             textBox.Text = LanguageManager.Texts[RANDOM_TEXT];
             addElement(textBox);
         }

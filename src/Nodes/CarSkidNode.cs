@@ -21,8 +21,7 @@ namespace LittleRacers.Nodes
 			this.car = car;
 			for (int i = 0; i < 4; ++i)
 			{
-				CarSkidItem item = new CarSkidItem(car, i);
-				this.addElement(item);
+				this.addElement(new CarSkidItem(car, i));
 			}
 		}
 

@@ -6,7 +6,6 @@ using Barrage.Meshes;
 using Barrage.Meshes.Text;
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 
 using LittleRacers.GUI;
 
@@ -72,7 +71,7 @@ namespace LittleRacers.Nodes
 
                 
                 // Starts with no texture; DoUpdate fills it in once a GUI item is set.
-                images[i] = new Rectangle((Texture2D)null,
+                images[i] = new Rectangle(null,
                     new Vector2(ICON_SIZE_X,ICON_SIZE_Y));
 
                 images[i].Motion.Translation = imgTranslation;
@@ -89,7 +88,7 @@ namespace LittleRacers.Nodes
                 for (int i = 0; i < 3; i++)
                 {
                     texts[i].Text = guiItem.Texts[i];
-                    images[i].Mesh.FirstMaterial.Texture = (Texture)TextureManager.Textures[guiItem.Textures[i]];
+                    images[i].Mesh.FirstMaterial.Texture = TextureManager.Textures[guiItem.Textures[i]];
                 }
             }
             base.DoUpdate();

@@ -58,7 +58,7 @@ namespace LittleRacers.Nodes
             BasicTextBox textBox;
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(185, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(KICK_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[KICK_TEXT];
             addElement(textBox);
 

@@ -32,10 +32,6 @@ namespace LittleRacers.Nodes
         private const float TEXT_WIDTH   = 230;
         private const float TEXT_HEIGHT  = 64;
 
-        /// <summary>
-        /// READY_X and NOT_READY_X are not used. The text boxes use literal offsets -255 and -5
-        /// instead.
-        /// </summary>
         private const float READY_X      = -370;
         private const float NOT_READY_X  = -120;
         private const float TEXT_SCALE   = 0.7f;
@@ -70,12 +66,12 @@ namespace LittleRacers.Nodes
             BasicTextBox textBox;
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(-255, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(READY_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[READY_TEXT];
             addElement(textBox);
 
             textBox = new BasicTextBox(BitmapFontManager.Fonts["GUI"], props);
-            textBox.Motion.Translation = new Vector3(-5, TEXT_Y, 0);
+            textBox.Motion.Translation = new Vector3(NOT_READY_X + TEXT_WIDTH / 2f, TEXT_Y, 0);
             textBox.Text = LanguageManager.Texts[NOT_READY_TEXT];
             addElement(textBox);
         }

@@ -46,15 +46,15 @@ namespace LittleRacers.Nodes
             // left alignment.
             TextBoxDrawProperties textBoxProps = new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(TEXT_WIDTH, TEXT_HEIGHT), TEXT_SCALE, VerticalAlignment.Center, Vector2.Zero);
             BasicTextBox text = new BasicTextBox(BitmapFontManager.Fonts["GUI"], textBoxProps);
-            // Each label starts 115 units right of its INVITE_X or CARD_X point in the image.
-            text.Motion.Translation = new Vector3(INVITE_X + 115, TEXT_Y, 0f);
-            ((BasicTextBox)text).Text = LanguageManager.Texts[INVITE_TEXT];
+            // Each label sits half its box width right of its INVITE_X or CARD_X point.
+            text.Motion.Translation = new Vector3(INVITE_X + TEXT_WIDTH / 2f, TEXT_Y, 0f);
+            text.Text = LanguageManager.Texts[INVITE_TEXT];
 
             addElement(text);
 
             text = new BasicTextBox(BitmapFontManager.Fonts["GUI"], textBoxProps);
-            text.Motion.Translation = new Vector3(CARD_X + 115, TEXT_Y, 0f);
-            ((BasicTextBox)text).Text = LanguageManager.Texts[CARD_TEXT];
+            text.Motion.Translation = new Vector3(CARD_X + TEXT_WIDTH / 2f, TEXT_Y, 0f);
+            text.Text = LanguageManager.Texts[CARD_TEXT];
 
             addElement(text);
         }

@@ -282,9 +282,9 @@ namespace LittleRacers.Nodes
                     {
                         // The car name must be a key in RaceLoader.CarsData, and the pattern index
                         // must be within CarPatternsList.
-                        CarData data2 = RaceLoader.CarsData[selection.CarName];
-                        carImageRectangles[i].RectangleMesh.FirstMaterial.Texture = GetCarTexture(data2.Texture);
-                        carImageRectangles[i].RectangleMesh.FirstMaterial.Textures[1] = GetCarTexture(data2.ColorTexture);
+                        CarData carData = RaceLoader.CarsData[selection.CarName];
+                        carImageRectangles[i].RectangleMesh.FirstMaterial.Texture = GetCarTexture(carData.Texture);
+                        carImageRectangles[i].RectangleMesh.FirstMaterial.Textures[1] = GetCarTexture(carData.ColorTexture);
                         carImageRectangles[i].RectangleMesh.FirstMaterial.Textures[2] =
                             GetCarPattern(RaceLoader.CarPatternsList[selection.Pattern]);
 

@@ -35,7 +35,7 @@ namespace LittleRacers.Nodes
             // already be loaded before this node is built.
             Item image = new Rectangle(TextureManager.Textures[START_TEXTURE], 
                 new Vector2(ICON_SIZE_X, ICON_SIZE_Y));
-            image.Motion.Translation = new Vector3(ICON_X, 0, 0);
+            image.Motion.Translation = new Vector3(ICON_X, ICON_Y, 0);
             addElement(image);
 
             BasicText text = new BasicText(BitmapFontManager.Fonts["GUI"]);

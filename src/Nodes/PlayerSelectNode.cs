@@ -1,7 +1,6 @@
 #region Using Statements
 
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Barrage.Elements;
 using Barrage.Items._2D;
 using Barrage.Global;
@@ -68,16 +67,15 @@ namespace LittleRacers.Nodes
             readyIcon.Visible = false;
             addElement(readyIcon);
 
-            // The border is BaseY (100) square, 4 larger than the 96 picture, which leaves a 2
-            // unit frame on each side. It reuses BaseY as its size, so changing the row height
-            // also changes the frame.
-            borderRectangle = new Barrage.Items._2D.Rectangle(new Vector2(BaseY, BaseY), Color.Black);
-            borderRectangle.Motion.Translation = new Vector3(0f, PICTURE_Y, 0f);
+            // The border is the picture plus BORDER on each side, so it shows a BORDER-wide frame
+            // around it.
+            borderRectangle = new Barrage.Items._2D.Rectangle(new Vector2(PICTURE_SIZE + BORDER * 2), Color.Black);
+            borderRectangle.Motion.Translation = new Vector3(PICTURE_X, PICTURE_Y, 0f);
             borderRectangle.Diffuse = Color.Black;
             addElement(borderRectangle);
 
             // The texture starts null and is set on every update from the player's picture.
-            pictureRectangle = new Barrage.Items._2D.Rectangle((Texture2D)null,
+            pictureRectangle = new Barrage.Items._2D.Rectangle(null,
                 new Vector2(PICTURE_SIZE, PICTURE_SIZE));
             pictureRectangle.Motion.Translation = new Vector3(PICTURE_X, PICTURE_Y, 0f);
             addElement(pictureRectangle);

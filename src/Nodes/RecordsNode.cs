@@ -69,7 +69,7 @@ namespace LittleRacers.Nodes
                 bestLapTexts[i].Motion.Translation = new Vector3(500, TEXT_Y - INC_Y*i, 0.0f);
 				addElement(bestLapTexts[i]);
 
-				carImageRectangles[i] = new Rectangle((Texture2D)null, new Vector2(0, 0));
+				carImageRectangles[i] = new Rectangle(null, new Vector2(0, 0));
                 carImageRectangles[i].RectangleMesh.Shader = ShaderManager.Shaders["CAR"];
 				carImageRectangles[i].Motion.Translation = new Vector3(CAR_X , CAR_Y - INC_Y*i, 0.0f);
                 carImageRectangles[i].Motion.Scale = new Vector3(CAR_SCALE, CAR_SCALE, 1.0f);
@@ -146,7 +146,7 @@ namespace LittleRacers.Nodes
                     nameTexts[i].Visible = true;
                     nameTexts[i].Text = (i + 1) + ": " + entry.ProfileName;
                     bestLapTexts[i].Visible = true;
-                    LapData lapData = new LapData((int)entry.LapTime);
+                    LapData lapData = new LapData(entry.LapTime);
 					// Shows seconds with at least two digits and milliseconds with three, e.g. 7 s
 					// 45 ms reads "07:045".
 					bestLapTexts[i].Text = string.Format(LanguageManager.Texts["{0:D2}:{1:D3}"], lapData.Seconds, lapData.Milliseconds);

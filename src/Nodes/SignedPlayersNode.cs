@@ -59,9 +59,9 @@ namespace LittleRacers.Nodes
                 {
                     // Red means a controller is connected but not signed in; gray means no
                     // controller.
-                    bool unsignedPressA = Gamepad.Instance((PlayerIndex)i).Connected;
-                    players[i].Diffuse = unsignedPressA ? Color.Red : Color.Gray;
-                    string message = LanguageManager.Texts[unsignedPressA ? "NOT_SIGNED_IN" : "UNCONNECTED"];
+                    bool connected = Gamepad.Instance((PlayerIndex)i).Connected;
+                    players[i].Diffuse = connected ? Color.Red : Color.Gray;
+                    string message = LanguageManager.Texts[connected ? "NOT_SIGNED_IN" : "UNCONNECTED"];
                     players[i].Text = string.Format(LanguageManager.Texts["PLAYER {0}"], i + 1) + ": " + message;
                 }
                 else

@@ -32,8 +32,7 @@ namespace LittleRacers.Nodes
             // The tyre item is only added when the track has tires.
             if (race.Track.Tires.Count > 0)
             {
-                TireItem ti = new TireItem(race.Track);
-                this.addElement(ti);
+                this.addElement(new TireItem(race.Track));
             }
         }
 

@@ -29,13 +29,11 @@ namespace LittleRacers.Scenes
 			{
 				if (car is PlayerCar)
 				{
-					CarHUDNode node = new CarHUDNode((PlayerCar) car);
-					Add(node);
+					Add(new CarHUDNode((PlayerCar) car));
 				}
 			}
 			
-			PauseHUDNode pauseNode = new PauseHUDNode(race);
-			Add(pauseNode);
+			Add(new PauseHUDNode(race));
 		}
 		
 		public override void Update()

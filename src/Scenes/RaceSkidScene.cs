@@ -55,14 +55,14 @@ namespace LittleRacers.Scenes
         {
             // A car that left the race has its effects disposed and dropped from both the list and
             // the scene; a car not found here is ignored.
-            CarSkidNode skidNode = skidNodes.Find((CarSkidNode cn2) => { return cn2.Car == car; });
+            CarSkidNode skidNode = skidNodes.Find((CarSkidNode node) => { return node.Car == car; });
             if (skidNode != null)
             {
                 skidNode.Dispose();
                 skidNodes.Remove(skidNode);
                 Remove(skidNode);
             }
-            CarCrashItem crashItem = crashItems.Find((CarCrashItem ci2) => { return ci2.Car == car; });
+            CarCrashItem crashItem = crashItems.Find((CarCrashItem item) => { return item.Car == car; });
             if (crashItem != null)
             {
                 crashItem.Dispose();
