@@ -35,7 +35,7 @@ namespace LittleRacers.Logic
         private const long GHOSTED_TIME = 2000;
         /// <summary>A hard hit leaves the car out of control for this long (ms).</summary>
         private const long CRASH_TIME = 500;
-        /// <summary>Off the road this far from the racing line, or stuck, for this long: restored.</summary>
+        /// <summary>Lost off the road or stuck for this long (ms): restored.</summary>
         private const long LOST_TIME = 2000;
         private const long WRONG_WAY_TIME = 1000;
         #endregion
@@ -320,7 +320,6 @@ namespace LittleRacers.Logic
         private void KeepOnTrack(float dt, float along, Vector2 forward)
         {
             Track track = Race.Track;
-            long now = Timer.DefaultTimer.TotalTime;
             Body.Position = Vector2.Clamp(Body.Position, Size / 2, track.Size - Size / 2);
 
             bool wrong = along > 20 && Vector2.Dot(forward, track.DirectionAt(LineProgress)) < -0.3f;

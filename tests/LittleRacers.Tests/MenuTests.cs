@@ -12,7 +12,7 @@ using Xunit;
 namespace LittleRacers.Tests
 {
     /// <summary>
-    /// The menu jobs, played with the typed commands from the start of the program.
+    /// The menus, played with the typed commands from the start of the program.
     /// </summary>
     public class MenuTests
     {
@@ -49,10 +49,8 @@ namespace LittleRacers.Tests
         [Fact]
         public void SettingsChangeAtOnceAndAreSavedAndReadBack()
         {
-            string storage;
             using (Play play = new Play().ToMainMenu())
             {
-                storage = play.Storage;
                 play.Press("HELP_OPTIONS_BUTTON");
                 play.Press("SETTINGS_BUTTON");
                 play.Until("SettingsSection");
@@ -73,11 +71,10 @@ namespace LittleRacers.Tests
                 Assert.Contains("AJUSTES", play.Texts);
 
                 XmlDocument config = new XmlDocument();
-                config.Load(Path.Combine(storage, "LittleRacers", "config.xml"));
+                config.Load(Path.Combine(play.Storage, "LittleRacers", "config.xml"));
                 XmlNode settings = config.SelectSingleNode("DATA/SETTINGS");
                 Assert.Equal("es", settings.Attributes["language"].Value);
                 Assert.Equal(0.9f, float.Parse(settings.Attributes["music_volume"].Value, System.Globalization.CultureInfo.InvariantCulture), 3);
-                storage = null;
                 play.Game.Dispose();
                 using (Play again = new Play(play.Storage).ToMainMenu())
                 {

@@ -11,7 +11,7 @@ using Xunit;
 namespace LittleRacers.Tests
 {
     /// <summary>
-    /// The race jobs, played from the main menu.
+    /// Races, played from the main menu.
     /// </summary>
     public class RaceTests
     {
@@ -101,9 +101,9 @@ namespace LittleRacers.Tests
 
                 // The loader waits for the cars data held here, so it is still at work when the
                 // sign-out comes.
-                object carsData = typeof(RaceLoader).GetField("sync", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                object carsDataLock = typeof(RaceLoader).GetField("sync", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 Guide.ShowSignIn(1, false);
-                lock (carsData)
+                lock (carsDataLock)
                 {
                     SetUpRace(play, "QUICK_RACE_BUTTON", "LoadingSection");
                     Assert.True(Guide.SimulateSignOut(PlayerIndex.One));

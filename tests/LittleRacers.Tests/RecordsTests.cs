@@ -24,11 +24,9 @@ namespace LittleRacers.Tests
         [Fact]
         public void ARaceLapIsKeptInTheTracksRecordsAlsoAfterANewStart()
         {
-            string storage;
             int best;
             using (Play play = new Play().ToMainMenu())
             {
-                storage = play.Storage;
                 RaceTests.SetUpRace(play, "QUICK_RACE_BUTTON");
                 PlayerCar player = play.Race.Cars.OfType<PlayerCar>().Single();
                 play.DriveUntil("ScoringSection");
@@ -37,7 +35,7 @@ namespace LittleRacers.Tests
                 Assert.Equal(best, record.LapTime);
                 Assert.Equal("PLAYER 1", record.ProfileName);
                 play.Game.Dispose();
-                using (Play again = new Play(storage).ToMainMenu())
+                using (Play again = new Play(play.Storage).ToMainMenu())
                 {
                     TrackRecords records = TrackRecords.LoadRecords("Canyon");
                     Assert.Equal(best, records.BestLap(player.Attributes.Class));

@@ -21,7 +21,7 @@ namespace Barrage.Items._2D
 
         /// <summary>A plain rectangle of the given colour.</summary>
         public Rectangle(Vector2 size, Color color)
-            : this((Texture2D)null, size)
+            : this(null, size)
         {
             Diffuse = color;
         }

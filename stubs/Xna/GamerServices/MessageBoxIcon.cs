@@ -3,7 +3,7 @@
 namespace Microsoft.Xna.Framework.GamerServices
 {
     /// <summary>
-    /// The icon of a guide message box (printed as a word here).
+    /// The icon of a guide message box.
     /// </summary>
     public enum MessageBoxIcon
     {
