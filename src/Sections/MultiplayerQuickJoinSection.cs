@@ -20,8 +20,8 @@ namespace LittleRacers.Sections
     {
         LRGUIMessage loadingMessage;
         Thread quickJoinThread;
-        Boolean finished = false;
-        Boolean success = true;
+        bool finished = false;
+        bool success = true;
 
         public MultiplayerQuickJoinSection()
             : base("QuickJoin")
@@ -80,10 +80,10 @@ namespace LittleRacers.Sections
             foreach (var gamer in SignedInGamer.SignedInGamers)
                 gamer.Presence.PresenceMode = GamerPresenceMode.LookingForGames;
             // Shows one to eight dots that cycle each second.
-            Int64 dotCount = (Barrage.Global.Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
-            String message = LanguageManager.Texts["FINDING_GAME"];
+            long dotCount = (Barrage.Global.Timer.DefaultTimer.CurrentTotalTime / 1000) % 8 + 1;
+            string message = LanguageManager.Texts["FINDING_GAME"];
             message += "\n";
-            for (Int32 i = 0; i < dotCount; i++)
+            for (int i = 0; i < dotCount; i++)
                 message += ".";
             loadingMessage.Text = message;
             if (finished)

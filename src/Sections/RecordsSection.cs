@@ -1,4 +1,3 @@
-using System;
 using Barrage.Language;
 using Barrage.NewGUI;
 using Barrage.NewGUI.Elements;
@@ -61,12 +60,12 @@ namespace LittleRacers.Sections
             trackSelector = (GUISelector)Layout.Elements["TRACK_SELECTOR"];
             // Track options are numbered 0, 1, 2 and so on in the order RaceLoader lists them, so
             // an option id is an index into that list.
-            Int32 currentOption = 0;
-            foreach (String trackName in RaceLoader.GetAvailableTracks())
+            int currentOption = 0;
+            foreach (string trackName in RaceLoader.GetAvailableTracks())
                 trackSelector.addOption(currentOption++, trackName);
         }
 
-        public void BackButtonClick(String buttonId, PlayerIndex whoPressed)
+        public void BackButtonClick(string buttonId, PlayerIndex whoPressed)
         {
             Engine.Game.NextGameSectionId = (int)GameState.HelpOptions; // Go back to the help menu
         }

@@ -1,4 +1,3 @@
-using System;
 using Barrage.NewGUI;
 using Barrage.NewGUI.Elements;
 using Microsoft.Xna.Framework;
@@ -35,13 +34,13 @@ namespace LittleRacers.Sections
         }
 
         // Called when the user clicks the Continue button
-        public void ContinueButtonClick(String buttonId, PlayerIndex whoPressed)
+        public void ContinueButtonClick(string buttonId, PlayerIndex whoPressed)
         {
             Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
         }
 
         // Called when the user clicks the Restart button
-        public void RestartButtonClick(String buttonId, PlayerIndex whoPressed)
+        public void RestartButtonClick(string buttonId, PlayerIndex whoPressed)
         {
             Engine.Game.NextGameSectionId = (int)GameState.Loading;
         }
